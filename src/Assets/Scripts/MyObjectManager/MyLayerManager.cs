@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace MyObjectManager
+{
+    public class MyLayerManager : MonoBehaviour {
+
+        public MyLayerManager()
+        {
+        }
+    }
+}

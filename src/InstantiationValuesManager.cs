@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InstantiationValuesManager : MonoBehaviour {
+
+	public bool resetOnDeath;
+	public int instantiationIndex;
+
+	public InstantiationValuesManager(){}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DoomAnimationEvents : SimpleAnimationEvents{
+	public GameObject doomWall;
+	
+	
+	private void DeactivateDoomWall(){
+		
+	}
+}
