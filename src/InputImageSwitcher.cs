@@ -75,9 +75,10 @@ public class InputImageSwitcher : MonoBehaviour {
 			this.canvasImages[i].sprite = this.keyboardSprites[i];
 		}
 
+		for(int i = 0; i < this.enabledJoystickObjects.Length; i++)
+			this.enabledJoystickObjects[i].SetActive(false);
 		for(int i = 0; i < this.enabledKeyboardObjects.Length; i++)
 		{
-			this.enabledJoystickObjects[i].SetActive(false);
 			this.enabledKeyboardObjects[i].SetActive(true);
 		}
 
@@ -97,10 +98,11 @@ public class InputImageSwitcher : MonoBehaviour {
 			this.canvasImages[i].sprite = this.joyStickSprites[i];
 		}
 
+		for(int i = 0; i < this.enabledKeyboardObjects.Length; i++)
+			this.enabledKeyboardObjects[i].SetActive(false);
 		for(int i = 0; i < this.enabledJoystickObjects.Length; i++)
 		{
 			this.enabledJoystickObjects[i].SetActive(true);
-			this.enabledKeyboardObjects[i].SetActive(false);
 
 		}
 

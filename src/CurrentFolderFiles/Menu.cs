@@ -2424,6 +2424,7 @@ public class Menu : MonoBehaviour
 		menuNotAllowed = true;
 		DontDestroyOnLoad (gameObject);
 		gameStarted = false;
+		MenuAsMainMenu ();
 		StopMusic ();
 		DefineUsedMainMenuPoints ();
 		selectionIndex = 0;
@@ -2774,6 +2775,11 @@ public class Menu : MonoBehaviour
 		myClasses.Sound.ReplaceClipAndPlayAudio(audioSources[0], AudioMixer.staticMenuAudio[0], AudioMixer.staticMenuVolume[0], true, 0, true);
 		menuNotAllowed = false;
 		ActivateMenu(true);
+	}
+
+	private void ActivateMenuPoints ()
+	{
+		drawMenuPoints = true;
 	}
 
 	private void PlayDeathAudio()

@@ -24,6 +24,7 @@ public class SteamAchievement : AchievementEngine {
 		if (SteamManager.Initialized) {
 			SteamUserStats.RequestCurrentStats();
 		}
+		OnEnable ();
     }
 
 	public static bool isAvailable () {

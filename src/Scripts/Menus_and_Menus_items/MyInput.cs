@@ -117,9 +117,9 @@ public class MyInput : MonoBehaviour {
 			}
 			string s = System.Text.Encoding.ASCII.GetString(System.Text.Encoding.ASCII.GetBytes(names[x])); 
 			if (s != names[x]) continue;
-				if (names[i] != mConnectedControllerName) {
-					mConnectedControllerName = names[i];
-					Debug.Log ("Connected controller: " + mConnectedControllerName + " index: " + i);
+				if (names[x] != mConnectedControllerName) {
+					mConnectedControllerName = names[x];
+					Debug.Log ("Connected controller: " + mConnectedControllerName + " index: " + x);
 					SetupControllerInput ();
 					break;
 				}

@@ -1084,7 +1084,7 @@ public class LetterBehaviour : MonoBehaviour
         {
             if (letterScript.horizontalWCIndex != -1)
             {
-                letterScript.wordCraftScript.ActivateAsset(WordCraft.staticWCAssets[letterScript.horizontalWCIndex], false, WordCraft.horizontalWordCrafts[letterScript.horizontalListIndex], null);
+                letterScript.wordcraftScript.ActivateAsset(WordCraft.staticWCAssets[letterScript.horizontalWCIndex], false, WordCraft.horizontalWordCrafts[letterScript.horizontalListIndex], null);
                 ResetConnectedLetters(letterScript.horizontalListIndex);
             }
 
@@ -1348,7 +1348,7 @@ public class LetterBehaviour : MonoBehaviour
             if (!letterScript.letterActive)
             {
                 letterScript.letterActive = true;
-                letterScript.wordCraftScript.CheckWordCrafts();
+                letterScript.wordcraftScript.CheckWordCrafts();
             }
         }
 
@@ -1357,7 +1357,7 @@ public class LetterBehaviour : MonoBehaviour
             if (letterScript.letterActive)
             {
                 letterScript.letterActive = false;
-                letterScript.wordCraftScript.CheckWordCrafts();
+                letterScript.wordcraftScript.CheckWordCrafts();
             }
         }
     }

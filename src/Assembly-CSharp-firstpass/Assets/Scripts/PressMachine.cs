@@ -126,7 +126,7 @@ public class PressMachine : MonoBehaviour {
 
 		GetInputName();
 
-		inputName = inputUsed[0];
+		if (inputUsed[0] != null) inputName = inputUsed[0];
 
 	}
 

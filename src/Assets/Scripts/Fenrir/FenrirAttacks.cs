@@ -86,7 +86,7 @@ public class FenrirAttacks : RecurringEvent {
 		TriggerNextRecurringEvent();
 	}
 
-	private void AttackHero() {
+	public void AttackHero() {
 		executingHit = true;
 
 		float heroPositionX = HeroContr.transform.position.x;

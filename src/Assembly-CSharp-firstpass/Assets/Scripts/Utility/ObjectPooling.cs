@@ -19,6 +19,7 @@ public class ObjectPool
 			mObjectList[i] = null;
 		}
 		mObjectList = null;
+		GC.SuppressFinalize(this);
 	}
 
 	~ObjectPool() {

@@ -92,4 +92,19 @@ public class WiiUInputDetector : MonoBehaviour {
         }
     }    
 
+    // The Wii U GamePad's buttons as the engine's joystick buttons: A 0, B 1, X 2, ZR 7, Plus 9.
+    void Update()
+    {
+        downButtonA = Input.GetKeyDown(KeyCode.JoystickButton0);
+        pressedButtonA = Input.GetKey(KeyCode.JoystickButton0);
+        downButtonB = Input.GetKeyDown(KeyCode.JoystickButton1);
+        pressedButtonB = Input.GetKey(KeyCode.JoystickButton1);
+        downButtonX = Input.GetKeyDown(KeyCode.JoystickButton2);
+        upButtonZR = Input.GetKeyUp(KeyCode.JoystickButton7);
+        downButtonZR = Input.GetKeyDown(KeyCode.JoystickButton7);
+        pressedButtonZR = Input.GetKey(KeyCode.JoystickButton7);
+        downButtonPlus = Input.GetKeyDown(KeyCode.JoystickButton9);
+        pressedButtonPlus = Input.GetKey(KeyCode.JoystickButton9);
+    }
+
 }

@@ -167,7 +167,7 @@ public class HeroEasterEggs : MonoBehaviour
         
         myHeroController.animator.SetTrigger("play_transform_reaction");
        
-        StartCoroutine(myClasses.Wait.CallMethod(2.5f, "ResetAllEasterEggBlocks", this.gameObject)); // time to transform
+        StartCoroutine(myClasses.Wait.CallMethod(2.5f, "ResetAllEasterEggBlocks", GetComponentInChildren<HeroEvents>().gameObject)); // time to transform
     }        
     
     public void ResetTransformerReactionsBlend()

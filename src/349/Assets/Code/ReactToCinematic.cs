@@ -1,0 +1,4 @@
+// Implemented by objects that start their own animation when a HeroCinematicReactions cinematic starts.
+public interface ReactToCinematic {
+	void OnStartCinematic();
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// The hate monster (tagged "monster"). WordCraft tells it while a lie is being built next to it.
+/// </summary>
+public class HateMonster : MonoBehaviour
+{
+	public bool buildingLie;
+	[HideInInspector] public GameObject lieMonster;
+
+	public void BuildingLieEvent(GameObject newLieMonster)
+	{
+		lieMonster = newLieMonster;
+	}
+}

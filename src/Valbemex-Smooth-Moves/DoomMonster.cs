@@ -1,0 +1,29 @@
+using UnityEngine;
+
+// The Doom monster asset, configured by DoomConfiguration and activated by an ActivationTrigger.
+public class DoomMonster : MonoBehaviour {
+
+	public int doomIndex;
+	public bool knockoutHero;
+	public bool walkAfterLanding;
+	public float heroKnockoutReactionTime;
+
+	[HideInInspector]
+	public Animator animator;
+	[HideInInspector]
+	public AudioVolumes doomAmbientAudio;
+	[HideInInspector]
+	public GameObject triggerObject;
+
+	void Awake() {
+		animator = GetComponentInChildren<Animator>();
+	}
+
+	public void GetTriggerObject(string tag) {
+		triggerObject = GameObject.FindGameObjectWithTag(tag);
+	}
+
+	void Activate() {
+		animator.SetTrigger("activate");
+	}
+}

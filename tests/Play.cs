@@ -1,0 +1,65 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game anew for a test, as a new run of the program: engine, statics, save folder.</summary>
+public static class Play
+{
+	static Dictionary<FieldInfo, object> initialStatics;
+	static string saveDir;
+
+	public static void NewStart(bool keepSave = false)
+	{
+		if (initialStatics == null)
+			initialStatics = Snapshot();
+		SteamAPI.Shutdown();
+		Engine.Reset();
+		foreach (var pair in initialStatics)
+			pair.Key.SetValue(null, Copy(pair.Value));
+		if (!keepSave || saveDir == null)
+			saveDir = Directory.CreateTempSubdirectory("typoman").FullName;
+		PlayerPrefs.FilePath = Path.Combine(saveDir, "playerprefs.json");
+		SteamAPI.storagePath = Path.Combine(saveDir, "steam");
+		SteamAPI.running = true;
+	}
+
+	static Dictionary<FieldInfo, object> Snapshot()
+	{
+		var values = new Dictionary<FieldInfo, object>();
+		foreach (Assembly a in new[] { typeof(World).Assembly, typeof(SteamAPI).Assembly })
+			foreach (Type t in a.GetTypes().Where(t => !t.ContainsGenericParameters))
+			{
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly)
+						values[f] = Copy(f.GetValue(null));
+			}
+		return values;
+	}
+
+	static object Copy(object value)
+	{
+		if (value is Array array)
+		{
+			Array copy = (Array)array.Clone();
+			for (int i = 0; i < copy.Length && copy.Rank == 1; i++)
+				if (copy.GetValue(i) is Array)
+					copy.SetValue(Copy(copy.GetValue(i)), i);
+			return copy;
+		}
+		if (value is IList || value is IDictionary)
+			return value.GetType().GetConstructor(new[] { value.GetType() }) != null
+				? Activator.CreateInstance(value.GetType(), value)
+				: Activator.CreateInstance(value.GetType(), ((IEnumerable)value).Cast<object>().ToList());
+		return value;
+	}
+}
