@@ -63,6 +63,8 @@ namespace UnityEngine
 			GUI.Reset();
 			Physics2D.Reset();
 			Random.Reset(0);
+			Screen.Reset();
+			AudioListener.Reset();
 		}
 
 		public static void RegisterScene(int index, string name, Action build)

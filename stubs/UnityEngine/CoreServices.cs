@@ -108,7 +108,7 @@ namespace UnityEngine
 				return null;
 			if (!placeholders.TryGetValue(type.Name + ":" + path, out asset))
 			{
-				asset = (Object)Activator.CreateInstance(type);
+				asset = type.IsAssignableFrom(typeof(Texture2D)) ? new Texture2D(64, 64) : (Object)Activator.CreateInstance(type, true);
 				asset.name = Path.GetFileName(path);
 				asset.isAsset = true;
 				placeholders[type.Name + ":" + path] = asset;

@@ -1,0 +1,57 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>The start: registers the scenes, loads scene 0 and runs frames. Each line of standard input is one
+/// frame's keys ("Return", "LeftArrow+Space"), held for a number of seconds if one follows ("RightArrow 1.5"),
+/// or "wait N" for N seconds without keys. After each line it prints what the screen shows and the log.</summary>
+public static class Program
+{
+	public static void Main()
+	{
+		Scenes.Register();
+		Engine.LoadScene(0);
+		int logShown = 0;
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line == "EXIT")
+				break;
+			if (line.Length == 0 || line.StartsWith("#"))
+				continue;
+			string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (parts[0] == "wait")
+			{
+				Input.SetKeys();
+				Engine.RunSeconds(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+			}
+			else
+			{
+				Input.SetKeys(parts[0].Split('+').Select(k => Enum.Parse<KeyCode>(k, true)).ToArray());
+				if (parts.Length > 1)
+					Engine.RunSeconds(float.Parse(parts[1], CultureInfo.InvariantCulture));
+				else
+					Engine.RunFrame();
+				Input.SetKeys();
+				Engine.RunFrame();
+			}
+			Console.WriteLine("> " + line);
+			Console.WriteLine(Screen());
+			for (; logShown < Engine.Log.Count; logShown++)
+				Console.WriteLine("  log: " + Engine.Log[logShown]);
+		}
+		Engine.Quit();
+	}
+
+	/// <summary>What the last frame drew, in drawing order, and the state of a level.</summary>
+	public static string Screen()
+	{
+		string drawn = string.Join(" | ", GUI.drawings.Where(d => d.text != null && d.color.a > 0f).Select(d => d.text).Distinct());
+		string screen = "  scene " + Application.loadedLevel + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + ": " + (drawn.Length > 0 ? drawn : "(black)");
+		if (GameObject.FindWithTag("world") != null && World.hero != null)
+			screen += "\n  hero at " + World.hero.transform.position + ", words: " + string.Join(" ", WordCraft.horizontalWordCrafts ?? new System.Collections.Generic.List<string>());
+		return screen;
+	}
+}
