@@ -63,3 +63,57 @@ public static class Play
 		return value;
 	}
 }
+
+/// <summary>Runs the game from its start as a player does: keys, waits, and what the screen shows.</summary>
+public static class Player
+{
+	public static readonly string[] MenuPoints = Enum.GetNames(typeof(Menu.MenuPointIndex));
+
+	public static void StartGame(bool keepSave = false)
+	{
+		Play.NewStart(keepSave);
+		Scenes.Register();
+		Engine.LoadScene(0);
+	}
+
+	/// <summary>From the start to the main menu: the logos, any key, on a first start the gamma screen accepted.</summary>
+	public static void ToMainMenu(bool keepSave = false)
+	{
+		StartGame(keepSave);
+		Wait(8f);
+		Press(KeyCode.Return);
+		Wait(1f);
+		if (Shows("GAMMA"))
+		{
+			Press(KeyCode.Return);
+			Wait(0.5f);
+		}
+	}
+
+	public static void Press(params KeyCode[] keys)
+	{
+		Input.SetKeys(keys);
+		Engine.RunFrame();
+		Input.SetKeys();
+		Engine.RunFrame();
+	}
+
+	public static void Hold(float seconds, params KeyCode[] keys)
+	{
+		Input.SetKeys(keys);
+		Engine.RunSeconds(seconds);
+		Input.SetKeys();
+		Engine.RunFrame();
+	}
+
+	public static void Wait(float seconds) { Engine.RunSeconds(seconds); }
+
+	public static string[] Screen() { return GUI.drawings.Where(d => d.text != null && d.color.a > 0f).Select(d => d.text).ToArray(); }
+
+	public static bool Shows(string text) { return Screen().Contains(text); }
+
+	/// <summary>The menu points drawn, the selected one in brackets.</summary>
+	public static string[] Points() { return Screen().Where(t => MenuPoints.Contains(t.Trim('[', ']'))).ToArray(); }
+
+	public static string[] Errors() { return Engine.Log.Where(l => l.StartsWith("Exception")).ToArray(); }
+}

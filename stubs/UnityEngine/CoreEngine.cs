@@ -58,6 +58,7 @@ namespace UnityEngine
 			pendingScene = -1;
 			loadedScene = -1;
 			QuitRequested = false;
+			Platform = RuntimePlatform.LinuxPlayer;
 			Time.Reset();
 			Input.Reset();
 			GUI.Reset();
