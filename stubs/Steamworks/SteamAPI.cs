@@ -16,6 +16,8 @@ namespace Steamworks
 		internal static bool initialized;
 		private static List<Action> pending = new List<Action>();
 		private static ulong lastCall;
+		// Shutdown unregisters every callback, as Steamworks.NET's CallbackDispatcher does.
+		internal static Action unregisterAll;
 
 		public static bool Init()
 		{
@@ -33,6 +35,8 @@ namespace Steamworks
 		{
 			initialized = false;
 			pending.Clear();
+			unregisterAll?.Invoke();
+			unregisterAll = null;
 		}
 
 		public static void RunCallbacks()
@@ -105,6 +109,7 @@ namespace Steamworks
 		{
 			m_Func = func;
 			registered.Add(this);
+			SteamAPI.unregisterAll += registered.Clear;
 		}
 
 		internal static void Dispatch(T param)
