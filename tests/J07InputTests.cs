@@ -151,19 +151,11 @@ public class J07InputTests
 	[Fact]
 	public void J07_WiiUReadsTheGamePadButtons()
 	{
-		Engine.Platform = RuntimePlatform.WiiU;
-		try
-		{
-			StartScene();
-			Assert.Equal("IsKeyboardInUse", Frame(KeyCode.Return));
-			Assert.Equal("MenuActionKeyDown MenuActionKeyPressed", Frame(KeyCode.JoystickButton0));
-			Assert.Equal("MenuActionKeyPressed", Frame(KeyCode.JoystickButton0));
-			Assert.Equal("JumpKeyDown MenuBackKeyDown", Frame(KeyCode.JoystickButton1));
-			Assert.Equal("MenuActivationKeyDown", Frame(KeyCode.JoystickButton9));
-		}
-		finally
-		{
-			Engine.Platform = RuntimePlatform.LinuxPlayer;
-		}
+		StartScene(() => Engine.Platform = RuntimePlatform.WiiU);
+		Assert.Equal("IsKeyboardInUse", Frame(KeyCode.Return));
+		Assert.Equal("MenuActionKeyDown MenuActionKeyPressed", Frame(KeyCode.JoystickButton0));
+		Assert.Equal("MenuActionKeyPressed", Frame(KeyCode.JoystickButton0));
+		Assert.Equal("JumpKeyDown MenuBackKeyDown", Frame(KeyCode.JoystickButton1));
+		Assert.Equal("MenuActivationKeyDown", Frame(KeyCode.JoystickButton9));
 	}
 }
