@@ -3,15 +3,6 @@ using Xunit;
 
 public class J01MenuTests
 {
-	static void SaveProgress(int chapter, int segment, int achievedSegments)
-	{
-		SaveGameWrapper save = SaveGameWrapper.getInstance();
-		save.SetInt("chapter", chapter);
-		save.SetInt("segment", segment);
-		save.SetInt("achievedSegments", achievedSegments);
-		save.SaveGameStorage();
-	}
-
 	[Fact]
 	public void J01_FirstStartShowsLogosAnyKeyGammaThenStartSettingsExit()
 	{
@@ -33,8 +24,7 @@ public class J01MenuTests
 	[Fact]
 	public void J01_ProgressGivesResumeChaptersStatsScrapbookWithoutGamma()
 	{
-		Play.NewStart();
-		SaveProgress(1, 2, 10);
+		Player.SaveProgress(1, 2, 10).SaveGameStorage();
 
 		Player.ToMainMenu(keepSave: true);
 

@@ -74,10 +74,7 @@ public class J04SettingsTests
 	[Fact]
 	public void J04_ResetProgressZeroesTheProgressKeys()
 	{
-		Play.NewStart();
-		Save.SetInt("chapter", 2);
-		Save.SetInt("segment", 3);
-		Save.SetInt("achievedSegments", 20);
+		Player.SaveProgress(2, 3, 20);
 		Save.SetInt("quote_0", 1);
 		Save.SaveGameStorage();
 		Player.ToMainMenu(keepSave: true);

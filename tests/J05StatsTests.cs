@@ -7,11 +7,7 @@ public class J05StatsTests
 {
 	static void StartWithProgress(System.Action<SaveGameWrapper> save)
 	{
-		Play.NewStart();
-		SaveGameWrapper wrapper = SaveGameWrapper.getInstance();
-		wrapper.SetInt("chapter", 1);
-		wrapper.SetInt("segment", 2);
-		wrapper.SetInt("achievedSegments", 10);
+		SaveGameWrapper wrapper = Player.SaveProgress(1, 2, 10);
 		save(wrapper);
 		wrapper.SaveGameStorage();
 		Player.ToMainMenu(keepSave: true);

@@ -6,12 +6,7 @@ public class J06KonamiTests
 	[Fact]
 	public void J06_KonamiCodeOnTheMainMenuOpensEverySegment()
 	{
-		Play.NewStart();
-		SaveGameWrapper save = SaveGameWrapper.getInstance();
-		save.SetInt("chapter", 0);
-		save.SetInt("segment", 3);
-		save.SetInt("achievedSegments", 3);
-		save.SaveGameStorage();
+		Player.SaveProgress(0, 3, 3).SaveGameStorage();
 		Player.ToMainMenu(keepSave: true);
 
 		foreach (KeyCode key in new[] { KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.DownArrow,
@@ -25,12 +20,7 @@ public class J06KonamiTests
 	[Fact]
 	public void J06_AWrongKeyStartsTheCodeAgain()
 	{
-		Play.NewStart();
-		SaveGameWrapper save = SaveGameWrapper.getInstance();
-		save.SetInt("achievedSegments", 3);
-		save.SetInt("chapter", 0);
-		save.SetInt("segment", 3);
-		save.SaveGameStorage();
+		Player.SaveProgress(0, 3, 3).SaveGameStorage();
 		Player.ToMainMenu(keepSave: true);
 
 		foreach (KeyCode key in new[] { KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow,

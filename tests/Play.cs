@@ -90,6 +90,17 @@ public static class Player
 		}
 	}
 
+	/// <summary>A save with progress, as a run before this one left it.</summary>
+	public static SaveGameWrapper SaveProgress(int chapter, int segment, int achievedSegments)
+	{
+		Play.NewStart();
+		SaveGameWrapper save = SaveGameWrapper.getInstance();
+		save.SetInt("chapter", chapter);
+		save.SetInt("segment", segment);
+		save.SetInt("achievedSegments", achievedSegments);
+		return save;
+	}
+
 	public static void Press(params KeyCode[] keys)
 	{
 		Input.SetKeys(keys);
