@@ -1,11 +1,29 @@
+using System;
 using UnityEngine;
+using UnityStandardAssets.ImageEffects;
 
 public static partial class Scenes
 {
-	/// <summary>Scenes 1 to 4: one small level of the chapter.</summary>
+	// the project's layers: letters 10 lie on the ground 9; the letter word-craft triggers are on 13, the hero on 8
+	public const int HeroLayer = 8, GroundLayer = 9, LetterLayer = 10, LetterTriggerLayer = 13, NoCollisionLayer = 27;
+	public const float LetterWidth = 1f, LetterHeight = 1.57f;
+
+	public static GameObject Hero;
+
+	/// <summary>Scenes 1 to 4: one small level of the chapter. From the start point: the letters of "open" for the door
+	/// further on, the golden word "sun" and the easter-egg word "old" behind the start.</summary>
 	public static void Level(int chapter)
 	{
 		Common();
+		CameraObjects();
+		GameObject world = WorldObject(chapter, new Vector3(0f, 0f, 0f));
+		Ground(new Vector3(-20f, 0f, 0f), 80f);
+		Segment(world, 0, new Vector3(0f, 0f, 0f),
+			new[] { Letters("open", new Vector3(4f, 0f, 0f)), Letters("sun", new Vector3(24f, 0f, 0f)), Letters("old", new Vector3(-10f, 0f, 0f)) },
+			new[] { Asset("door", "open", new Vector3(16f, 0f, 0f)) });
+		LevelScrambler(world);
+		LevelMachine(world);
+		new GameObject("level start").AddComponent<LevelStart>();
 	}
 
 	/// <summary>Scene 5: the epilogue.</summary>
@@ -14,7 +32,304 @@ public static partial class Scenes
 		Common();
 	}
 
+	/// <summary>Filled by the scrambler's scene code: its camera and canvas.</summary>
+	static void LevelScrambler(GameObject world)
+	{
+	}
+
+	/// <summary>Filled by the machines' scene code: the use machine and its display.</summary>
+	static void LevelMachine(GameObject world)
+	{
+	}
+
 	static void RegisterLevelAssets()
 	{
+		// project settings: the letters check the ground from inside themselves
+		Physics2D.queriesStartInColliders = false;
+		for (char c = 'a'; c <= 'z'; c++)
+			Resources.Register("Prefabs/Letters/letter_" + c, LetterPrefab(c));
+		Resources.Register("GoldenWords/Wordcraft_Sonar_Gold", SonarPrefab("Wordcraft_Sonar_Gold", true));
+		Resources.Register("WhiteBubbleWords/Wordcraft_Sonar_White", SonarPrefab("Wordcraft_Sonar_White", false));
+		Resources.Register("Particles/letter_deathsplatter_trap", Engine.BuildPrefab(() => new GameObject("letter_deathsplatter_trap")));
+		Hero = HeroPrefab();
+	}
+
+	/// <summary>The main camera group (CameraFollow) -> pivot -> "Main Camera" and the paper overlay, the cinematic
+	/// letterbox camera, the hint system and the gamepad camera.</summary>
+	public static GameObject CameraObjects()
+	{
+		GameObject group = new GameObject("main camera group");
+		group.tag = "main_camera_group";
+		group.AddComponent<CameraFollow>();
+		GameObject pivot = Child(group, "pivot");
+		GameObject main = Child(pivot, "Main Camera", new Vector3(0f, 0f, -10f));
+		main.tag = "MainCamera";
+		Add<Camera>(main, c => { c.orthographic = true; c.orthographicSize = 9f; });
+		main.AddComponent<AudioListener>();
+		main.AddComponent<MyBlur>();
+		main.AddComponent<Fisheye_C>();
+		main.AddComponent<FastBloom_C>();
+		main.AddComponent<MotionBlur>();
+		main.AddComponent<VortexEffect>();
+		main.AddComponent<NoiseEffect>();
+		main.AddComponent<ColorCorrection>();
+		Add<MainCamera>(main, m => m.letterBehaviours = new System.Collections.Generic.List<LetterBehaviour>());
+		GameObject overlay = Child(pivot, "paper overlay");
+		SpriteRenderer paper = overlay.AddComponent<SpriteRenderer>();
+		Add<Overlay>(overlay, o => { o.effectSpriteRenderer = paper; o.overlayColor = paper.color; });
+
+		GameObject letterbox = new GameObject("cinematic overlay camera");
+		letterbox.AddComponent<Camera>();
+		Child(letterbox, "cinematic blacks").AddComponent<Animator>();
+		letterbox.AddComponent<CinematicOverlayCamera>();
+
+		new GameObject("hint system").AddComponent<HintSystem>();
+		WordsFound();
+		GameObject gamePad = new GameObject("gamepad camera");
+		gamePad.tag = "gamePad_camera";
+		Add<Camera>(gamePad, c => c.enabled = false);
+		return main;
+	}
+
+	/// <summary>The ticker of newly found words: WordsFoundManager with its sound and three texts.</summary>
+	public static GameObject WordsFound()
+	{
+		GameObject go = new GameObject("words found");
+		go.AddComponent<AudioSource>();
+		Add<Audio>(go, a => { a.audioClips = new[] { new AudioClip("word found") }; a.volumes = new[] { 1f }; });
+		GameObject start = Child(go, "start position");
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject text = Child(go, "found word " + i);
+			text.AddComponent<Animator>();
+			Child(text, "text").AddComponent<UnityEngine.UI.Text>();
+			text.AddComponent<WordsFound_Text>();
+		}
+		Add<WordsFoundManager>(go, w => w.startPosition = start.transform);
+		return go;
+	}
+
+	/// <summary>The World: World, WordCraft, BackgroundParallax, AmbientAudioTrigger, its audio sources and music, the
+	/// word-craft sonar collider, the level boundaries, the spawn parent and the special prefabs.</summary>
+	public static GameObject WorldObject(int chapter, Vector3 startPoint)
+	{
+		GameObject go = new GameObject("World");
+		go.tag = "world";
+		for (int i = 0; i < 3; i++)
+			go.AddComponent<AudioSource>();
+		Add<Audio>(go, a => a.audioClips = new[] { new AudioClip("base music 0", 120f), new AudioClip("base music 1", 120f) });
+		go.AddComponent<BackgroundParallax>();
+		go.AddComponent<AmbientAudioTrigger>();
+		Add<CircleCollider2D>(Child(go, "WordCraft_Sonar_Collider"), c => c.isTrigger = true).gameObject.layer = NoCollisionLayer;
+		Add<LevelBoundaries>(Child(go, "level boundaries"), b => b.area = new Rect(-100f, -30f, 200f, 100f));
+		GameObject spawnParent = Child(go, "spawned");
+		GameObject start = Child(go, "start_point", startPoint);
+		Add<World>(go, w =>
+		{
+			w.chapterIndex = chapter;
+			w.menuPrefab = Engine.BuildPrefab(MenuObject);
+			w.heroPrefab = Hero;
+			w.startPoint = start.transform;
+			w.spawnParent = spawnParent.transform;
+			w.blackFiller = Tex("black", 1920, 1080);
+			w.baseMusicAudio = go.GetComponent<Audio>();
+			w.groundLayer = (1 << GroundLayer) | (1 << LetterLayer);
+			w.justGround = 1 << GroundLayer;
+			w.wCGround = (1 << GroundLayer) | (1 << LetterLayer);
+			w.lieCheckAssets = 1 << GroundLayer;
+			w.worldTriggers = new GameObject[0];
+		});
+		Add<WordCraft>(go, wc => wc.wordcraftSonarPrefab = SonarPrefab("Wordcraft_Sonar", false));
+		Add<SpecialPrefabs>(new GameObject("special prefabs"), s => s.prefabs = new[]
+		{
+			Engine.BuildPrefab(() => new GameObject("Escape_Float_Container")),
+			Engine.BuildPrefab(() => new GameObject("Lie_Monster_WC")),
+			Engine.BuildPrefab(() => new GameObject("HATE_BUILDUP")),
+			Engine.BuildPrefab(() => new GameObject("DOOM_BUILDUP")),
+			Engine.BuildPrefab(() => new GameObject("FEAR_BUILDUP")),
+			Engine.BuildPrefab(() => new GameObject("Rain_Cloud_CH_2")),
+			Engine.BuildPrefab(() => { GameObject s = LetterObject('s'); s.name = "letter__falling_s"; return s; }),
+		});
+		return go;
+	}
+
+	/// <summary>A segment of the World: its start point, the prefabs it spawns (letters) at their positions and its
+	/// word assets with their words. Added to World.worldTriggers at its index.</summary>
+	public static WorldTriggers Segment(GameObject world, int index, Vector3 startPoint, GameObject[][] prefabs, GameObject[] wcAssets, string[] wcWords = null)
+	{
+		GameObject go = new GameObject("segment " + index);
+		World w = world.GetComponent<World>();
+		GameObject[] triggers = new GameObject[Math.Max(w.worldTriggers.Length, index + 1)];
+		Array.Copy(w.worldTriggers, triggers, w.worldTriggers.Length);
+		triggers[index] = go;
+		w.worldTriggers = triggers;
+		int count = 0;
+		foreach (GameObject[] group in prefabs)
+			count += group.Length;
+		return Add<WorldTriggers>(go, t =>
+		{
+			t.startPoint = Child(go, "start point", startPoint).transform;
+			t.spawnPrefabs = new GameObject[count];
+			t.spawnPositions = new Transform[count];
+			t.objectsReset = new bool[count];
+			int i = 0;
+			foreach (GameObject[] group in prefabs)
+				foreach (GameObject prefab in group)
+				{
+					t.spawnPrefabs[i] = prefab;
+					t.spawnPositions[i] = Child(go, "spawn " + i, prefab.transform.position).transform;
+					t.objectsReset[i++] = true;
+				}
+			t.spawnWcPrefabs = wcAssets;
+			t.spawnWcPositions = Array.ConvertAll(wcAssets, a => Child(go, "wc spawn " + a.name, a.transform.position).transform);
+			t.wcObjectsReset = Array.ConvertAll(wcAssets, a => true);
+			t.wcWords = wcWords ?? Array.ConvertAll(wcAssets, a => a.GetComponent<Assets>().wordCraftWords[0]);
+		});
+	}
+
+	/// <summary>The letter prefabs of a word lying side by side on the ground from the left end's foot; each prefab
+	/// keeps its spawn position as its own position.</summary>
+	public static GameObject[] Letters(string word, Vector3 leftFoot, float gap = 0.2f)
+	{
+		GameObject[] letters = new GameObject[word.Length];
+		for (int i = 0; i < word.Length; i++)
+		{
+			Vector3 position = leftFoot + new Vector3(LetterWidth / 2f + i * (LetterWidth + gap), LetterHeight / 2f, 0f);
+			letters[i] = Engine.BuildPrefab(() => LetterObject(word[i]));
+			letters[i].transform.position = position;
+		}
+		return letters;
+	}
+
+	/// <summary>A letter placed in the scene at its centre.</summary>
+	public static GameObject Letter(char letter, Vector3 position)
+	{
+		GameObject go = LetterObject(letter);
+		go.transform.position = position;
+		return go;
+	}
+
+	public static GameObject LetterPrefab(char letter)
+	{
+		return Engine.BuildPrefab(() => LetterObject(letter));
+	}
+
+	/// <summary>A letter: root (LetterChilds, InstantiationValuesManager), child 0 "master letter" (LetterBehaviour,
+	/// physics, Animator, sprite, wc collider), child 1 "02_letterTrigger" (Letter and its word-craft trigger, wider by
+	/// WordCraft's 0.35 so that letters with a smaller gap join).</summary>
+	static GameObject LetterObject(char letter)
+	{
+		GameObject go = new GameObject("letter_" + letter);
+		GameObject master = Child(go, "master letter");
+		master.layer = LetterLayer;
+		master.tag = "letter";
+		Add<Rigidbody2D>(master, r => r.freezeRotation = true);
+		Add<BoxCollider2D>(master, c => c.size = new Vector2(LetterWidth, LetterHeight));
+		Add<OriginalValues>(master, o => o.aplyRigidBodyValues = true);
+		master.AddComponent<Animator>();
+		Add<SpriteRenderer>(Child(master, "letter_sprite"), s => s.sprite = Resources.Load<Sprite>("Sprites/letterset/letter_" + letter));
+		GameObject wcCollider = Child(master, "wc_Collider");
+		wcCollider.layer = NoCollisionLayer;
+		Add<BoxCollider2D>(wcCollider, c => { c.size = new Vector2(LetterWidth, LetterHeight); c.enabled = false; });
+		master.AddComponent<LetterBehaviour>();
+		GameObject trigger = Child(go, "02_letterTrigger");
+		trigger.layer = LetterTriggerLayer;
+		Add<BoxCollider2D>(trigger, c => { c.size = new Vector2(LetterWidth + 0.35f, LetterHeight); c.isTrigger = true; });
+		Add<Letter>(trigger, l => l.thisLetter = letter.ToString());
+		Add<LetterChilds>(go, c => { c.masterLetter = master.transform; c.triggerLetter = trigger.transform; });
+		go.AddComponent<InstantiationValuesManager>();
+		return go;
+	}
+
+	/// <summary>A word-craft asset prefab: Assets and an Animator whose bool named after the word switches it.</summary>
+	public static GameObject Asset(string name, string word, Vector3 position)
+	{
+		GameObject asset = Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject(name);
+			go.AddComponent<Animator>();
+			Add<SpriteRenderer>(Child(go, name + "_sprite"), s => s.sprite = new Sprite(name));
+			Add<Assets>(go, a => a.wordCraftWords.Add(word));
+			return go;
+		});
+		asset.transform.position = position;
+		return asset;
+	}
+
+	static GameObject SonarPrefab(string name, bool withAudio)
+	{
+		return Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject(name);
+			go.AddComponent<Sonar>();
+			go.AddComponent<Animator>();
+			if (withAudio)
+			{
+				go.AddComponent<AudioSource>();
+				Add<Audio>(go, a => { a.audioClips = new[] { new AudioClip(name) }; a.volumes = new[] { 1f }; });
+			}
+			GameObject collider = Child(go, "sonar collider");
+			collider.layer = NoCollisionLayer;
+			Add<CircleCollider2D>(collider, c => { c.radius = 5f; c.isTrigger = true; });
+			return go;
+		});
+	}
+
+	/// <summary>A static ground block whose top is at the given point's height, from its x on.</summary>
+	public static GameObject Ground(Vector3 leftTop, float width, float height = 2f)
+	{
+		GameObject go = new GameObject("ground");
+		go.layer = GroundLayer;
+		go.tag = "ground";
+		go.transform.position = leftTop + new Vector3(width / 2f, -height / 2f, 0f);
+		Add<BoxCollider2D>(go, c => c.size = new Vector2(width, height));
+		return go;
+	}
+
+	/// <summary>The hero: root tag "Player" with HeroController, HeroEasterEggs, a Rigidbody2D, the body collider with the
+	/// pivot at the feet and 3 audio sources (feet, ladder, grab/throw); child "heroSprites" (Animator, HeroEvents,
+	/// head, body, torso sprites) and child "heroHead" (HeroHead).</summary>
+	static GameObject HeroPrefab()
+	{
+		return Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject("Hero");
+			go.tag = "Player";
+			go.layer = HeroLayer;
+			Add<Rigidbody2D>(go, r => { r.freezeRotation = true; r.gravityScale = 4f; });
+			Add<BoxCollider2D>(go, c => { c.size = new Vector2(0.7f, 2f); c.offset = new Vector2(0f, 1f); });
+			for (int i = 0; i < 3; i++)
+				go.AddComponent<AudioSource>();
+			GameObject sprites = Child(go, "heroSprites");
+			Animator animator = sprites.AddComponent<Animator>();
+			SpriteRenderer head = Add<SpriteRenderer>(Child(sprites, "headSprite", new Vector3(0f, 1.7f, 0f)), s => s.sprite = new Sprite("hero head"));
+			SpriteRenderer body = Add<SpriteRenderer>(Child(sprites, "heroBody", new Vector3(0f, 0.5f, 0f)), s => s.sprite = new Sprite("hero body"));
+			SpriteRenderer torso = Add<SpriteRenderer>(Child(sprites, "heroTorso", new Vector3(0f, 1.1f, 0f)), s => s.sprite = new Sprite("hero torso"));
+			sprites.AddComponent<HeroEvents>();
+			GameObject headObject = Child(go, "heroHead", new Vector3(0f, 1.7f, 0f));
+			HeroController controller = Add<HeroController>(go, h =>
+			{
+				h.animator = animator;
+				h.heroSprites = sprites.transform;
+				h.headSprite = head.transform;
+				h.heroBody = body.transform;
+				h.heroTorso = torso.transform;
+				h.heroHead = headObject.transform;
+			});
+			Add<HeroHead>(headObject, h => { h.hero = go.transform; h.heroController = controller; });
+			Add<HeroEasterEggs>(go, e => e.myHeroController = controller);
+			return go;
+		});
+	}
+}
+
+/// <summary>Stands in for the chapter's intro cinematic, which plays from animation clips these scenes do not have:
+/// it lets World spawn the playable hero at the start point, as the game's own debug start does.</summary>
+public class LevelStart : MonoBehaviour
+{
+	void Start()
+	{
+		if (World.playingIntro)
+			World.DebugHeroInstantiation();
 	}
 }

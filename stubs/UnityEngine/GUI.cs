@@ -102,8 +102,10 @@ namespace UnityEngine
 			currentSkin = null;
 		}
 
+		// Unity starts each OnGUI with the GUI colour back at white
 		internal static void BeginFrame()
 		{
+			color = Color.white;
 			drawings.Clear();
 			offsets.Clear();
 		}
