@@ -14,16 +14,25 @@ public static partial class Scenes
 	/// further on, the golden word "sun" and the easter-egg word "old" behind the start.</summary>
 	public static void Level(int chapter)
 	{
-		Common();
-		CameraObjects();
-		GameObject world = WorldObject(chapter, new Vector3(0f, 0f, 0f));
-		Ground(new Vector3(-20f, 0f, 0f), 80f);
-		Segment(world, 0, new Vector3(0f, 0f, 0f),
+		GameObject world = LevelBase(chapter, Vector3.zero);
+		Segment(world, 0, Vector3.zero,
 			new[] { Letters("open", new Vector3(4f, 0f, 0f)), Letters("sun", new Vector3(24f, 0f, 0f)), Letters("old", new Vector3(-10f, 0f, 0f)) },
 			new[] { Asset("door", "open", new Vector3(16f, 0f, 0f)) });
 		LevelScrambler(world);
 		LevelMachine(world);
+	}
+
+	/// <summary>What every level holds: input, cameras, the World with its start point and the ground from x -50 to 70
+	/// at height 0; the segments are added to the returned World.</summary>
+	public static GameObject LevelBase(int chapter, Vector3 startPoint)
+	{
+		Common();
+		CameraObjects();
+		GameObject world = WorldObject(chapter, startPoint);
+		Ground(new Vector3(-50f, 0f, 0f), 120f);
+		DisplayCameraObject();
 		new GameObject("level start").AddComponent<LevelStart>();
+		return world;
 	}
 
 	/// <summary>Scene 5: the epilogue.</summary>
@@ -91,6 +100,26 @@ public static partial class Scenes
 		return main;
 	}
 
+	/// <summary>The camera of the use machines' display (off until a display is used): children 0-4 its backgrounds,
+	/// 5 the button instructions, 6 the text, 7 the timer (0 its bar, 1 its two digits, with an Animator).</summary>
+	public static GameObject DisplayCameraObject()
+	{
+		GameObject go = new GameObject("display camera");
+		Add<Camera>(go, c => c.enabled = false);
+		for (int i = 0; i < 5; i++)
+			Child(go, "background " + i).AddComponent<SpriteRenderer>();
+		Child(go, "button instructions");
+		Child(go, "text");
+		GameObject timer = Child(go, "timer");
+		timer.AddComponent<Animator>();
+		Child(timer, "timer bar");
+		GameObject digits = Child(timer, "timer digits");
+		Child(digits, "digit 0");
+		Child(digits, "digit 1");
+		go.AddComponent<DisplayCamera>();
+		return go;
+	}
+
 	/// <summary>The ticker of newly found words: WordsFoundManager with its sound and three texts.</summary>
 	public static GameObject WordsFound()
 	{
@@ -138,6 +167,10 @@ public static partial class Scenes
 			w.wCGround = (1 << GroundLayer) | (1 << LetterLayer);
 			w.lieCheckAssets = 1 << GroundLayer;
 			w.worldTriggers = new GameObject[0];
+			// the inspector's empty lists until a segment fills them
+			w.spawnPrefabs = w.spawnObjects = w.spawnWcPrefabs = w.spawnWcObjects = new GameObject[0];
+			w.spawnPositions = w.spawnWcPositions = w.mResetSpawnPositions = new Transform[0];
+			w.objectsReset = w.wcObjectsReset = new bool[0];
 		});
 		Add<WordCraft>(go, wc => wc.wordcraftSonarPrefab = SonarPrefab("Wordcraft_Sonar", false));
 		Add<SpecialPrefabs>(new GameObject("special prefabs"), s => s.prefabs = new[]

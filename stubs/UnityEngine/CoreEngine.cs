@@ -300,14 +300,20 @@ namespace UnityEngine
 				Call(mb, "OnEnable", null, false);
 		}
 
+		// objects made by a Start get their Start in the same frame, before any Update
 		static void RunStarts()
 		{
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (!mb.started && Runs(mb))
-				{
-					mb.started = true;
-					Call(mb, "Start", null, false);
-				}
+			bool started = true;
+			while (started)
+			{
+				started = false;
+				foreach (MonoBehaviour mb in behaviours.ToArray())
+					if (!mb.started && Runs(mb))
+					{
+						mb.started = started = true;
+						Call(mb, "Start", null, false);
+					}
+			}
 		}
 
 		internal static void EnabledChanged(MonoBehaviour mb)

@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class J08WorldTests
+{
+	/// <summary>A new start played to the first level as a player does: Press Any Key, the gamma screen, START.
+	/// A layout given replaces scene 1.</summary>
+	public static void StartFirstLevel(Action layout = null)
+	{
+		Play.NewStart();
+		Scenes.Register();
+		if (layout != null)
+			Engine.RegisterScene(1, "Chapter0", layout);
+		Engine.LoadScene(0);
+		Engine.RunSeconds(8f);
+		Press(KeyCode.Return);
+		Engine.RunSeconds(1f);
+		Press(KeyCode.Return);
+		Engine.RunSeconds(1f);
+		Press(KeyCode.Return);
+		Engine.RunSeconds(3f);
+	}
+
+	public static void Press(KeyCode key)
+	{
+		Input.SetKeys(key);
+		Engine.RunFrame();
+		Input.SetKeys();
+		Engine.RunFrame();
+	}
+
+	internal static void AssertNoExceptions()
+	{
+		Assert.Equal("", string.Join("\n", Engine.Log.Where(l => l.StartsWith("Exception"))));
+	}
+
+	[Fact]
+	public void J08_HeroDiesTheScreenFadesAndTheLevelStartsAgain()
+	{
+		StartFirstLevel();
+		World world = World.Instance;
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(10, world.spawnObjects.Count(o => o != null));
+		Assert.Equal(world.startPoint.position, World.hero.transform.position);
+		Assert.Equal(0, SaveGameWrapper.getInstance().GetInt("chapter"));
+		GameObject firstHero = World.hero;
+		GameObject letter = world.spawnObjects[0];
+		Input.SetKeys(KeyCode.RightArrow);
+		Engine.RunSeconds(0.5f);
+		Input.SetKeys();
+
+		Engine.AnimationEvent(firstHero.transform.Find("heroSprites").gameObject, "HeroDied");
+		Engine.RunSeconds(0.5f);
+		Assert.True(world.guiColor.a > 0.4f && world.guiColor.a < 1f);
+		Assert.Contains(GUI.drawings, d => d.text == "black");
+		Engine.RunSeconds(1f);
+
+		Assert.True(firstHero == null);
+		Assert.NotNull(World.hero);
+		Assert.Equal(world.startPoint.position, World.hero.transform.position);
+		Assert.True(letter == null);
+		Assert.Equal(world.spawnPositions[0].position, world.spawnObjects[0].transform.position);
+		Engine.RunSeconds(2.5f);
+		Assert.Equal(0f, world.guiColor.a);
+		Assert.Contains("open", WordCraft.horizontalWordCrafts);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J08_ALevelStartedWithoutMenuBringsItsOwnAndGoesToTheMainMenu()
+	{
+		Play.NewStart();
+		Scenes.Register();
+		Engine.LoadScene(1);
+		Engine.RunSeconds(1f);
+
+		AssertNoExceptions();
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Contains(GameObject.FindGameObjectsWithTag("menu"), m => m.name == "Menu(Clone)");
+		Assert.Null(GameObject.FindWithTag("world"));
+	}
+}
