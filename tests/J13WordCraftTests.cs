@@ -1,0 +1,96 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class J13WordCraftTests
+{
+	static void StartWith(GameObject[] assets, params GameObject[][] words)
+	{
+		J08WorldTests.StartFirstLevel(() => Scenes.Segment(Scenes.LevelBase(0, Vector3.zero), 0, Vector3.zero, words, assets));
+	}
+
+	static Animator AssetAnimator(string name)
+	{
+		return GameObject.Find(name + "(Clone)").GetComponent<Animator>();
+	}
+
+	static Letter LetterOf(string word, int index)
+	{
+		return WordCraft.horizontalWordsLetters[WordCraft.horizontalWordCrafts.IndexOf(word)][index];
+	}
+
+	[Fact]
+	public void J13_TheHeroWalksToOpenAndTheDoorSwitchesOn()
+	{
+		J08WorldTests.StartFirstLevel();
+		Input.SetKeys(KeyCode.RightArrow);
+		Engine.RunSeconds(1f);
+		Input.SetKeys();
+		Engine.RunSeconds(0.5f);
+
+		Assert.InRange(World.hero.transform.position.x, 3f, 4f);
+		Assert.Contains("open", WordCraft.horizontalWordCrafts);
+		Assert.True(AssetAnimator("door").GetBool("open"));
+		Assert.True(LetterOf("open", 3).animator.GetBool("activate"));
+		Assert.True(WordCraft.wcActivated[0]);
+		J08WorldTests.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J13_AWordOutOfRangeIsTooFarAndABrokenWordSwitchesItsAssetOff()
+	{
+		StartWith(new[] { Scenes.Asset("door", "open", new Vector3(40f, 0f, 0f)), Scenes.Asset("lamp", "on", new Vector3(25f, 0f, 0f)) },
+			Scenes.Letters("open", new Vector3(2f, 0f, 0f)), Scenes.Letters("on", new Vector3(12f, 0f, 0f)));
+
+		Assert.False(AssetAnimator("door").GetBool("open"));
+		Assert.True(LetterOf("open", 0).animator.GetBool("to_far"));
+		Assert.True(AssetAnimator("lamp").GetBool("on"));
+		LetterOf("on", 1).masterTransform.position += new Vector3(3f, 0f, 0f);
+		Engine.RunSeconds(0.5f);
+
+		Assert.DoesNotContain("on", WordCraft.horizontalWordCrafts);
+		Assert.False(AssetAnimator("lamp").GetBool("on"));
+		Assert.False(WordCraft.wcActivated[1]);
+		J08WorldTests.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J13_ANewDictionaryWordIsFoundAndShownANonWordIsNot()
+	{
+		StartWith(new[] { Scenes.Asset("door", "open", new Vector3(40f, 0f, 0f)) },
+			Scenes.Letters("cat", new Vector3(2f, 0f, 0f)), Scenes.Letters("qzx", new Vector3(8f, 0f, 0f)));
+
+		Assert.Equal(new[] { "cat", "qzx" }, WordCraft.horizontalWordCrafts);
+		Assert.Equal(new[] { "cat" }, SaveGameWrapper.getInstance().GetDictionary("FoundWords").Keys);
+		Assert.Equal(new[] { "CAT", "" }, UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text ?? "").Distinct().OrderByDescending(t => t));
+	}
+
+	[Fact]
+	public void J13_LettersJoinInRowsWithGapsUnderTheTriggerMargin()
+	{
+		J08WorldTests.StartFirstLevel(() =>
+		{
+			GameObject world = Scenes.LevelBase(0, Vector3.zero);
+			Scenes.Ground(new Vector3(4.3f, 3f, 0f), 2f);
+			Scenes.Segment(world, 0, Vector3.zero, new[]
+			{
+				Scenes.Letters("up", new Vector3(2f, 0f, 0f)), Scenes.Letters("s", new Vector3(4.4f, 3f, 0f)),
+				Scenes.Letters("it", new Vector3(8f, 0f, 0f), 0.4f), Scenes.Letters("on", new Vector3(12f, 0f, 0f), 0.3f),
+			}, new[] { Scenes.Asset("door", "open", new Vector3(40f, 0f, 0f)) });
+		});
+
+		Assert.Equal(new[] { "on", "up" }, WordCraft.horizontalWordCrafts.OrderBy(w => w));
+	}
+
+	[Fact]
+	public void J13_AnInactiveLetterIsLeftOutOfItsWord()
+	{
+		J08WorldTests.StartFirstLevel();
+		LetterOf("open", 3).letterActive = false;
+		Engine.RunSeconds(0.5f);
+
+		Assert.Contains("ope", WordCraft.horizontalWordCrafts);
+		Assert.False(AssetAnimator("door").GetBool("open"));
+	}
+}
