@@ -61,6 +61,20 @@ public static partial class Scenes
 		Resources.Register("WhiteBubbleWords/Wordcraft_Sonar_White", SonarPrefab("Wordcraft_Sonar_White", false));
 		Resources.Register("Particles/letter_deathsplatter_trap", Engine.BuildPrefab(() => new GameObject("letter_deathsplatter_trap")));
 		Hero = HeroPrefab();
+		for (int i = 0; i < 25; i++)
+			Resources.Register("EasterEggs/EasterEggPrefabs/" + i.ToString("00"), EasterEggPrefab(i));
+	}
+
+	/// <summary>The effects of the world easter eggs, by WorldEasterEggs' prefab index (0 pen trail, 1 wind, 2 rasp, 4 rave,
+	/// 5 wasps, 6 meteor, 7-9 roots, 10 rose, 11 spider, 12 grave, 13-24 plants): blank, with an Animator.</summary>
+	static GameObject EasterEggPrefab(int index)
+	{
+		return Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject("easter egg " + index.ToString("00"));
+			go.AddComponent<Animator>();
+			return go;
+		});
 	}
 
 	/// <summary>The main camera group (CameraFollow) -> pivot -> "Main Camera" and the paper overlay, the cinematic
@@ -257,7 +271,8 @@ public static partial class Scenes
 		master.layer = LetterLayer;
 		master.tag = "letter";
 		Add<Rigidbody2D>(master, r => r.freezeRotation = true);
-		Add<BoxCollider2D>(master, c => c.size = new Vector2(LetterWidth, LetterHeight));
+		// the body is narrower than the letter: WordCraft keeps a word's letters 0.875 apart
+		Add<BoxCollider2D>(master, c => c.size = new Vector2(LetterWidth - 0.2f, LetterHeight));
 		Add<OriginalValues>(master, o => o.aplyRigidBodyValues = true);
 		master.AddComponent<Animator>();
 		Add<SpriteRenderer>(Child(master, "letter_sprite"), s => s.sprite = Resources.Load<Sprite>("Sprites/letterset/letter_" + letter));

@@ -7,7 +7,7 @@ public class J08WorldTests
 {
 	/// <summary>A new start played to the first level as a player does: Press Any Key, the gamma screen, START.
 	/// A layout given replaces scene 1.</summary>
-	public static void StartFirstLevel(Action layout = null)
+	internal static void StartFirstLevel(Action layout = null)
 	{
 		Play.NewStart();
 		Scenes.Register();
@@ -23,7 +23,7 @@ public class J08WorldTests
 		Engine.RunSeconds(3f);
 	}
 
-	public static void Press(KeyCode key)
+	internal static void Press(KeyCode key)
 	{
 		Input.SetKeys(key);
 		Engine.RunFrame();
