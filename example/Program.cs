@@ -49,7 +49,7 @@ public static class Program
 	public static string Screen()
 	{
 		string drawn = string.Join(" | ", GUI.drawings.Where(d => d.text != null && d.color.a > 0f).Select(d => d.text).Distinct());
-		string screen = "  scene " + Application.loadedLevel + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + ": " + (drawn.Length > 0 ? drawn : "(black)");
+		string screen = "  scene " + Application.loadedLevel + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + ": " + (drawn.Length > 0 ? drawn : GameObject.FindWithTag("world") != null && World.hero != null ? "(the level, no GUI)" : "(black)");
 		if (GameObject.FindWithTag("world") != null && World.hero != null)
 			screen += "\n  hero at " + World.hero.transform.position + ", words: " + string.Join(" ", WordCraft.horizontalWordCrafts ?? new System.Collections.Generic.List<string>())
 				+ ", switched on: " + string.Join(" ", UnityEngine.Object.FindObjectsOfType<Assets>().Where(a => a.myAnimator && a.wordCraftWords.Any(w => a.myAnimator.GetBool(w))).Select(a => a.name));
