@@ -5,41 +5,10 @@ using Xunit;
 
 public class J08WorldTests
 {
-	/// <summary>A new start played to the first level as a player does: Press Any Key, the gamma screen, START.
-	/// A layout given replaces scene 1.</summary>
-	internal static void StartFirstLevel(Action layout = null)
-	{
-		Play.NewStart();
-		Scenes.Register();
-		if (layout != null)
-			Engine.RegisterScene(1, "Chapter0", layout);
-		Engine.LoadScene(0);
-		Engine.RunSeconds(8f);
-		Press(KeyCode.Return);
-		Engine.RunSeconds(1f);
-		Press(KeyCode.Return);
-		Engine.RunSeconds(1f);
-		Press(KeyCode.Return);
-		Engine.RunSeconds(3f);
-	}
-
-	internal static void Press(KeyCode key)
-	{
-		Input.SetKeys(key);
-		Engine.RunFrame();
-		Input.SetKeys();
-		Engine.RunFrame();
-	}
-
-	internal static void AssertNoExceptions()
-	{
-		Assert.Equal("", string.Join("\n", Engine.Log.Where(l => l.StartsWith("Exception"))));
-	}
-
 	[Fact]
 	public void J08_HeroDiesTheScreenFadesAndTheLevelStartsAgain()
 	{
-		StartFirstLevel();
+		Player.StartFirstLevel();
 		World world = World.Instance;
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(10, world.spawnObjects.Count(o => o != null));
@@ -65,7 +34,7 @@ public class J08WorldTests
 		Engine.RunSeconds(2.5f);
 		Assert.Equal(0f, world.guiColor.a);
 		Assert.Contains("open", WordCraft.horizontalWordCrafts);
-		AssertNoExceptions();
+		Player.AssertNoExceptions();
 	}
 
 	[Fact]
@@ -76,7 +45,7 @@ public class J08WorldTests
 		Engine.LoadScene(1);
 		Engine.RunSeconds(1f);
 
-		AssertNoExceptions();
+		Player.AssertNoExceptions();
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Contains(GameObject.FindGameObjectsWithTag("menu"), m => m.name == "Menu(Clone)");
 		Assert.Null(GameObject.FindWithTag("world"));

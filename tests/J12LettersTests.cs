@@ -12,7 +12,7 @@ public class J12LettersTests
 	[Fact]
 	public void J12_ALetterKilledByATrapRespawnsFromItsPrefab()
 	{
-		J08WorldTests.StartFirstLevel();
+		Player.StartFirstLevel();
 		World world = World.Instance;
 		GameObject letter = world.spawnObjects[0];
 		LetterBehaviour o = letter.GetComponentInChildren<LetterBehaviour>();
@@ -40,13 +40,13 @@ public class J12LettersTests
 		Engine.AnimationEvent(respawned.gameObject, "ResetRespawn");
 		Engine.RunSeconds(0.5f);
 		Assert.True(GameObject.Find("door(Clone)").GetComponent<Animator>().GetBool("open"));
-		J08WorldTests.AssertNoExceptions();
+		Player.AssertNoExceptions();
 	}
 
 	[Fact]
 	public void J12_AThrownWordFliesOffScreen()
 	{
-		J08WorldTests.StartFirstLevel();
+		Player.StartFirstLevel();
 		LetterBehaviour[] sun = Enumerable.Range(0, 3).Select(i => LetterOf("sun", i)).ToArray();
 
 		Engine.AnimationEvent(sun[1].gameObject, "ThrowLetterRight");
@@ -55,6 +55,6 @@ public class J12LettersTests
 		Assert.DoesNotContain("sun", WordCraft.horizontalWordCrafts);
 		Assert.All(sun, l => Assert.Equal(0, WordCraft.segmentLetters.Count(t => t == l.letterScript.transform)));
 		Assert.All(sun, l => Assert.True(l.transform.position.x > 35f));
-		J08WorldTests.AssertNoExceptions();
+		Player.AssertNoExceptions();
 	}
 }

@@ -7,7 +7,7 @@ public class J13WordCraftTests
 {
 	static void StartWith(GameObject[] assets, params GameObject[][] words)
 	{
-		J08WorldTests.StartFirstLevel(() => Scenes.Segment(Scenes.LevelBase(0, Vector3.zero), 0, Vector3.zero, words, assets));
+		Player.StartFirstLevel(() => Scenes.Segment(Scenes.LevelBase(0, Vector3.zero), 0, Vector3.zero, words, assets));
 	}
 
 	static Animator AssetAnimator(string name)
@@ -23,7 +23,7 @@ public class J13WordCraftTests
 	[Fact]
 	public void J13_TheHeroWalksToOpenAndTheDoorSwitchesOn()
 	{
-		J08WorldTests.StartFirstLevel();
+		Player.StartFirstLevel();
 		Input.SetKeys(KeyCode.RightArrow);
 		Engine.RunSeconds(1f);
 		Input.SetKeys();
@@ -34,7 +34,7 @@ public class J13WordCraftTests
 		Assert.True(AssetAnimator("door").GetBool("open"));
 		Assert.True(LetterOf("open", 3).animator.GetBool("activate"));
 		Assert.True(WordCraft.wcActivated[0]);
-		J08WorldTests.AssertNoExceptions();
+		Player.AssertNoExceptions();
 	}
 
 	[Fact]
@@ -52,7 +52,7 @@ public class J13WordCraftTests
 		Assert.DoesNotContain("on", WordCraft.horizontalWordCrafts);
 		Assert.False(AssetAnimator("lamp").GetBool("on"));
 		Assert.False(WordCraft.wcActivated[1]);
-		J08WorldTests.AssertNoExceptions();
+		Player.AssertNoExceptions();
 	}
 
 	[Fact]
@@ -69,7 +69,7 @@ public class J13WordCraftTests
 	[Fact]
 	public void J13_LettersJoinInRowsWithGapsUnderTheTriggerMargin()
 	{
-		J08WorldTests.StartFirstLevel(() =>
+		Player.StartFirstLevel(() =>
 		{
 			GameObject world = Scenes.LevelBase(0, Vector3.zero);
 			Scenes.Ground(new Vector3(4.3f, 3f, 0f), 2f);
@@ -86,7 +86,7 @@ public class J13WordCraftTests
 	[Fact]
 	public void J13_AnInactiveLetterIsLeftOutOfItsWord()
 	{
-		J08WorldTests.StartFirstLevel();
+		Player.StartFirstLevel();
 		LetterOf("open", 3).letterActive = false;
 		Engine.RunSeconds(0.5f);
 

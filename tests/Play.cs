@@ -101,6 +101,29 @@ public static class Player
 		return save;
 	}
 
+	/// <summary>A new start played to the first level as a player does: Press Any Key, the gamma screen, START.
+	/// A layout given replaces scene 1.</summary>
+	public static void StartFirstLevel(Action layout = null)
+	{
+		Play.NewStart();
+		Scenes.Register();
+		if (layout != null)
+			Engine.RegisterScene(1, "Chapter0", layout);
+		Engine.LoadScene(0);
+		Wait(8f);
+		Press(KeyCode.Return);
+		Wait(1f);
+		Press(KeyCode.Return);
+		Wait(1f);
+		Press(KeyCode.Return);
+		Wait(3f);
+	}
+
+	public static void AssertNoExceptions()
+	{
+		Assert.Equal("", string.Join("\n", Errors()));
+	}
+
 	public static void Press(params KeyCode[] keys)
 	{
 		Input.SetKeys(keys);
