@@ -48,7 +48,7 @@ public static class Program
 	/// <summary>What the last frame drew, in drawing order, and the state of a level.</summary>
 	public static string Screen()
 	{
-		string drawn = string.Join(" | ", GUI.drawings.Where(d => d.text != null && d.color.a > 0f).Select(d => d.text).Distinct());
+		string drawn = string.Join(" | ", GUI.drawings.Where(d => d.text != null && d.color.a > 0f).Select(d => d.text.Replace("\n", " ").Trim()).Where(t => t.Length > 0).Distinct());
 		string screen = "  scene " + Application.loadedLevel + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + ": " + (drawn.Length > 0 ? drawn : GameObject.FindWithTag("world") != null && World.hero != null ? "(the level, no GUI)" : "(black)");
 		if (GameObject.FindWithTag("world") != null && World.hero != null)
 			screen += "\n  hero at " + World.hero.transform.position + ", words: " + string.Join(" ", WordCraft.horizontalWordCrafts ?? new System.Collections.Generic.List<string>())

@@ -10,14 +10,25 @@ public static partial class Scenes
 
 	public static GameObject Hero;
 
+	/// <summary>The segments of each chapter, as Menu counts them.</summary>
+	public static readonly int[] SegmentCounts = { 9, 10, 16, 13 };
+
 	/// <summary>Scenes 1 to 4: one small level of the chapter. From the start point: the letters of "open" for the door
-	/// further on, the golden word "sun" and the easter-egg word "old" behind the start.</summary>
+	/// further on, the golden word "sun" and the easter-egg word "old" behind the start; the chapter's later segments
+	/// start one after the other from x 32.5, each with its trigger.</summary>
 	public static void Level(int chapter)
 	{
 		GameObject world = LevelBase(chapter, Vector3.zero);
 		Segment(world, 0, Vector3.zero,
 			new[] { Letters("open", new Vector3(4f, 0f, 0f)), Letters("sun", new Vector3(24f, 0f, 0f)), Letters("old", new Vector3(-10f, 0f, 0f)) },
 			new[] { Asset("door", "open", new Vector3(16f, 0f, 0f)) });
+		for (int i = 1; i < SegmentCounts[chapter]; i++)
+			Add<BoxCollider2D>(Segment(world, i, new Vector3(30f + 2.5f * i, 0f, 0f), new GameObject[0][], new GameObject[0]).gameObject, c =>
+			{
+				c.isTrigger = true;
+				c.size = new Vector2(0.5f, 10f);
+				c.offset = new Vector2(30f + 2.5f * i, 5f);
+			});
 		LevelScrambler(world);
 		LevelMachine(world);
 	}

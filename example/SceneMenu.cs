@@ -5,7 +5,8 @@ public static partial class Scenes
 {
 	static readonly string[] menuPointNames = Enum.GetNames(typeof(Menu.MenuPointIndex));
 
-	/// <summary>Scene 0: the main menu, with its input object and a camera.</summary>
+	/// <summary>Scene 0: the main menu, with its input object and a camera; its Menu object stands in the scene
+	/// until the persistent one comes back from a level.</summary>
 	public static void MainMenu()
 	{
 		Common();
@@ -13,7 +14,9 @@ public static partial class Scenes
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		camera.AddComponent<AudioListener>();
-		MenuObject();
+		camera.AddComponent<MainMenuSceneManager>();
+		if (GameObject.FindWithTag("menu") == null)
+			MenuObject();
 	}
 
 	/// <summary>Scene 6: the empty scene manager between the menu and a chapter.</summary>
@@ -32,13 +35,14 @@ public static partial class Scenes
 	}
 
 	/// <summary>The persistent menu object tagged "menu": Menu, its four audio sources (menu music, menu sounds,
-	/// game music, special music), the loading object, the segment cuts, and its blank textures.</summary>
+	/// game music, special music), PauseGame, the loading object, the segment cuts, and its blank textures.</summary>
 	public static GameObject MenuObject()
 	{
 		GameObject go = new GameObject("Menu");
 		go.tag = "menu";
 		for (int i = 0; i < 4; i++)
 			go.AddComponent<AudioSource>();
+		go.AddComponent<PauseGame>();
 		GameObject loading = Child(go, "loading");
 		loading.SetActive(false);
 		MenuSegmentCuts cuts = Add<MenuSegmentCuts>(Child(go, "segment cuts"), c => c.cuts = Texs("cut", 48, 1920, 1080));

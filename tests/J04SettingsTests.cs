@@ -13,17 +13,11 @@ public class J04SettingsTests
 		Player.Press(KeyCode.Return);
 	}
 
-	static void Select(string point)
-	{
-		for (int i = 0; i < 6 && !Player.Points().Contains("[" + point + "]"); i++)
-			Player.Press(KeyCode.DownArrow);
-	}
-
 	[Fact]
 	public void J04_GammaSliderAndGraphicsQualityAreSaved()
 	{
 		OpenSettings();
-		Select("BRIGHTNESS");
+		Player.Select("BRIGHTNESS");
 		Player.Press(KeyCode.Return);
 		Assert.Contains("GAMMA", Player.Screen());
 		Player.Hold(1f, KeyCode.RightArrow);
@@ -48,7 +42,7 @@ public class J04SettingsTests
 	public void J04_ScramblerIconTogglesAndIsSaved()
 	{
 		OpenSettings();
-		Select("CREDITS");
+		Player.Select("CREDITS");
 		Player.Press(KeyCode.DownArrow);
 		Player.Press(KeyCode.DownArrow);
 		Assert.Contains("SCRAMBLER ICON ON_0", Player.Screen());
@@ -64,7 +58,7 @@ public class J04SettingsTests
 		Player.Press(KeyCode.Return);
 		Assert.Contains("controls_0", Player.Screen());
 		Player.Press(KeyCode.Escape);
-		Select("CREDITS");
+		Player.Select("CREDITS");
 		Player.Press(KeyCode.Return);
 		Assert.Equal(new[] { "CREDITS", "back_0" }, Player.Screen().Distinct());
 		Player.Press(KeyCode.Escape);
@@ -81,7 +75,7 @@ public class J04SettingsTests
 		Player.Press(KeyCode.DownArrow);
 		Player.Press(KeyCode.DownArrow);
 		Player.Press(KeyCode.Return);
-		Select("RESETPROGRESS");
+		Player.Select("RESETPROGRESS");
 		Player.Press(KeyCode.Return);
 		Assert.Contains("RESET ALL PROGRESS?", Player.Screen());
 		Player.Press(KeyCode.Return);

@@ -13,18 +13,11 @@ public class J05StatsTests
 		Player.ToMainMenu(keepSave: true);
 	}
 
-	static void Open(string point)
-	{
-		while (!Player.Points().Contains("[" + point + "]"))
-			Player.Press(KeyCode.DownArrow);
-		Player.Press(KeyCode.Return);
-	}
-
 	[Fact]
 	public void J05_StatsListTheFoundDictionaryWordsInOrder()
 	{
 		StartWithProgress(s => s.SetDictionary("FoundWords", new Dictionary<string, bool> { { "door", true }, { "xqz", true }, { "cat", true } }));
-		Open("STATS");
+		Player.Pick("STATS");
 
 		string[] screen = Player.Screen();
 		Assert.Contains("STATS", screen);
@@ -39,7 +32,7 @@ public class J05StatsTests
 	public void J05_ScrapbookShowsFoundQuotationsAsTextTheRestAsDots()
 	{
 		StartWithProgress(s => s.SetInt("quote_0", 1));
-		Open("SCRAPBOOK");
+		Player.Pick("SCRAPBOOK");
 
 		string[] texts = Player.Screen().Where(t => t.Trim().Length > 3).ToArray();
 		string first = QuotationManager.GetQuotation(0);

@@ -149,5 +149,19 @@ public static class Player
 	/// <summary>The menu points drawn, the selected one in brackets.</summary>
 	public static string[] Points() { return Screen().Where(t => MenuPoints.Contains(t.Trim('[', ']'))).ToArray(); }
 
+	/// <summary>Moves the selection down to a menu point.</summary>
+	public static void Select(string point)
+	{
+		for (int i = 0; i < 8 && !Points().Contains("[" + point + "]"); i++)
+			Press(KeyCode.DownArrow);
+	}
+
+	/// <summary>Selects a menu point and takes it.</summary>
+	public static void Pick(string point)
+	{
+		Select(point);
+		Press(KeyCode.Return);
+	}
+
 	public static string[] Errors() { return Engine.Log.Where(l => l.StartsWith("Exception")).ToArray(); }
 }

@@ -26,7 +26,7 @@ namespace UnityEngine
 		internal static readonly List<Object> pendingDestroys = new List<Object>();
 		internal static readonly List<KeyValuePair<float, Object>> timedDestroys = new List<KeyValuePair<float, Object>>();
 		static readonly Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
-		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
 		static int pendingScene = -1;
 		static AsyncOperation pendingSceneOperation;
 		internal static int loadedScene = -1;
@@ -199,7 +199,7 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string name, bool withArg)
 		{
-			string key = type.FullName + ":" + name + ":" + withArg;
+			var key = (type, name, withArg);
 			if (methodCache.TryGetValue(key, out MethodInfo cached))
 				return cached;
 			MethodInfo found = null;
