@@ -35,12 +35,6 @@ public static partial class Scenes
 		return world;
 	}
 
-	/// <summary>Scene 5: the epilogue.</summary>
-	public static void Epilogue()
-	{
-		Common();
-	}
-
 	/// <summary>Filled by the scrambler's scene code: its camera and canvas.</summary>
 	static void LevelScrambler(GameObject world)
 	{
@@ -90,7 +84,7 @@ public static partial class Scenes
 		Add<Camera>(main, c => { c.orthographic = true; c.orthographicSize = 9f; });
 		main.AddComponent<AudioListener>();
 		main.AddComponent<MyBlur>();
-		main.AddComponent<Fisheye_C>();
+		Add<Fisheye_C>(main, f => f.enabled = false);
 		main.AddComponent<FastBloom_C>();
 		main.AddComponent<MotionBlur>();
 		main.AddComponent<VortexEffect>();
@@ -98,6 +92,7 @@ public static partial class Scenes
 		main.AddComponent<ColorCorrection>();
 		Add<MainCamera>(main, m => m.letterBehaviours = new System.Collections.Generic.List<LetterBehaviour>());
 		GameObject overlay = Child(pivot, "paper overlay");
+		overlay.tag = "paper_overlay";
 		SpriteRenderer paper = overlay.AddComponent<SpriteRenderer>();
 		Add<Overlay>(overlay, o => { o.effectSpriteRenderer = paper; o.overlayColor = paper.color; });
 

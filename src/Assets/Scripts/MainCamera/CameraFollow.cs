@@ -52,7 +52,9 @@ public class CameraFollow : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 target = new Vector3(hero.position.x + offset.x, hero.position.y + offset.y, thisTransform.position.z);
+		// the offset frames the hero; a cinematic camera handed over is reached exactly
+		Vector2 shift = World.hero && hero == World.hero.transform ? offset : Vector2.zero;
+		Vector3 target = new Vector3(hero.position.x + shift.x, hero.position.y + shift.y, thisTransform.position.z);
 		thisTransform.position = Vector3.Lerp(thisTransform.position, target, Mathf.Clamp01(Time.deltaTime * followSpeed * cinematicSpeedFactor));
 
 		if (dynamicZoom && !zoomingInTime && followCamera && cameraZoom != Vector2.zero && zoomPositions.x != zoomPositions.y)

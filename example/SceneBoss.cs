@@ -1,0 +1,169 @@
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>Scene 5: the epilogue. HoperEvents with its black overlay (clear until the fade out), and a camera.</summary>
+	public static void Epilogue()
+	{
+		Common();
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioListener>();
+		GameObject overlay = Child(camera, "black overlay", new Vector3(0f, 0f, 1f));
+		Add<SpriteRenderer>(overlay, s => s.color = new Color(0f, 0f, 0f, 0f));
+		Add<HoperEvents>(new GameObject("Hoper"), h => h.mBlackOverlay = overlay);
+	}
+
+	/// <summary>A HeroCinematicReactions trigger (1 wide, 4 high, from the ground at the point) with its cinematic:
+	/// the cinematic hero 3 to the right (AudioListener, Animator, inactive), the cinematic camera 6 to the right under
+	/// its group with a "paper_overlay" child, and the point where a new playable hero appears (on the trigger).</summary>
+	public static HeroCinematicReactions CinematicReaction(Vector3 position, HeroCinematicReactions.Reactions reaction)
+	{
+		GameObject go = new GameObject("cinematic " + reaction);
+		go.transform.position = position;
+		Add<BoxCollider2D>(go, c => { c.size = new Vector2(1f, 4f); c.offset = new Vector2(0f, 2f); c.isTrigger = true; });
+		GameObject cameraGroup = Child(go, "cinematic camera group", new Vector3(6f, 2f, 0f));
+		Camera camera = Add<Camera>(Child(cameraGroup, "cinematic camera"), c => { c.orthographic = true; c.orthographicSize = 9f; c.enabled = false; });
+		Child(cameraGroup, "paper_overlay");
+		GameObject cinematicHero = Child(go, "cinematic hero", new Vector3(3f, 0f, 0f));
+		Add<AudioListener>(cinematicHero, l => l.enabled = false);
+		Animator animator = cinematicHero.AddComponent<Animator>();
+		cinematicHero.SetActive(false);
+		return Add<HeroCinematicReactions>(go, r =>
+		{
+			r.reactions = reaction;
+			r.brakeSpeeds = new Vector2(30f, 10f);
+			r.objectsReactingOnCinematic = new GameObject[0];
+			r.cinematicAnimator = animator;
+			r.cinematicCamera = camera;
+			r.cinematicHero = cinematicHero.transform;
+			r.lerpSpeed = 2f;
+			r.cinematicSpeedFactor = 1f;
+			r.heroPrefab = Hero;
+			r.heroInstantiationPosition = go.transform;
+		});
+	}
+
+	/// <summary>An asset spawned in segment 0 and, spawned after it, the ActivationTrigger (2 wide, 4 high) that
+	/// configures and activates it when the hero walks in; setup adds the trigger's configuration component.</summary>
+	public static void ActivatedAsset(GameObject world, GameObject asset, Vector3 triggerPosition, ActivationTrigger.AssetType type, Action<GameObject> setup)
+	{
+		GameObject trigger = Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject("activation trigger " + type);
+			Add<BoxCollider2D>(go, c => { c.size = new Vector2(2f, 4f); c.offset = new Vector2(0f, 2f); c.isTrigger = true; });
+			Add<ActivationTrigger>(go, t => t.assetType = type);
+			setup(go);
+			return go;
+		});
+		trigger.transform.position = triggerPosition;
+		Segment(world, 0, Vector3.zero, new[] { new[] { asset, trigger } }, new GameObject[0]);
+	}
+
+	/// <summary>The Fenrir arena on a level whose start point (tagged "start_point") is in the left zone at x -12:
+	/// Fenrir (Animator, FenrirEvents, FenrirAttacks over five 6-wide zones from x -15 to 15, the ladder) above the
+	/// arena; FenrirFight with its six recurring events (Fenrir's attacks recur in phases 0-3, the others wait for
+	/// their animation events), gates, tubes, death wave, letters, Garmr and the teleporters; the showdown
+	/// (PlayShowdownCinematic at x 0) whose start reaction stops the hero and gives the new hero at x -12 and whose
+	/// end reaction waits at x 40; the cinematic Fenrir (Animator, FenrirAnimationEvents) with its camera.</summary>
+	public static FenrirFight FenrirArena()
+	{
+		GameObject world = LevelBase(2, new Vector3(-12f, 0f, 0f));
+		world.GetComponent<World>().startPoint.gameObject.tag = "start_point";
+		Segment(world, 0, Vector3.zero, new GameObject[0][], new GameObject[0]);
+		GameObject fenrir = new GameObject("Fenrir");
+		fenrir.transform.position = new Vector3(0f, 12f, 0f);
+		Animator fenrirAnimator = fenrir.AddComponent<Animator>();
+		GameObject arena = new GameObject("fenrir gameplay");
+		FenrirFight fight = arena.AddComponent<FenrirFight>();
+
+		Intervall[] zones = new Intervall[5];
+		for (int i = 0; i < 5; i++)
+			zones[i] = Zone(arena, "zone " + i, new Vector3(-15f + 6f * i, -5f, 0f), new Vector3(-9f + 6f * i, 20f, 0f));
+		GameObject ladder = Child(arena, "ladder");
+		FenrirAttacks attacks = Add<FenrirAttacks>(fenrir, a =>
+		{
+			a.fenrirFight = fight;
+			a.left = zones[0]; a.middleLeft = zones[1]; a.middle = zones[2]; a.middleRight = zones[3]; a.right = zones[4];
+			a.ladderAnimator = ladder.AddComponent<Animator>();
+			a.fenrirHandLeft = Child(fenrir, "hand left").transform;
+			a.fenrirHandRight = Child(fenrir, "hand right").transform;
+			a.phases = new[] { 0, 1, 2, 3 };
+			a.minInterval = a.maxInterval = 2f;
+		});
+
+		GameObject cinematicFenrir = new GameObject("cinematic fenrir");
+		Animator cinematicAnimator = cinematicFenrir.AddComponent<Animator>();
+		cinematicFenrir.AddComponent<FenrirAnimationEvents>();
+		Camera fenrirCamera = Add<Camera>(Child(cinematicFenrir, "cinematic camera", new Vector3(0f, 5f, -10f)), c => c.enabled = false);
+		Add<AudioListener>(fenrirCamera.gameObject, l => l.enabled = false);
+		GameObject ongineGate = Child(arena, "ongine gate");
+		Add<FenrirEvents>(fenrir, e =>
+		{
+			e.fenrirFight = fight;
+			e.fenrirAnimator = fenrirAnimator;
+			e.leftIntervall = zones[0];
+			e.rightIntervall = zones[4];
+			e.undergroundIntervall = Zone(arena, "underground", new Vector3(-15f, -20f, 0f), new Vector3(15f, -3f, 0f));
+			e.cliffHangerColliders = new Collider2D[0];
+			e.fenrirCinematic = cinematicAnimator;
+			e.cinematicCamera = fenrirCamera;
+			e.gamePlayFenrinr = arena;
+			e.newHeroSpawnPoint = Child(arena, "new hero spawn point", new Vector3(5f, 0f, 0f)).transform;
+			e.ongineGate = ongineGate.AddComponent<Animator>();
+		});
+
+		GameObject teleporter = Child(arena, "teleporter");
+		teleporter.AddComponent<TeleporterFenrir>();
+		TeleporterConfigurator configurator = Add<TeleporterConfigurator>(Child(arena, "teleporter configurator"), t => t.teleporters = new[] { teleporter });
+
+		GameObject showdown = new GameObject("showdown");
+		HeroCinematicReactions start = CinematicReaction(new Vector3(20f, 0f, 0f), HeroCinematicReactions.Reactions.Stop);
+		start.heroInstantiationPosition = Child(showdown, "new hero position", new Vector3(-12f, 0f, 0f)).transform;
+		HeroCinematicReactions end = CinematicReaction(new Vector3(40f, 0f, 0f), HeroCinematicReactions.Reactions.Stop);
+		end.enabled = false;
+		GameObject showdownCinematic = Child(showdown, "showdown cinematic");
+		showdownCinematic.SetActive(false);
+		PlayShowdownCinematic play = Add<PlayShowdownCinematic>(showdown, p =>
+		{
+			p.fenrirFight = fight;
+			p.startCinematicTrigger = Child(showdown, "start trigger").AddComponent<CinematicTrigger>();
+			p.endCinematicTrigger = Child(showdown, "end trigger").AddComponent<CinematicTrigger>();
+			p.startCinematicHeroReaction = start;
+			p.endCinematicHeroReaction = end;
+			p.heroCinematicReactionsLerpDestination = Child(showdown, "reaction destination", new Vector3(-8f, 0f, 0f)).transform;
+			p.showdownCinematic = showdownCinematic;
+		});
+
+		GameObject garmr = Child(arena, "garmr");
+		fight.fenrirAnimator = fenrirAnimator;
+		fight.playShowdownCinematic = play;
+		fight.teleporterConfiguratorFenrirScript = configurator;
+		fight.fenrirSmashOrUndergroundAttack = attacks;
+		fight.fenrirAgroAttack = Add<FenrirTriggerEvent>(Child(arena, "agro attack"), t => { t.fenrirFight = fight; t.fenrirTrigger = "attackAgro"; });
+		fight.playerCreatesWord = Add<PlayerCreatesWord>(Child(arena, "player creates word"), p => p.fenrirFight = fight);
+		fight.fenrirDeactivateSpawnsorAttack = Add<SpawnsorDeactivationAttack>(Child(arena, "spawnsor deactivation"), s => s.fenrirFight = fight);
+		fight.fenrirPlatformLightningAttack = Add<FenrirTriggerEvent>(Child(arena, "platform lightning"), t => { t.fenrirFight = fight; t.fenrirTrigger = "attackPlatformLightning"; });
+		Add<MonsterAttacks>(Child(arena, "monster attacks"), m =>
+		{
+			m.monsterPrefabs = new[] { Engine.BuildPrefab(() => new GameObject("monster")) };
+			m.teleporters = new[] { teleporter.GetComponent<TeleporterFenrir>() };
+			fight.monsterAttacks = m;
+		});
+		fight.myGarmrController = garmr.AddComponent<GarmrController>();
+		fight.gates = new[] { Child(arena, "gate left").AddComponent<Animator>(), Child(arena, "gate right").AddComponent<Animator>() };
+		fight.tubes = new[] { Child(arena, "tube").AddComponent<Animator>() };
+		fight.deathWave = Child(arena, "death wave").AddComponent<Animator>();
+		fight.lettersAnimator = Child(arena, "letters").AddComponent<Animator>();
+		fight.rightHandLightAttack = Child(fenrir, "right hand light attack");
+		return fight;
+	}
+
+	static Intervall Zone(GameObject parent, string name, Vector3 min, Vector3 max)
+	{
+		GameObject go = Child(parent, name);
+		return Add<Intervall>(go, z => { z.min = Child(go, "min", min).transform; z.max = Child(go, "max", max).transform; });
+	}
+}
