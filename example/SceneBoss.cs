@@ -62,7 +62,7 @@ public static partial class Scenes
 		Segment(world, 0, Vector3.zero, new[] { new[] { asset, trigger } }, new GameObject[0]);
 	}
 
-	/// <summary>The Fenrir arena on a level whose start point (tagged "start_point") is in the left zone at x -12:
+	/// <summary>The Fenrir arena on a level whose segment starts (at its point tagged "start_point") in the left zone at x -12:
 	/// Fenrir (Animator, FenrirEvents, FenrirAttacks over five 6-wide zones from x -15 to 15, the ladder) above the
 	/// arena; FenrirFight with its six recurring events (Fenrir's attacks recur in phases 0-3, the others wait for
 	/// their animation events), gates, tubes, death wave, letters, Garmr and the teleporters; the showdown
@@ -71,8 +71,7 @@ public static partial class Scenes
 	public static FenrirFight FenrirArena()
 	{
 		GameObject world = LevelBase(2, new Vector3(-12f, 0f, 0f));
-		world.GetComponent<World>().startPoint.gameObject.tag = "start_point";
-		Segment(world, 0, Vector3.zero, new GameObject[0][], new GameObject[0]);
+		Segment(world, 0, new Vector3(-12f, 0f, 0f), new GameObject[0][], new GameObject[0]).startPoint.gameObject.tag = "start_point";
 		GameObject fenrir = new GameObject("Fenrir");
 		fenrir.transform.position = new Vector3(0f, 12f, 0f);
 		Animator fenrirAnimator = fenrir.AddComponent<Animator>();
