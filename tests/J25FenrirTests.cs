@@ -124,13 +124,17 @@ public class J25FenrirTests
 	}
 
 	[Fact]
-	public void J25_TheEpilogueWaitsForItsEndUnlessEscapeIsPressed()
+	public void J25_TheEpilogueWaitsForItsEndUnlessEscapeIsPressedOutsideThePause()
 	{
 		Player.StartFirstLevel();
 		Engine.LoadScene(5);
 		Player.Press(KeyCode.Return);
 		Player.Wait(3f);
 		Assert.Equal(5, Application.loadedLevel);
+		Player.Press(KeyCode.Escape);
+		Player.Wait(3f);
+		Assert.Equal(5, Application.loadedLevel);
+		Assert.Equal(0f, Time.timeScale);
 		Player.Press(KeyCode.Escape);
 		Player.Wait(3f);
 

@@ -5,17 +5,18 @@ using UnityEngine;
 namespace myClasses
 {
 	// Coroutines for StartCoroutine: wait, then call a method by name (SendMessage reaches private ones) or an Action.
+	// The wait is in real time, so a call runs while the game is paused (the restart menu's points).
 	public static class Wait
 	{
 		public static IEnumerator CallMethod(float seconds, string methodName, GameObject target)
 		{
-			yield return new WaitForSeconds(seconds);
+			yield return new WaitForSecondsRealtime(seconds);
 			target.SendMessage(methodName);
 		}
 
 		public static IEnumerator CallMethod(float seconds, Action method)
 		{
-			yield return new WaitForSeconds(seconds);
+			yield return new WaitForSecondsRealtime(seconds);
 			method();
 		}
 
