@@ -41,16 +41,6 @@ public static partial class Scenes
 		Common();
 	}
 
-	/// <summary>Filled by the scrambler's scene code: its camera and canvas.</summary>
-	static void LevelScrambler(GameObject world)
-	{
-	}
-
-	/// <summary>Filled by the machines' scene code: the use machine and its display.</summary>
-	static void LevelMachine(GameObject world)
-	{
-	}
-
 	static void RegisterLevelAssets()
 	{
 		// project settings: the letters check the ground from inside themselves
@@ -61,6 +51,8 @@ public static partial class Scenes
 		Resources.Register("WhiteBubbleWords/Wordcraft_Sonar_White", SonarPrefab("Wordcraft_Sonar_White", false));
 		Resources.Register("Particles/letter_deathsplatter_trap", Engine.BuildPrefab(() => new GameObject("letter_deathsplatter_trap")));
 		Hero = HeroPrefab();
+		RegisterScramblerAssets();
+		RegisterMachineAssets();
 		for (int i = 0; i < 25; i++)
 			Resources.Register("EasterEggs/EasterEggPrefabs/" + i.ToString("00"), EasterEggPrefab(i));
 	}

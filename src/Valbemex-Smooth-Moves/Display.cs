@@ -107,6 +107,7 @@ public class Display : MonoBehaviour
 			if (queueAnimators != null) {
 				for (int i = 0; i < queueAnimators.Count; i++) {
 					queueAnimators[i].Update(mUpdateOnPauseSpeed);
+					queuePlates[i].GetComponent<WsLetter>().LerpLetters(mUpdateOnPauseSpeed);
 				}
 			}
 
@@ -512,7 +513,7 @@ public class Display : MonoBehaviour
 
     private void SwitchLetters(int direction)
     {
-        letterSwitchTime = Time.time;
+        letterSwitchTime = Time.realtimeSinceStartup;
         int moveTo = selectionIndex + direction;
         string instruction = useMachine.instantiationStrings[selectionIndex];
         Transform plate = queuePlates[selectionIndex];
@@ -585,7 +586,7 @@ public class Display : MonoBehaviour
 		}
 	}
 	private bool SwitchingLetters(){
-		return Time.time - letterSwitchTime < 0.13f;
+		return Time.realtimeSinceStartup - letterSwitchTime < 0.13f;
 	}
 	private void QueueManagment()
 	{

@@ -433,6 +433,10 @@ namespace UnityEngine
 			if (!more)
 			{
 				c.done = true;
+				// as in Unity, a coroutine waiting on this one goes on in the same frame
+				foreach (Coroutine waiting in coroutines.ToArray())
+					if (waiting.waitFor == c && !waiting.done)
+						Step(waiting);
 				return;
 			}
 			object y = c.routine.Current;
