@@ -11,7 +11,7 @@ public class J08WorldTests
 		Player.StartFirstLevel();
 		World world = World.Instance;
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.Equal(10, world.spawnObjects.Count(o => o != null));
+		Assert.Equal(12, world.spawnObjects.Count(o => o != null));
 		Assert.Equal(world.startPoint.position, World.hero.transform.position);
 		Assert.Equal(0, SaveGameWrapper.getInstance().GetInt("chapter"));
 		GameObject firstHero = World.hero;
