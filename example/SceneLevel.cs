@@ -261,13 +261,13 @@ public static partial class Scenes
 		return Engine.BuildPrefab(() => LetterObject(letter));
 	}
 
-	/// <summary>A letter: root (LetterChilds, InstantiationValuesManager), child 0 "master letter" (LetterBehaviour,
+	/// <summary>A letter: root (LetterChilds, InstantiationValuesManager), child 0 "01_letter" (LetterBehaviour,
 	/// physics, Animator, sprite, wc collider), child 1 "02_letterTrigger" (Letter and its word-craft trigger, wider by
 	/// WordCraft's 0.35 so that letters with a smaller gap join).</summary>
 	static GameObject LetterObject(char letter)
 	{
 		GameObject go = new GameObject("letter_" + letter);
-		GameObject master = Child(go, "master letter");
+		GameObject master = Child(go, "01_letter");
 		master.layer = LetterLayer;
 		master.tag = "letter";
 		Add<Rigidbody2D>(master, r => r.freezeRotation = true);

@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// The word crafting side of a letter, on the "02_letterTrigger" child of a letter prefab
-/// (a sibling of the "master letter" that carries LetterBehaviour). Its BoxCollider2D triggers
+/// (a sibling of the "01_letter" master that carries LetterBehaviour). Its BoxCollider2D triggers
 /// are the bounds WordCraft reads words from; it follows the master letter.
 /// Indexes are -1 for none.
 /// </summary>

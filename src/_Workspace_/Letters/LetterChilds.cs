@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// On the root of a letter prefab: its "master letter" child (LetterBehaviour) and its "02_letterTrigger" child (Letter).
+/// On the root of a letter prefab: its "01_letter" master child (LetterBehaviour) and its "02_letterTrigger" child (Letter).
 /// </summary>
 public class LetterChilds : MonoBehaviour
 {
