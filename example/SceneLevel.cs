@@ -335,7 +335,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>The hero: root tag "Player" with HeroController, HeroEasterEggs, a Rigidbody2D, the body collider with the
-	/// pivot at the feet and 3 audio sources (feet, ladder, grab/throw); child "heroSprites" (Animator, HeroEvents,
+	/// pivot at the feet, 3 audio sources (feet, ladder, grab/throw) and the press walls check; child "heroSprites" (Animator, HeroEvents,
 	/// head, body, torso sprites) and child "heroHead" (HeroHead).</summary>
 	static GameObject HeroPrefab()
 	{
@@ -366,6 +366,7 @@ public static partial class Scenes
 			});
 			Add<HeroHead>(headObject, h => { h.hero = go.transform; h.heroController = controller; });
 			Add<HeroEasterEggs>(go, e => e.myHeroController = controller);
+			Add<PressWallsCheck>(go, p => p.assetType = PressWallsCheck.AssetType.hero);
 			return go;
 		});
 	}

@@ -29,4 +29,22 @@ public static partial class Scenes
 			p.theLetterPrefabs = new[] { LetterPrefab('s'), LetterPrefab('r') };
 		});
 	}
+
+	/// <summary>Two press walls (tag "wall_press", ground layer, 1 wide, 4 high, kinematic) standing on the ground with
+	/// their inner faces the gap apart around the centre's x, children of the SolidWalls trigger that spans them.</summary>
+	public static SolidWalls PressWalls(Vector3 centre, float gap)
+	{
+		GameObject go = new GameObject("press walls");
+		go.transform.position = centre + new Vector3(0f, 2f, 0f);
+		Add<BoxCollider2D>(go, c => { c.size = new Vector2(gap + 2f, 4f); c.isTrigger = true; });
+		foreach (int side in new[] { -1, 1 })
+		{
+			GameObject wall = Child(go, side < 0 ? "left wall" : "right wall", new Vector3(side * (gap / 2f + 0.5f), 0f, 0f));
+			wall.tag = "wall_press";
+			wall.layer = GroundLayer;
+			Add<Rigidbody2D>(wall, r => r.isKinematic = true);
+			Add<BoxCollider2D>(wall, c => c.size = new Vector2(1f, 4f));
+		}
+		return go.AddComponent<SolidWalls>();
+	}
 }
