@@ -47,4 +47,37 @@ public static partial class Scenes
 		}
 		return go.AddComponent<SolidWalls>();
 	}
+
+	/// <summary>An activation trigger prefab at a place: a trigger 1 wide and 4 high standing on the ground, tagged
+	/// "activation_trigger", with its configuration components (added first) and the trigger class T.</summary>
+	public static GameObject ActivationTriggerPrefab<T>(Vector3 position, Action<T> setup, Action<GameObject> configuration = null) where T : ActivationTrigger
+	{
+		GameObject prefab = Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject(typeof(T).Name);
+			go.tag = "activation_trigger";
+			Add<BoxCollider2D>(go, c => { c.size = new Vector2(1f, 4f); c.offset = new Vector2(0f, 2f); c.isTrigger = true; });
+			configuration?.Invoke(go);
+			Add(go, setup);
+			return go;
+		});
+		prefab.transform.position = position;
+		return prefab;
+	}
+
+	/// <summary>A spawned asset prefab: the asset class T and an AudioSource with a clip on the root, its Animator on the child
+	/// "animation".</summary>
+	public static GameObject AnimatedAsset<T>(string name, Vector3 position) where T : Component
+	{
+		GameObject prefab = Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject(name);
+			Child(go, "animation").AddComponent<Animator>();
+			Add<AudioSource>(go, a => a.clip = new AudioClip(name));
+			go.AddComponent<T>();
+			return go;
+		});
+		prefab.transform.position = position;
+		return prefab;
+	}
 }

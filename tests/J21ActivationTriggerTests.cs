@@ -1,0 +1,126 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class J21ActivationTriggerTests
+{
+	// a level whose segment spawns the prefabs in order: each activation trigger's asset just before it
+	static void StartWith(params GameObject[] prefabs)
+	{
+		Player.StartFirstLevel(() => Scenes.Segment(Scenes.LevelBase(0, Vector3.zero), 0, Vector3.zero, new[] { prefabs }, new GameObject[0]));
+	}
+
+	static GameObject Spawned(string name)
+	{
+		return GameObject.Find(name + "(Clone)");
+	}
+
+	static Animator AnimatorOf(string name)
+	{
+		return Spawned(name).GetComponentInChildren<Animator>();
+	}
+
+	static void WalkRight(float seconds)
+	{
+		Player.Hold(seconds, KeyCode.RightArrow);
+	}
+
+	[Fact]
+	public void J21_TheHeroEnteringADoomTriggerConfiguresTheDoomAndActivatesIt()
+	{
+		StartWith(Scenes.AnimatedAsset<DoomMonster>("doom", new Vector3(20f, 0f, 0f)),
+			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(2f, 0f, 0f), t => t.assetType = ActivationTrigger.AssetType.Doom,
+				go => Scenes.Add<DoomConfiguration>(go, d => { d.landingIndex = 2; d.screamSky = true; d.animationIndex = 3; d.doomIndex = 1; })));
+		Animator doom = AnimatorOf("doom");
+		Assert.False(doom.GetBool("activate"));
+		WalkRight(1f);
+
+		Assert.Equal(2, doom.GetInteger("doom_landing_index"));
+		Assert.True(doom.GetBool("doom_scream_sky"));
+		Assert.Equal(3f, doom.GetFloat("animation_index"));
+		Assert.Equal(1, Spawned("doom").GetComponent<DoomMonster>().doomIndex);
+		Assert.True(doom.GetBool("activate"));
+		Assert.Equal("Untagged", Spawned("ActivationTrigger").tag);
+		Player.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J21_GorgeAndCrushAreConfiguredByTypeTheCrushActivatesAfterItsDelay()
+	{
+		StartWith(Scenes.AnimatedAsset<Gorge>("gorge", new Vector3(20f, 0f, 0f)),
+			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(1.5f, 0f, 0f), t => t.assetType = ActivationTrigger.AssetType.Gorge,
+				go => Scenes.Add<GorgeConfiguration>(go, g => g.animationIndex = 2)),
+			Scenes.AnimatedAsset<Crush>("crush", new Vector3(25f, 0f, 0f)),
+			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(2.5f, 0f, 0f), t => t.assetType = ActivationTrigger.AssetType.Crush,
+				go => Scenes.Add<CrushConfiguration>(go, c => { c.activationDelay = 1f; c.animatorSpeed = 2f; })));
+		WalkRight(1f);
+
+		Assert.Equal(2f, AnimatorOf("gorge").GetFloat("animation_index"));
+		Assert.True(AnimatorOf("gorge").GetBool("activate"));
+		Assert.Equal(2f, AnimatorOf("crush").speed);
+		Assert.False(AnimatorOf("crush").GetBool("activate"));
+		Player.Wait(1f);
+		Assert.True(AnimatorOf("crush").GetBool("activate"));
+		Player.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J21_ATriggerOnlyConfiguringDoesSoAtStartAndIsReplacedOnceActivated()
+	{
+		GameObject active = Scenes.ActivationTriggerPrefab<ActivationTrigger>(Vector3.zero, t => t.assetType = ActivationTrigger.AssetType.Simple);
+		StartWith(Scenes.AnimatedAsset<Gorge>("gorge", new Vector3(20f, 0f, 0f)),
+			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(2f, 0f, 0f), t =>
+			{
+				t.assetType = ActivationTrigger.AssetType.Gorge;
+				t.justConfiguration = true;
+				t.replaceInactiveTrigger = true;
+				t.avtiveActivationTrigger = active;
+			}, go => Scenes.Add<GorgeConfiguration>(go, g => g.animationIndex = 4)));
+		Assert.Equal(4f, AnimatorOf("gorge").GetFloat("animation_index"));
+		Assert.False(AnimatorOf("gorge").GetBool("activate"));
+		WalkRight(1f);
+
+		Assert.True(AnimatorOf("gorge").GetBool("activate"));
+		Assert.Same(active, UnityEngine.Object.FindObjectOfType<World>().spawnPrefabs[1]);
+		Player.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J21_PropagandaPlaysItsMusicAndKnocksTheHeroBack()
+	{
+		StartWith(Scenes.AnimatedAsset<Propaganda>("propaganda", new Vector3(20f, 0f, 0f)),
+			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(2f, 0f, 0f), t => t.assetType = ActivationTrigger.AssetType.Propaganda));
+		Input.SetKeys(KeyCode.RightArrow);
+		while (!AnimatorOf("propaganda").GetBool("activate"))
+			Engine.RunFrame();
+		Input.SetKeys();
+		Engine.RunFrame();
+
+		Assert.True(Spawned("propaganda").GetComponent<AudioSource>().isPlaying);
+		Assert.True(World.hero.GetComponent<Rigidbody2D>().velocity.x < -3f);
+		Assert.True(World.hero.GetComponent<HeroController>().animator.GetBool("blow"));
+		Player.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J21_TheMultipleGenericTriggerStartsItsAnimatorsAtStartAfterTheirDelays()
+	{
+		StartWith(Scenes.AnimatedAsset<Animator>("first", new Vector3(20f, 0f, 0f)), Scenes.AnimatedAsset<Animator>("second", new Vector3(25f, 0f, 0f)),
+			Scenes.ActivationTriggerPrefab<ActivationTrigger_Multiple_Generic>(new Vector3(30f, 0f, 0f), t =>
+			{
+				t.justConfiguration = true;
+				t.objectsCount = 2;
+				t.activationOffsets = new[] { 5f, -1f };
+				t.animatorSpeeds = new[] { 0.5f, 2f };
+			}));
+		// the objects are taken back from the trigger: the second gets the first offset and speed, the first -1, clamped to 0
+		Assert.True(AnimatorOf("first").GetBool("activate"));
+		Assert.False(AnimatorOf("second").GetBool("activate"));
+		Assert.Equal(new[] { 2f, 0.5f }, new[] { AnimatorOf("first").speed, AnimatorOf("second").speed });
+		Player.Wait(5f);
+		Assert.True(AnimatorOf("second").GetBool("activate"));
+		Assert.Equal("Untagged", Spawned("ActivationTrigger_Multiple_Generic").tag);
+		Player.AssertNoExceptions();
+	}
+}
