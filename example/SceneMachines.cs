@@ -80,4 +80,47 @@ public static partial class Scenes
 		prefab.transform.position = position;
 		return prefab;
 	}
+
+	/// <summary>The infinity room around its centre: the room's Animator, its "loop" asset, Ikarus, the respawn point
+	/// 5 above the centre and its triggers (2 wide, 4 high on the ground; the portals 1 wide, outward of their place, so that
+	/// the hero let go inside does not touch them; PortalTriggers 0-4): "enable_loop" at the centre
+	/// (child 0 the centre, turning the camera on it), "fall" and "fall Red" at the fall place and 3 right of it, the
+	/// left ("run_left") and right ("run_right") portals, which enable_loop moves to the screen's edges.</summary>
+	public static PortalTriggers InfinityRoom(Vector3 centre, Vector3 fall)
+	{
+		GameObject room = new GameObject("infinity room");
+		room.transform.position = centre;
+		Animator roomAnimator = room.AddComponent<Animator>();
+		GameObject loop = Child(room, "loop");
+		Animator loopAnimator = loop.AddComponent<Animator>();
+		Assets loopAsset = Add<Assets>(loop, a => { a.wordCraftWords.Add("loop"); a.myAnimator = loopAnimator; });
+		Animator ikarus = Child(room, "ikarus").AddComponent<Animator>();
+		Transform respawn = Child(room, "respawn point", new Vector3(0f, 5f, 0f)).transform;
+		PortalTriggers portals = room.AddComponent<PortalTriggers>();
+		string[] types = { "enable_loop", "fall", "fall", "run_left", "run_right" };
+		string[] names = { "enable loop", "fall", "fall Red", "left portal", "right portal" };
+		Vector3[] places = { centre, fall, fall + new Vector3(3f, 0f, 0f), centre - new Vector3(10f, 0f, 0f), centre + new Vector3(10f, 0f, 0f) };
+		portals.triggerList = new GameObject[types.Length];
+		for (int i = 0; i < types.Length; i++)
+		{
+			GameObject trigger = Child(room, names[i]);
+			trigger.transform.position = places[i];
+			float outward = i == 3 ? -0.5f : i == 4 ? 0.5f : 0f;
+			Add<BoxCollider2D>(trigger, c => { c.size = new Vector2(outward == 0f ? 2f : 1f, 4f); c.offset = new Vector2(outward, 2f); c.isTrigger = true; });
+			string type = types[i];
+			Add<InfinityRoomTriggers>(trigger, t =>
+			{
+				t.triggerType = type;
+				t.portalTriggers = portals;
+				t.respawnPoint = respawn;
+				t.infinityAnimator = roomAnimator;
+				t.infinityAsset = loopAsset;
+				t.ikarusAnimator = ikarus;
+			});
+			portals.triggerList[i] = trigger;
+		}
+		Child(portals.triggerList[0], "centre");
+		Add<ChangeCameraFocus>(portals.triggerList[0], f => f.focus = portals.triggerList[0].transform.GetChild(0));
+		return portals;
+	}
 }
