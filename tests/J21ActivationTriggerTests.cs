@@ -123,4 +123,51 @@ public class J21ActivationTriggerTests
 		Assert.Equal("Untagged", Spawned("ActivationTrigger_Multiple_Generic").tag);
 		Player.AssertNoExceptions();
 	}
+
+	static GameObject Prefab(string name, float x, Action<GameObject> setup)
+	{
+		GameObject prefab = Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject(name);
+			go.AddComponent<Animator>();
+			setup(go);
+			return go;
+		});
+		prefab.transform.position = new Vector3(x, 0f, 0f);
+		return prefab;
+	}
+
+	static void Animation<T>(GameObject go, AdditionalObjectsToTrigger.dictionaryTypes type, string parameter, float delay = 0f) where T : TriggerAnimation
+	{
+		Scenes.Add<T>(go, t => { t.dictionaryType = type; t.animatorParameterName = parameter; t.booleanCondition = true; t.timedelay = delay; });
+	}
+
+	[Fact]
+	public void J21_AnimationTriggersFireAtStartOnEntryByNameAndByAnimationEvent()
+	{
+		var types = AdditionalObjectsToTrigger.dictionaryTypes.TRIGGER_AT_START;
+		StartWith(Prefab("at start", 20f, go => Animation<TriggerAnimation>(go, types, "open")),
+			Prefab("gate", 25f, go => Animation<TriggerAnimation>(go, AdditionalObjectsToTrigger.dictionaryTypes.TUTORIAL_GATE, "open")),
+			Prefab("lamp", 2f, go =>
+			{
+				Scenes.Add<BoxCollider2D>(go, c => { c.size = new Vector2(1f, 4f); c.isTrigger = true; });
+				Animation<TriggerAnimation_WithTrigger>(go, AdditionalObjectsToTrigger.dictionaryTypes.SIMPLE, "lit", 0.5f);
+				go.GetComponent<TriggerAnimation>().parfametertype = TriggerAnimation.parameterTypes.BOOLEAN;
+			}),
+			Prefab("events", 30f, go => Scenes.Add<TriggerAnimationEvents>(go, e => { e.objectIndexes = new[] { 1, 0 }; e.triggerNames = new[] { "close", "fall" }; })));
+		Assert.True(AnimatorOf("at start").GetBool("open"));
+		Assert.False(AnimatorOf("gate").GetBool("open"));
+
+		AdditionalObjectsToTrigger.TriggerAnimation(AdditionalObjectsToTrigger.dictionaryTypes.TUTORIAL_GATE);
+		Engine.RunFrame();
+		Assert.True(AnimatorOf("gate").GetBool("open"));
+		WalkRight(0.5f);
+		Assert.False(AnimatorOf("lamp").GetBool("lit"));
+		Player.Wait(0.5f);
+		Assert.True(AnimatorOf("lamp").GetBool("lit"));
+		Engine.AnimationEvent(Spawned("events"), "TriggerAnimation_AnimationIndex", 1);
+		Assert.True(AnimatorOf("at start").GetBool("fall"));
+		Assert.False(AnimatorOf("gate").GetBool("close"));
+		Player.AssertNoExceptions();
+	}
 }

@@ -26,8 +26,8 @@ public class J22InfinityRoomTests
 		float half = 24f * 1920f / 1080f;
 		Assert.Equal(new[] { 2f - half, 2f + half }, new[] { Portal(3).position.x, Portal(4).position.x });
 		Assert.True(room.GetComponent<Animator>().GetBool("camera_centered"));
-		Player.Wait(3f);
 
+		// walking left into the left portal: run out, beamed in from beyond the right one, let go inside
 		Input.SetKeys(KeyCode.LeftArrow);
 		float x = World.hero.transform.position.x;
 		while (World.hero.transform.position.x <= x + 1f)
