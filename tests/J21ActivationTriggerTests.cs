@@ -170,4 +170,51 @@ public class J21ActivationTriggerTests
 		Assert.False(AnimatorOf("gate").GetBool("close"));
 		Player.AssertNoExceptions();
 	}
+
+	[Fact]
+	public void J21_InstantiatorReplacementAnimationContainerAndRespawnContainerDoTheirPart()
+	{
+		StartWith(Scenes.Letters("ab", new Vector3(10f, 0f, 0f)));
+		GameObject z = Scenes.LetterPrefab('z');
+		Instantiator instantiator = null;
+		ReplaceInstantiationAsset replace = null;
+		GameObject container = null, respawn = null;
+		Engine.Build(() =>
+		{
+			instantiator = Scenes.Add<Instantiator>(Scenes.Child(new GameObject("machine"), "instantiator", new Vector3(5f, 3f, 0f)), i => i.prefab = z);
+			GameObject place = Scenes.Child(new GameObject("places"), "z place", new Vector3(12f, 0f, 0f));
+			replace = Scenes.Add<ReplaceInstantiationAsset>(new GameObject("replace"), r => { r.prefab = z; r.position = place.transform; r.assetArrayIndex = 1; });
+			GameObject crane = new GameObject("crane");
+			crane.AddComponent<Assets>();
+			container = Scenes.Child(crane, "animation container");
+			container.AddComponent<ResetAnimationContainer>();
+			respawn = new GameObject("respawn container");
+			Scenes.Child(respawn, "first", new Vector3(-5f, 0f, 0f));
+			respawn.AddComponent<RespawnContainer>();
+		});
+		Engine.RunFrame();
+		instantiator.Execute();
+		replace.ReplaceAsset();
+		WorldTriggers segment = UnityEngine.Object.FindObjectOfType<World>().worldTriggers[0].GetComponent<WorldTriggers>();
+		Assert.Equal(new Vector3(5f, 3f, 0f), instantiator.transform.FindChild("letter_z").position);
+		Assert.Same(z, segment.spawnPrefabs[1]);
+		Assert.Equal("position_letter_z", segment.spawnPositions[1].name);
+		Assert.Same(segment.transform, segment.spawnPositions[1].parent);
+
+		LetterBehaviour a = UnityEngine.Object.FindObjectsOfType<LetterBehaviour>().First(l => l.letterScript.thisLetter == "a");
+		a.transform.parent.parent = container.transform;
+		a.letterIsInAnimationContainer = a.ignoreAllUpdates = a.forceKinematic = true;
+		Engine.AnimationEvent(container, "ResetLetters");
+		Assert.False(a.letterIsInAnimationContainer || a.ignoreAllUpdates || a.forceKinematic);
+		Assert.Same(UnityEngine.Object.FindObjectOfType<World>().spawnParent, a.originalParent.parent);
+
+		// with a respawn container a letter made respawns at its points in turn
+		World.lettersRespawnContainer = respawn;
+		LetterBehaviour made = ((GameObject)UnityEngine.Object.Instantiate(z, new Vector3(20f, 1f, 0f), Quaternion.identity)).GetComponent<LetterChilds>().masterLetter.GetComponent<LetterBehaviour>();
+		Engine.RunFrame();
+		made.DestroyLetter(0f, "", null);
+		Engine.RunSeconds(0.2f);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<LetterBehaviour>(), l => l != made && Mathf.Abs(l.transform.position.x + 5f) < 0.1f);
+		Player.AssertNoExceptions();
+	}
 }
