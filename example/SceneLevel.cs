@@ -259,13 +259,13 @@ public static partial class Scenes
 		return Engine.BuildPrefab(() => LetterObject(letter));
 	}
 
-	/// <summary>A letter: root (LetterChilds, InstantiationValuesManager), child 0 "master letter" (LetterBehaviour,
+	/// <summary>A letter: root (LetterChilds, InstantiationValuesManager), child 0 "01_letter" (LetterBehaviour,
 	/// physics, Animator, sprite, wc collider), child 1 "02_letterTrigger" (Letter and its word-craft trigger, wider by
 	/// WordCraft's 0.35 so that letters with a smaller gap join).</summary>
 	static GameObject LetterObject(char letter)
 	{
 		GameObject go = new GameObject("letter_" + letter);
-		GameObject master = Child(go, "master letter");
+		GameObject master = Child(go, "01_letter");
 		master.layer = LetterLayer;
 		master.tag = "letter";
 		Add<Rigidbody2D>(master, r => r.freezeRotation = true);
@@ -333,7 +333,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>The hero: root tag "Player" with HeroController, HeroEasterEggs, a Rigidbody2D, the body collider with the
-	/// pivot at the feet and 3 audio sources (feet, ladder, grab/throw); child "heroSprites" (Animator, HeroEvents,
+	/// pivot at the feet, 3 audio sources (feet, ladder, grab/throw) and the press walls check; child "heroSprites" (Animator, HeroEvents,
 	/// head, body, torso sprites) and child "heroHead" (HeroHead).</summary>
 	static GameObject HeroPrefab()
 	{
@@ -364,6 +364,7 @@ public static partial class Scenes
 			});
 			Add<HeroHead>(headObject, h => { h.hero = go.transform; h.heroController = controller; });
 			Add<HeroEasterEggs>(go, e => e.myHeroController = controller);
+			Add<PressWallsCheck>(go, p => p.assetType = PressWallsCheck.AssetType.hero);
 			return go;
 		});
 	}
