@@ -144,6 +144,8 @@ namespace UnityEngine
 				Physics2D.Simulate(FixedStep);
 				ResumeCoroutines(c => c.waitFor is WaitForFixedUpdate);
 			}
+			// objects made in the physics step start before their first Update, in this frame, as in Unity
+			RunStarts();
 			Broadcast("Update");
 			RunInvokes();
 			ResumeCoroutines(c => c.waitFor == null || c.waitFor is WaitForSeconds || c.waitFor is WaitForSecondsRealtime
