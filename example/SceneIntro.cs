@@ -4,7 +4,7 @@ public static partial class Scenes
 {
 	/// <summary>The prologue's first segment as its intro plays it: the level without the debug start, a cutscene camera,
 	/// the IntroSecuence (with an Animator, whose clip calls InstantiateStuff) dropping the head at x 0 and two falling
-	/// letters, and the hero's body lying on the ground ahead (tag body_e).</summary>
+	/// letters, a head braker at x 2.5 and the hero's body lying on the ground ahead (tag body_e).</summary>
 	public static IntroSecuence Intro(Vector3 bodyPosition)
 	{
 		Common();
@@ -21,13 +21,19 @@ public static partial class Scenes
 		body.transform.position = bodyPosition + new Vector3(0f, 0.5f, 0f);
 		Add<BoxCollider2D>(body, c => { c.size = new Vector2(1f, 1f); c.isTrigger = true; });
 
+		// stops the head where it lands
+		GameObject braker = new GameObject("head braker");
+		braker.tag = "head_braker";
+		braker.transform.position = new Vector3(2.5f, 0.5f, 0f);
+		Add<BoxCollider2D>(braker, c => c.size = new Vector2(0.2f, 1f));
+
 		GameObject intro = new GameObject("intro");
 		intro.AddComponent<Animator>();
 		GameObject letters = Child(intro, "letters");
 		return Add<IntroSecuence>(intro, s =>
 		{
 			s.herohead = IntroHeadPrefab();
-			s.positions = new[] { Child(intro, "head position", new Vector3(0f, 3f, 0f)).transform, Child(intro, "letter position", new Vector3(-3f, 4f, 0f)).transform };
+			s.positions = new[] { Child(intro, "head position", new Vector3(0f, 3f, 0f)).transform, Child(intro, "letter position", new Vector3(-12f, 4f, 0f)).transform };
 			s.letterParent = letters.transform;
 			s.additionalLetters = new[] { FallingLetter('t'), FallingLetter('o') };
 		});
