@@ -722,6 +722,12 @@ public class HeroController : MonoBehaviour
 	Vector3 LiftPosition()
 	{
 		float letterHalfHeight = liftedLetterBehaviour.halfscale.y;
+		// the lay-down clip lowers the letter in front of the hero, a letter's height above the ground, for DropLetter
+		if (animator.GetBool("layDown"))
+		{
+			float front = FacingDirection() * (heroHalfWidth + liftedLetterBehaviour.halfscale.x + 0.1f);
+			return thisTransform.position + new Vector3(bodyCollider.offset.x + front, groundCheckOffset + letterHalfHeight * 3f + 0.05f, 0f);
+		}
 		return thisTransform.position + new Vector3(bodyCollider.offset.x, bodyCollider.offset.y + heroHalfHeight + letterHalfHeight + 0.05f, 0f);
 	}
 
