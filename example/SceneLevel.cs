@@ -99,7 +99,9 @@ public static partial class Scenes
 		Add<MainCamera>(main, m => m.letterBehaviours = new System.Collections.Generic.List<LetterBehaviour>());
 		GameObject overlay = Child(pivot, "paper overlay");
 		SpriteRenderer paper = overlay.AddComponent<SpriteRenderer>();
-		Add<Overlay>(overlay, o => { o.effectSpriteRenderer = paper; o.overlayColor = paper.color; });
+		// predefined colours by ColorManager's index: 0 normal, 3 the sting effect's
+		Add<Overlay>(overlay, o => { o.effectSpriteRenderer = paper; o.overlayColor = paper.color;
+			o.predefinedColors = new[] { paper.color, new Color(0.8f, 0.8f, 0.8f, 1f), new Color(0.5f, 0.5f, 0.5f, 1f), new Color(1f, 0.6f, 0.6f, 1f) }; });
 
 		GameObject letterbox = new GameObject("cinematic overlay camera");
 		letterbox.AddComponent<Camera>();
