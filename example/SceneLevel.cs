@@ -66,13 +66,20 @@ public static partial class Scenes
 	}
 
 	/// <summary>The effects of the world easter eggs, by WorldEasterEggs' prefab index (0 pen trail, 1 wind, 2 rasp, 4 rave,
-	/// 5 wasps, 6 meteor, 7-9 roots, 10 rose, 11 spider, 12 grave, 13-24 plants): blank, with an Animator.</summary>
+	/// 5 wasps, 6 meteor, 7-9 roots, 10 rose, 11 spider, 12 grave, 13-24 plants): blank, with an Animator; the wind, rasp
+	/// and wasps emit particles from a child, the wasps follow their target, the meteor's child moves.</summary>
 	static GameObject EasterEggPrefab(int index)
 	{
 		return Engine.BuildPrefab(() =>
 		{
 			GameObject go = new GameObject("easter egg " + index.ToString("00"));
 			go.AddComponent<Animator>();
+			if (index == 1 || index == 2 || index == 5)
+				Child(go, "particles").AddComponent<ParticleEmitter>();
+			if (index == 5)
+				go.AddComponent<FollowTransform>();
+			if (index == 6)
+				Child(go, "meteor").AddComponent<SimpleMovement>();
 			return go;
 		});
 	}
@@ -189,15 +196,63 @@ public static partial class Scenes
 		Add<WordCraft>(go, wc => wc.wordcraftSonarPrefab = SonarPrefab("Wordcraft_Sonar", false));
 		Add<SpecialPrefabs>(new GameObject("special prefabs"), s => s.prefabs = new[]
 		{
-			Engine.BuildPrefab(() => new GameObject("Escape_Float_Container")),
-			Engine.BuildPrefab(() => new GameObject("Lie_Monster_WC")),
-			Engine.BuildPrefab(() => new GameObject("HATE_BUILDUP")),
-			Engine.BuildPrefab(() => new GameObject("DOOM_BUILDUP")),
-			Engine.BuildPrefab(() => new GameObject("FEAR_BUILDUP")),
-			Engine.BuildPrefab(() => new GameObject("Rain_Cloud_CH_2")),
+			LetterContainer("Escape_Float_Container", 6),
+			Engine.BuildPrefab(LieMonster),
+			MonsterBuildUpPrefab("HATE_BUILDUP"),
+			MonsterBuildUpPrefab("DOOM_BUILDUP"),
+			MonsterBuildUpPrefab("FEAR_BUILDUP"),
+			LetterContainer("Rain_Cloud_CH_2", 4),
 			Engine.BuildPrefab(() => { GameObject s = LetterObject('s'); s.name = "letter__falling_s"; return s; }),
 		});
 		return go;
+	}
+
+	/// <summary>An animation container the letters of a word are parented into: an Animator (trigger "activate") and
+	/// child 0 "letters" with a slot per letter, each holding the letter's place as its child 0.</summary>
+	static GameObject LetterContainer(string name, int letters)
+	{
+		return Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject(name);
+			go.AddComponent<Animator>();
+			GameObject slots = Child(go, "letters");
+			for (int i = 0; i < letters; i++)
+				Child(Child(slots, "slot " + i, new Vector3(i * LetterWidth - letters * LetterWidth / 2f, 0f, 0f)), "letter");
+			return go;
+		});
+	}
+
+	/// <summary>The lie monster: Lie, a Rigidbody2D, an Animator (trigger "build_up"), its sprites and the three places
+	/// the letters of "lie" lerp into.</summary>
+	static GameObject LieMonster()
+	{
+		GameObject go = new GameObject("Lie_Monster_WC");
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<Animator>();
+		GameObject sprites = Child(go, "monster sprites");
+		Transform[] letters = new Transform[3];
+		for (int i = 0; i < 3; i++)
+			letters[i] = Child(go, "lie letter " + i, new Vector3(i - 1f, LetterHeight / 2f, 0f)).transform;
+		Add<Lie>(go, l => { l.justMonsterSprites = sprites; l.lieAnimatedLetters = letters; });
+		return go;
+	}
+
+	/// <summary>The build up of the hate, doom or fear monster: MonsterBuildUp with the places of its four letters, and a
+	/// child with its Animator and SimpleAnimationEvents.</summary>
+	static GameObject MonsterBuildUpPrefab(string name)
+	{
+		return Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject(name);
+			GameObject animated = Child(go, "build up");
+			animated.AddComponent<Animator>();
+			animated.AddComponent<SimpleAnimationEvents>();
+			Transform[] letters = new Transform[4];
+			for (int i = 0; i < 4; i++)
+				letters[i] = Child(go, "build up letter " + i, new Vector3(i - 1.5f, LetterHeight / 2f, 0f)).transform;
+			Add<MonsterBuildUp>(go, m => m.buildUpLetters = letters);
+			return go;
+		});
 	}
 
 	/// <summary>A segment of the World: its start point, the prefabs it spawns (letters) at their positions and its
@@ -262,7 +317,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>A letter: root (LetterChilds, InstantiationValuesManager), child 0 "master letter" (LetterBehaviour,
-	/// physics, Animator, sprite, wc collider), child 1 "02_letterTrigger" (Letter and its word-craft trigger, wider by
+	/// physics, Animator, sprite, wc collider, goo), child 1 "02_letterTrigger" (Letter and its word-craft trigger, wider by
 	/// WordCraft's 0.35 so that letters with a smaller gap join).</summary>
 	static GameObject LetterObject(char letter)
 	{
@@ -279,6 +334,7 @@ public static partial class Scenes
 		GameObject wcCollider = Child(master, "wc_Collider");
 		wcCollider.layer = NoCollisionLayer;
 		Add<BoxCollider2D>(wcCollider, c => { c.size = new Vector2(LetterWidth, LetterHeight); c.enabled = false; });
+		Child(master, "goo").AddComponent<GooController>();
 		master.AddComponent<LetterBehaviour>();
 		GameObject trigger = Child(go, "02_letterTrigger");
 		trigger.layer = LetterTriggerLayer;
@@ -304,6 +360,7 @@ public static partial class Scenes
 		return asset;
 	}
 
+	/// <summary>A sonar: Sonar, an Animator and child 0 its light, a circle collider that is off until WordCraft lights it.</summary>
 	static GameObject SonarPrefab(string name, bool withAudio)
 	{
 		return Engine.BuildPrefab(() =>
@@ -318,7 +375,7 @@ public static partial class Scenes
 			}
 			GameObject collider = Child(go, "sonar collider");
 			collider.layer = NoCollisionLayer;
-			Add<CircleCollider2D>(collider, c => { c.radius = 5f; c.isTrigger = true; });
+			Add<CircleCollider2D>(collider, c => { c.radius = 5f; c.isTrigger = true; c.enabled = false; });
 			return go;
 		});
 	}

@@ -97,7 +97,7 @@ public class Letter : MonoBehaviour
 
 	public void AddLetterToWC()
 	{
-		if (!WordCraft.segmentLetters.Contains(thisTransform))
+		if (thisTransform && !WordCraft.segmentLetters.Contains(thisTransform))
 		{
 			WordCraft.segmentLetters.Add(thisTransform);
 		}
@@ -106,6 +106,12 @@ public class Letter : MonoBehaviour
 	public void RemoveLetterFromWC()
 	{
 		WordCraft.segmentLetters.Remove(thisTransform);
+	}
+
+	// a destroyed letter (respawned from its prefab) leaves the pool, also when a failed lie put it back
+	void OnDestroy()
+	{
+		RemoveLetterFromWC();
 	}
 
 	public void RemoveFromWCForEver()
