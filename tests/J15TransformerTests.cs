@@ -1,0 +1,114 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class J15TransformerTests
+{
+	static void StartWith(params GameObject[][] words)
+	{
+		Player.StartFirstLevel(() => Scenes.Segment(Scenes.LevelBase(0, Vector3.zero), 0, Vector3.zero,
+			words, new[] { Scenes.Asset("door", "open", new Vector3(40f, 0f, 0f)) }));
+	}
+
+	static LetterBehaviour LetterOf(char letter)
+	{
+		return Object.FindObjectsOfType<LetterBehaviour>().First(l => l.letterScript.thisLetter == letter.ToString());
+	}
+
+	static GameObject Built(string name)
+	{
+		return World.destroyOnDeathAdditionalGameObjects.FirstOrDefault(o => o && o.name == name + "(Clone)");
+	}
+
+	/// <summary>"li" and an "e" further on; the "e" is pushed to the "i" and "lie" is read on the next tick.</summary>
+	static LetterBehaviour[] SpellLie()
+	{
+		StartWith(Scenes.Letters("li", new Vector3(6f, 0f, 0f)), Scenes.Letters("e", new Vector3(12f, 0f, 0f)));
+		LetterBehaviour[] lie = { LetterOf('l'), LetterOf('i'), LetterOf('e') };
+		lie[2].transform.position = lie[1].transform.position + new Vector3(Scenes.LetterWidth + 0.2f, 0f, 0f);
+		Engine.RunSeconds(0.4f);
+		return lie;
+	}
+
+	[Fact]
+	public void J15_LieBuildsTheLieMonsterFromItsLetters()
+	{
+		LetterBehaviour[] lie = SpellLie();
+		GameObject monster = Built("Lie_Monster_WC");
+		Lie lieScript = monster.GetComponent<Lie>();
+		Assert.False(monster.activeSelf);
+		Assert.Equal(lieScript.lieAnimatedLetters, lie.Select(l => l.definedPositionTransform));
+		Assert.DoesNotContain("lie", WordCraft.horizontalWordCrafts);
+		Engine.RunSeconds(1.4f);
+
+		Assert.True(monster.activeSelf);
+		Assert.True(lieScript.justMonsterSprites.activeSelf);
+		Assert.All(lie, l => Assert.False(l.letterSprite.activeSelf));
+		Assert.NotEqual("lie_monster", monster.tag);
+		Engine.RunSeconds(1.6f);
+
+		Assert.Equal("lie_monster", monster.tag);
+		Assert.All(lie, l => Assert.Equal(Vector3.zero, l.transform.position));
+		Assert.All(lie, l => Assert.True(l.thisRigisbody2D.isKinematic));
+		Player.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J15_ALieLetterDestroyedWhileBuildingFailsTheMonster()
+	{
+		LetterBehaviour[] lie = SpellLie();
+		GameObject monster = Built("Lie_Monster_WC");
+		GameObject spikes = new GameObject("spikes");
+		spikes.tag = "spikes_death";
+		spikes.transform.position = lie[0].transform.position;
+		Scenes.Add<BoxCollider2D>(spikes, c => { c.size = new Vector2(0.3f, 0.3f); c.isTrigger = true; });
+		Engine.RunSeconds(3f);
+
+		Assert.False(monster.activeSelf);
+		Assert.True(lie[0] == null);
+		Assert.All(lie.Skip(1), l => Assert.Equal(Scenes.LetterLayer, l.gameObject.layer));
+		Assert.All(lie.Skip(1), l => Assert.False(l.thisRigisbody2D.isKinematic));
+		Assert.All(lie.Skip(1), l => Assert.Contains(l.letterScript.transform, WordCraft.segmentLetters));
+		Player.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J15_HateAndDoomBuildUpTheirMonstersDoomFacingTheHero()
+	{
+		StartWith(Scenes.Letters("hate", new Vector3(4f, 0f, 0f)), Scenes.Letters("doom", new Vector3(12f, 0f, 0f)), Scenes.Letters("rain", new Vector3(20f, 0f, 0f)));
+		LetterBehaviour[] letters = Object.FindObjectsOfType<LetterBehaviour>().Where(l => l.transform.position.x < 19f).ToArray();
+		Assert.Equal(8, letters.Length);
+		GameObject hate = Built("HATE_BUILDUP"), doom = Built("DOOM_BUILDUP");
+		Engine.RunSeconds(2f);
+
+		Assert.True(hate.activeSelf && doom.activeSelf);
+		Assert.All(letters, l => Assert.Equal(Vector3.zero, l.transform.position));
+		Assert.False(hate.GetComponentInChildren<Animator>().GetBool("mirrowed"));
+		Assert.True(doom.GetComponentInChildren<Animator>().GetBool("mirrowed"));
+		Assert.True(doom.GetComponentInChildren<SimpleAnimationEvents>().mirrowedInstantiation);
+		Assert.Contains("rain", WordCraft.horizontalWordCrafts);
+		Assert.Null(GameObject.Find("Rain_Cloud_CH_2(Clone)"));
+		Player.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J15_RainInItsSegmentParentsItsLettersIntoTheCloud()
+	{
+		Player.StartFirstLevel(() =>
+		{
+			GameObject world = Scenes.LevelBase(2, Vector3.zero);
+			Scenes.Segment(world, 0, Vector3.zero, new GameObject[0][], new GameObject[0]);
+			WorldTriggers rainSegment = Scenes.Segment(world, 10, Vector3.zero, new[] { Scenes.Letters("rain", new Vector3(4f, 0f, 0f)) }, new GameObject[0]);
+			Scenes.Add<BoxCollider2D>(rainSegment.gameObject, c => { c.size = new Vector2(4f, 4f); c.isTrigger = true; });
+		});
+		GameObject cloud = GameObject.Find("Rain_Cloud_CH_2(Clone)");
+
+		Assert.Equal(10, Menu.segmentNumber);
+		Assert.NotNull(cloud);
+		Transform[] letters = Object.FindObjectsOfType<LetterChilds>().Select(l => l.transform).ToArray();
+		Assert.Equal(4, letters.Length);
+		Assert.All(letters, l => Assert.Same(cloud.transform, l.parent.parent.parent.parent));
+		Assert.All(letters, l => Assert.False(l.GetComponent<InstantiationValuesManager>().resetOnDeath));
+		Player.AssertNoExceptions();
+	}
+}
