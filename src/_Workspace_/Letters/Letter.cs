@@ -97,6 +97,7 @@ public class Letter : MonoBehaviour
 
 	public void AddLetterToWC()
 	{
+		// a destroyed letter does not join again (a failed lie puts all its letters back)
 		if (thisTransform && !WordCraft.segmentLetters.Contains(thisTransform))
 		{
 			WordCraft.segmentLetters.Add(thisTransform);
@@ -106,12 +107,6 @@ public class Letter : MonoBehaviour
 	public void RemoveLetterFromWC()
 	{
 		WordCraft.segmentLetters.Remove(thisTransform);
-	}
-
-	// a destroyed letter (respawned from its prefab) leaves the pool, also when a failed lie put it back
-	void OnDestroy()
-	{
-		RemoveLetterFromWC();
 	}
 
 	public void RemoveFromWCForEver()
