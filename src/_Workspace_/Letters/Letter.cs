@@ -97,7 +97,8 @@ public class Letter : MonoBehaviour
 
 	public void AddLetterToWC()
 	{
-		if (!WordCraft.segmentLetters.Contains(thisTransform))
+		// a destroyed letter does not join again (a failed lie puts all its letters back)
+		if (thisTransform && !WordCraft.segmentLetters.Contains(thisTransform))
 		{
 			WordCraft.segmentLetters.Add(thisTransform);
 		}
