@@ -5,14 +5,19 @@ using Xunit;
 
 public class J17ScramblerTests
 {
+	// a player past the scrambler's tutorial resumes chapter 1, whose first segment holds the words
 	static void StartBeside(params GameObject[][] words)
 	{
-		Player.StartFirstLevel(() =>
+		Player.SaveProgress(1, 0, 10).SaveGameStorage();
+		Player.ToMainMenu(keepSave: true);
+		Engine.RegisterScene(2, "Chapter1", () =>
 		{
-			GameObject world = Scenes.LevelBase(0, Vector3.zero);
+			GameObject world = Scenes.LevelBase(1, Vector3.zero);
 			Scenes.Segment(world, 0, Vector3.zero, words, new[] { Scenes.Asset("door", "open", new Vector3(40f, 0f, 0f)) });
 			Scenes.LevelScrambler(world);
 		});
+		Player.Press(KeyCode.Return);
+		Player.Wait(3f);
 	}
 
 	static WsLetter[] Copies() { return UnityEngine.Object.FindObjectsOfType<WsLetter>().OrderBy(l => l.transform.position.x).ToArray(); }
