@@ -3,7 +3,8 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>Scene 5: the epilogue. HoperEvents with its black overlay (clear until the fade out), and a camera.</summary>
+	/// <summary>Scene 5: the epilogue. HoperEvents with its black overlay (clear until the fade out), its clip allowing
+	/// the abort after 20 seconds, and a camera.</summary>
 	public static void Epilogue()
 	{
 		Common();
@@ -13,7 +14,9 @@ public static partial class Scenes
 		camera.AddComponent<AudioListener>();
 		GameObject overlay = Child(camera, "black overlay", new Vector3(0f, 0f, 1f));
 		Add<SpriteRenderer>(overlay, s => s.color = new Color(0f, 0f, 0f, 0f));
-		Add<HoperEvents>(new GameObject("Hoper"), h => h.mBlackOverlay = overlay);
+		GameObject hoper = new GameObject("Hoper", typeof(Animator));
+		Add<HoperEvents>(hoper, h => h.mBlackOverlay = overlay);
+		Add<AnimationClips>(hoper, a => a.clips = new[] { AnimationClips.On(null, false, 0f, "20 AllowAbort") });
 	}
 
 	/// <summary>A HeroCinematicReactions trigger (1 wide, 4 high, from the ground at the point) with its cinematic:

@@ -13,14 +13,14 @@ public static partial class Scenes
 	/// <summary>The segments of each chapter, as Menu counts them.</summary>
 	public static readonly int[] SegmentCounts = { 9, 10, 16, 13 };
 
-	/// <summary>Scenes 1 to 4: one small level of the chapter. From the start point: the letters of "open" for the door
-	/// further on, the golden word "sun" and the easter-egg word "old" behind the start; the chapter's later segments
-	/// start one after the other from x 32.5, each with its trigger.</summary>
+	/// <summary>Scenes 1 to 4: one small level of the chapter. From the start point: an "o" apart from "pen", to push
+	/// into "open" for the door further on, the golden word "sun" and the easter-egg word "old" behind the start; the
+	/// chapter's later segments start one after the other from x 32.5, each with its trigger.</summary>
 	public static void Level(int chapter)
 	{
 		GameObject world = LevelBase(chapter, Vector3.zero);
 		Segment(world, 0, Vector3.zero,
-			new[] { Letters("open", new Vector3(4f, 0f, 0f)), Letters("sun", new Vector3(24f, 0f, 0f)), Letters("old", new Vector3(-10f, 0f, 0f)) },
+			new[] { Letters("o", new Vector3(1.5f, 0f, 0f)), Letters("pen", new Vector3(4f, 0f, 0f)), Letters("sun", new Vector3(24f, 0f, 0f)), Letters("old", new Vector3(-10f, 0f, 0f)) },
 			new[] { Asset("door", "open", new Vector3(16f, 0f, 0f)) });
 		for (int i = 1; i < SegmentCounts[chapter]; i++)
 			Add<BoxCollider2D>(Segment(world, i, new Vector3(30f + 2.5f * i, 0f, 0f), new GameObject[0][], new GameObject[0]).gameObject, c =>
@@ -336,6 +336,11 @@ public static partial class Scenes
 		Add<BoxCollider2D>(wcCollider, c => { c.size = new Vector2(LetterWidth, LetterHeight); c.enabled = false; });
 		Child(master, "goo").AddComponent<GooController>();
 		master.AddComponent<LetterBehaviour>();
+		Add<AnimationClips>(master, a => a.clips = new[]
+		{
+			AnimationClips.On("pass_scramble", true, 0f, "0.3 PutLetterInScramblerPosition"),
+			AnimationClips.On("respawn", false, 0f, "0.5 ResetRespawn"),
+		});
 		GameObject trigger = Child(go, "02_letterTrigger");
 		trigger.layer = LetterTriggerLayer;
 		Add<BoxCollider2D>(trigger, c => { c.size = new Vector2(LetterWidth + 0.35f, LetterHeight); c.isTrigger = true; });
@@ -411,6 +416,16 @@ public static partial class Scenes
 			SpriteRenderer body = Add<SpriteRenderer>(Child(sprites, "heroBody", new Vector3(0f, 0.5f, 0f)), s => s.sprite = new Sprite("hero body"));
 			SpriteRenderer torso = Add<SpriteRenderer>(Child(sprites, "heroTorso", new Vector3(0f, 1.1f, 0f)), s => s.sprite = new Sprite("hero torso"));
 			sprites.AddComponent<HeroEvents>();
+			Add<AnimationClips>(sprites, a => a.clips = new[]
+			{
+				AnimationClips.On("WalkRunIndex", false, 0.6f, "0.15 PlayFootStepsAudio_foot left", "0.45 PlayFootStepsAudio_foot right"),
+				AnimationClips.On("pushLetter", false, 0f, "0.1 PushLetter"),
+				AnimationClips.On("lift", false, 0f, "0.25 LiftLetter", "0.5 Lifted"),
+				AnimationClips.On("throw", false, 0f, "0.15 ThrowLetter", "0.4 ResetThrowAnimation"),
+				AnimationClips.On("layDown", false, 0f, "0.3 DropLetter"),
+				AnimationClips.On("death", true, 0f, "1.5 HeroDied"),
+				AnimationClips.On("easter_egg_reaction", true, 0f, "4 ResetAllEasterEggBlocks"),
+			});
 			GameObject headObject = Child(go, "heroHead", new Vector3(0f, 1.7f, 0f));
 			HeroController controller = Add<HeroController>(go, h =>
 			{
@@ -422,7 +437,9 @@ public static partial class Scenes
 				h.heroHead = headObject.transform;
 			});
 			Add<HeroHead>(headObject, h => { h.hero = go.transform; h.heroController = controller; });
-			Add<HeroEasterEggs>(go, e => e.myHeroController = controller);
+			// the light ray of "aspire" (its Animator ends it) and the prefab of "slit", blank
+			Add<HeroEasterEggs>(go, e => { e.myHeroController = controller; e.justWordsPrefabs = new[]
+				{ Engine.BuildPrefab(() => new GameObject("light ray", typeof(Animator))), Engine.BuildPrefab(() => new GameObject("slit")) }; });
 			Add<PressWallsCheck>(go, p => p.assetType = PressWallsCheck.AssetType.hero);
 			return go;
 		});
