@@ -33,7 +33,7 @@ public class J08WorldTests
 		Assert.Equal(world.spawnPositions[0].position, world.spawnObjects[0].transform.position);
 		Engine.RunSeconds(2.5f);
 		Assert.Equal(0f, world.guiColor.a);
-		Assert.Contains("open", WordCraft.horizontalWordCrafts);
+		Assert.Equal(new[] { "old", "pen", "sun" }, WordCraft.horizontalWordCrafts.OrderBy(w => w));
 		Player.AssertNoExceptions();
 	}
 

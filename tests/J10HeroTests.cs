@@ -23,12 +23,11 @@ public class J10HeroTests
 		return World.Instance.spawnObjects[index].transform.GetChild(0);
 	}
 
+	// the lift clip takes the letter up and ends
 	static void Lift()
 	{
 		Player.Press(KeyCode.UpArrow);
-		Event("LiftLetter");
-		Event("Lifted");
-		Engine.RunFrame();
+		Engine.RunSeconds(0.6f);
 	}
 
 	[Fact]
@@ -43,8 +42,7 @@ public class J10HeroTests
 
 		Input.SetKeys(KeyCode.RightArrow);
 		Engine.RunSeconds(0.4f);
-		Assert.True(hero.animator.GetBool("pushLetter"));
-		Event("PushLetter");
+		Assert.True(hero.pushLetter);
 		Engine.RunSeconds(0.5f);
 		Player.Press();
 		Assert.True(a.position.x > 4f);
@@ -52,18 +50,15 @@ public class J10HeroTests
 		Assert.True(hero.letterLifted);
 		Assert.True(a.position.y > 2.5f);
 		Player.Press(KeyCode.Space);
-		Assert.True(hero.animator.GetBool("throw"));
-		Event("ThrowLetter");
-		Event("ResetThrowAnimation");
+		Assert.True(hero.throwing);
 		Engine.RunSeconds(1f);
 		Assert.False(hero.letterLifted);
+		Assert.False(hero.animator.GetBool("throw"));
 		Assert.True(a.position.x > hero.transform.position.x + 3f);
 
 		Player.Hold(1.5f, KeyCode.RightArrow);
 		Lift();
 		Player.Press(KeyCode.DownArrow);
-		Assert.True(hero.animator.GetBool("layDown"));
-		Event("DropLetter");
 		Engine.RunSeconds(1f);
 		Assert.False(hero.letterLifted);
 		Assert.Equal(Scenes.LetterHeight / 2f, a.position.y, 1);
@@ -97,7 +92,6 @@ public class J10HeroTests
 		Assert.True(hero.heroSprites.localScale.x < 0f);
 		Lift();
 		Player.Press(KeyCode.Space);
-		Event("ThrowLetter");
 		Engine.RunSeconds(1f);
 		Assert.True(Letter(0).position.x < hero.transform.position.x - 3f);
 
@@ -188,10 +182,10 @@ public class J10HeroTests
 		spikes.transform.position = new Vector3(2f, 0.5f, 0f);
 		Player.Hold(0.5f, KeyCode.RightArrow);
 		Assert.True(HeroController.heroDied);
-		Assert.True(hero.animator.GetBool("death"));
+		Assert.Equal(0, hero.animator.GetInteger("death_index"));
 		Assert.False(World.death);
 
-		Event("HeroDied");
+		Engine.RunSeconds(1.5f);
 		Assert.True(World.death);
 		Engine.RunSeconds(3f);
 		Assert.True(hero == null);

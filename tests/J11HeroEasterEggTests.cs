@@ -24,12 +24,11 @@ public class J11HeroEasterEggTests
 	public void J11_AReactionWordBesideTheHeroPlaysItsReactionThenFreesTheHero()
 	{
 		HeroController hero = StartWithWord("gap");
-		Assert.True(hero.animator.GetBool("easter_egg_reaction"));
 		Assert.Equal(7, hero.animator.GetInteger("easter_egg_reaction_index"));
 		Assert.True(hero.blockJump);
 		Assert.False(Walks(hero));
 
-		Engine.AnimationEvent(hero.animator.gameObject, "ResetAllEasterEggBlocks");
+		Engine.RunSeconds(4f);
 		Assert.Equal(-1, hero.animator.GetInteger("easter_egg_reaction_index"));
 		Assert.True(Walks(hero));
 		Player.AssertNoExceptions();

@@ -12,7 +12,8 @@ public class J12LettersTests
 	[Fact]
 	public void J12_ALetterKilledByATrapRespawnsFromItsPrefab()
 	{
-		Player.StartFirstLevel();
+		Player.StartFirstLevel(() => Scenes.Segment(Scenes.LevelBase(0, Vector3.zero), 0, Vector3.zero,
+			new[] { Scenes.Letters("open", new Vector3(4f, 0f, 0f)) }, new[] { Scenes.Asset("door", "open", new Vector3(16f, 0f, 0f)) }));
 		World world = World.Instance;
 		GameObject letter = world.spawnObjects[0];
 		LetterBehaviour o = letter.GetComponentInChildren<LetterBehaviour>();
@@ -37,8 +38,7 @@ public class J12LettersTests
 		Assert.Equal("o", respawned.letterScript.thisLetter);
 		Assert.True(respawned.letterIsGrounded);
 		Assert.Equal(world.spawnPositions[0].position.x, respawned.transform.position.x, 0.01f);
-		Engine.AnimationEvent(respawned.gameObject, "ResetRespawn");
-		Engine.RunSeconds(0.5f);
+		Engine.RunSeconds(1f);
 		Assert.True(GameObject.Find("door(Clone)").GetComponent<Animator>().GetBool("open"));
 		Player.AssertNoExceptions();
 	}

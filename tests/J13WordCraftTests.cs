@@ -21,15 +21,13 @@ public class J13WordCraftTests
 	}
 
 	[Fact]
-	public void J13_TheHeroWalksToOpenAndTheDoorSwitchesOn()
+	public void J13_TheHeroPushesTheOToPenAndTheDoorSwitchesOn()
 	{
 		Player.StartFirstLevel();
-		Input.SetKeys(KeyCode.RightArrow);
-		Engine.RunSeconds(1f);
-		Input.SetKeys();
+		Assert.False(AssetAnimator("door").GetBool("open"));
+		Player.Hold(1f, KeyCode.RightArrow);
 		Engine.RunSeconds(0.5f);
 
-		Assert.InRange(World.hero.transform.position.x, 3f, 4f);
 		Assert.Contains("open", WordCraft.horizontalWordCrafts);
 		Assert.True(AssetAnimator("door").GetBool("open"));
 		Assert.True(LetterOf("open", 3).animator.GetBool("activate"));
@@ -86,7 +84,8 @@ public class J13WordCraftTests
 	[Fact]
 	public void J13_AnInactiveLetterIsLeftOutOfItsWord()
 	{
-		Player.StartFirstLevel();
+		StartWith(new[] { Scenes.Asset("door", "open", new Vector3(16f, 0f, 0f)) }, Scenes.Letters("open", new Vector3(4f, 0f, 0f)));
+		Assert.True(AssetAnimator("door").GetBool("open"));
 		LetterOf("open", 3).letterActive = false;
 		Engine.RunSeconds(0.5f);
 

@@ -37,16 +37,6 @@ public class J17ScramblerTests
 		Player.Hold(0.5f, KeyCode.Space);
 	}
 
-	// the letters' "pass_scramble" animation puts each letter in its place
-	static void PlayPassScramble()
-	{
-		foreach (LetterBehaviour letter in UnityEngine.Object.FindObjectsOfType<LetterBehaviour>().Where(l => l.GetComponent<Animator>().GetBool("pass_scramble")))
-		{
-			letter.GetComponent<Animator>().ResetTrigger("pass_scramble");
-			Engine.AnimationEvent(letter.gameObject, "PutLetterInScramblerPosition");
-		}
-	}
-
 	[Fact]
 	public void J17_TheHeroScramblesTacIntoCat()
 	{
@@ -68,7 +58,6 @@ public class J17ScramblerTests
 		Move(KeyCode.RightArrow);
 		Assert.Equal("cat", Row(true));
 		Key(KeyCode.Return);
-		PlayPassScramble();
 		Player.Wait(1f);
 
 		Assert.Equal(1f, Time.timeScale);
@@ -134,7 +123,6 @@ public class J17ScramblerTests
 		Assert.False(WordScrambler.TutorialWordScrambled());
 		Move(KeyCode.DownArrow);
 		Key(KeyCode.Return);
-		PlayPassScramble();
 		Player.Wait(1f);
 
 		Assert.Equal(new[] { "down" }, WordCraft.horizontalWordCrafts);
