@@ -39,7 +39,7 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>IntroSecuence.herohead: a root with child "01_JustHead" (rolling head: body, circle collider, HeadSounds,
+	/// <summary>IntroSecuence.herohead: a root with child "01_JustHead" (the player's rolling head: body, circle collider, HeadSounds,
 	/// JustHead handing over to the hero prefab).</summary>
 	static GameObject IntroHeadPrefab()
 	{
@@ -47,6 +47,7 @@ public static partial class Scenes
 		{
 			GameObject go = new GameObject("intro head");
 			GameObject head = Child(go, "01_JustHead");
+			head.tag = "Player";
 			Add<Rigidbody2D>(head, r => r.gravityScale = 4f);
 			Add<CircleCollider2D>(head, c => c.radius = 0.4f);
 			head.AddComponent<AudioSource>();

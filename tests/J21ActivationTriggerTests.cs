@@ -217,4 +217,32 @@ public class J21ActivationTriggerTests
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<LetterBehaviour>(), l => l != made && Mathf.Abs(l.transform.position.x + 5f) < 0.1f);
 		Player.AssertNoExceptions();
 	}
+
+	[Fact]
+	public void J21_ARepositioningTriggerLerpsTheRollingHeadToItsPlaceAndLetsItGo()
+	{
+		Player.StartFirstLevel(() =>
+		{
+			Scenes.Intro(new Vector3(20f, 0f, 0f));
+			GameObject trigger = new GameObject("repositioning trigger");
+			trigger.transform.position = new Vector3(4f, 1f, 0f);
+			Scenes.Add<BoxCollider2D>(trigger, c => { c.size = new Vector2(0.5f, 2f); c.isTrigger = true; });
+			Scenes.Child(trigger, "place", new Vector3(3f, -0.6f, 0f));
+			trigger.AddComponent<RepositioningTrigger>();
+		});
+		Engine.AnimationEvent(UnityEngine.Object.FindObjectOfType<IntroSecuence>().gameObject, "InstantiateStuff");
+		Engine.RunSeconds(2.5f);
+		JustHead head = World.hero.GetComponent<JustHead>();
+		head.fallingOfDump = false;
+		Input.SetKeys(KeyCode.RightArrow);
+		for (int i = 0; i < 120 && !head.blockMovement; i++)
+			Engine.RunFrame();
+		Input.SetKeys();
+		Assert.True(head.thisRigidBody.isKinematic);
+		Engine.RunSeconds(0.5f);
+
+		Assert.Equal(7f, head.transform.position.x, 0);
+		Assert.False(head.blockMovement || head.thisRigidBody.isKinematic);
+		Player.AssertNoExceptions();
+	}
 }
