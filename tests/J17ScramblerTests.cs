@@ -75,6 +75,7 @@ public class J17ScramblerTests
 		Assert.False(HeroController.heroIsScrambling);
 		Assert.Empty(Copies());
 		Assert.Equal("cat", Word());
+		Assert.All(UnityEngine.Object.FindObjectsOfType<LetterBehaviour>(), l => Assert.Equal(Scenes.LetterHeight / 2f, l.transform.position.y, 0.01f));
 		Assert.True(UnityEngine.Object.FindObjectsOfType<Letter>().All(l => l.transform.position.x > World.hero.transform.position.x));
 		Assert.Equal(new[] { "cat" }, WordCraft.horizontalWordCrafts);
 		Player.AssertNoExceptions();

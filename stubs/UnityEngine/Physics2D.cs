@@ -1,6 +1,6 @@
 // Stands in for Unity's Physics2D: queries answered from the enabled colliders of the active scene objects, and a plain
-// fixed step that moves rigidbodies by velocity and gravity, rests them on solid colliders and sends the trigger and
-// collision messages from overlaps.
+// fixed step that moves rigidbodies by velocity and gravity, rests them on solid colliders, pushes them out of overlaps
+// and sends the trigger and collision messages from overlaps.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -159,15 +159,15 @@ namespace UnityEngine
 				List<Bounds> ownBounds = own.Select(c => c.bounds).ToList();
 				List<Bounds> obstacles = colliders.Where(c => !c.isTrigger && bodyOf[c] != body && c.gameObject != body.gameObject
 					&& own.Any(o => !GetIgnoreLayerCollision(o.gameObject.layer, c.gameObject.layer))).Select(c => c.bounds).ToList();
+				Vector2 push = PushOut(ownBounds, obstacles);
 				float dy = Sweep(1, delta.y, ownBounds, obstacles);
 				if (dy != delta.y)
 					v.y = 0f;
-				for (int i = 0; i < ownBounds.Count; i++)
-					ownBounds[i] = new Bounds(ownBounds[i].center + new Vector3(0f, dy, 0f), ownBounds[i].size);
+				Shift(ownBounds, new Vector2(0f, dy));
 				float dx = Sweep(0, delta.x, ownBounds, obstacles);
 				if (dx != delta.x)
 					v.x = 0f;
-				delta = new Vector2(dx, dy);
+				delta = push + new Vector2(dx, dy);
 			}
 			Transform t = body.transform;
 			if (delta != Vector2.zero)
@@ -187,8 +187,34 @@ namespace UnityEngine
 			return inertia > 1e-4f ? inertia : mass;
 		}
 
+		// a collider overlapping an obstacle is pushed out along the axis of least penetration (a body sunk a little into
+		// the ground comes up onto it, letters put too close are pushed apart); the bounds move with it
+		static Vector2 PushOut(List<Bounds> own, List<Bounds> obstacles)
+		{
+			Vector2 total = Vector2.zero;
+			for (int i = 0; i < own.Count; i++)
+				foreach (Bounds b in obstacles)
+				{
+					Bounds o = own[i];
+					float left = o.max.x - b.min.x, right = b.max.x - o.min.x, down = o.max.y - b.min.y, up = b.max.y - o.min.y;
+					if (left <= 0f || right <= 0f || down <= 0f || up <= 0f)
+						continue;
+					float x = o.center.x < b.center.x ? -left : right, y = o.center.y < b.center.y ? -down : up;
+					Vector2 push = Math.Abs(x) < Math.Abs(y) ? new Vector2(x, 0f) : new Vector2(0f, y);
+					Shift(own, push);
+					total += push;
+				}
+			return total;
+		}
+
+		static void Shift(List<Bounds> bounds, Vector2 move)
+		{
+			for (int i = 0; i < bounds.Count; i++)
+				bounds[i] = new Bounds(bounds[i].center + (Vector3)move, bounds[i].size);
+		}
+
 		// how far the body's colliders can move along one axis (0 = x, 1 = y) before they touch an obstacle;
-		// a collider already sunk into an obstacle from that side is pushed back out onto its surface
+		// one within the contact offset of an obstacle's surface is put onto it
 		static float Sweep(int axis, float move, List<Bounds> own, List<Bounds> obstacles)
 		{
 			if (move == 0f)
@@ -200,17 +226,16 @@ namespace UnityEngine
 				{
 					if (Get(o.max, other) <= Get(b.min, other) + contactOffset || Get(o.min, other) >= Get(b.max, other) - contactOffset)
 						continue;
-					bool approaching = move < 0f ? Get(o.center, axis) > Get(b.center, axis) : Get(o.center, axis) < Get(b.center, axis);
 					if (move < 0f)
 					{
 						float gap = Get(b.max, axis) - Get(o.min, axis);
-						if (move < gap && (gap <= contactOffset || approaching))
+						if (move < gap && gap <= contactOffset)
 							result = Math.Max(result, gap);
 					}
 					else
 					{
 						float gap = Get(b.min, axis) - Get(o.max, axis);
-						if (move > gap && (gap >= -contactOffset || approaching))
+						if (move > gap && gap >= -contactOffset)
 							result = Math.Min(result, gap);
 					}
 				}
