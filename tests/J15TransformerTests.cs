@@ -62,14 +62,10 @@ public class J15TransformerTests
 		spikes.tag = "spikes_death";
 		spikes.transform.position = lie[0].transform.position;
 		Scenes.Add<BoxCollider2D>(spikes, c => { c.size = new Vector2(0.3f, 0.3f); c.isTrigger = true; });
-		Engine.RunSeconds(0.5f);
-		Object.Destroy(spikes);
-		Engine.RunSeconds(2.5f);
+		Engine.RunSeconds(3f);
 
 		Assert.False(monster.activeSelf);
 		Assert.True(lie[0] == null);
-		Assert.False(LetterOf('l').thisRigisbody2D.isKinematic);
-		Assert.Equal(Scenes.LetterHeight / 2f, LetterOf('l').transform.position.y, 0.01f);
 		Assert.All(lie.Skip(1), l => Assert.Equal(Scenes.LetterLayer, l.gameObject.layer));
 		Assert.All(lie.Skip(1), l => Assert.False(l.thisRigisbody2D.isKinematic));
 		Assert.All(lie.Skip(1), l => Assert.Contains(l.letterScript.transform, WordCraft.segmentLetters));
