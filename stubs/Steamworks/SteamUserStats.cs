@@ -2,7 +2,6 @@
 // the stats, achievements and leaderboard entries of the one local user. Every name the game uses is a stat,
 // achievement or leaderboard of the app. Stored stats and achievements (StoreStats, ResetAllStats) and uploaded
 // scores are written to SteamAPI.storagePath and read back by SteamAPI.Init.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -44,16 +43,12 @@ namespace Steamworks
 
 	public struct LeaderboardScoresDownloaded_t
 	{
-		public SteamLeaderboard_t m_hSteamLeaderboard;
 		public SteamLeaderboardEntries_t m_hSteamLeaderboardEntries;
 		public int m_cEntryCount;
 	}
 
 	public struct LeaderboardScoreUploaded_t
 	{
-		public byte m_bSuccess;
-		public SteamLeaderboard_t m_hSteamLeaderboard;
-		public int m_nScore;
 	}
 
 	public static class SteamUserStats
@@ -269,7 +264,6 @@ namespace Steamworks
 				entries.Add(entry);
 			}
 			LeaderboardScoresDownloaded_t result = new LeaderboardScoresDownloaded_t();
-			result.m_hSteamLeaderboard = hSteamLeaderboard;
 			result.m_hSteamLeaderboardEntries.m_SteamLeaderboardEntries = (ulong)(downloads.Count + 1);
 			result.m_cEntryCount = entries.Count;
 			downloads[result.m_hSteamLeaderboardEntries.m_SteamLeaderboardEntries] = entries.ToArray();
@@ -304,11 +298,7 @@ namespace Steamworks
 			}
 			scores[board] = nScore;
 			SaveScores();
-			LeaderboardScoreUploaded_t result = new LeaderboardScoreUploaded_t();
-			result.m_bSuccess = 1;
-			result.m_hSteamLeaderboard = hSteamLeaderboard;
-			result.m_nScore = nScore;
-			return SteamAPI.Call(result);
+			return SteamAPI.Call(new LeaderboardScoreUploaded_t());
 		}
 	}
 }

@@ -4,13 +4,11 @@ using System;
 
 namespace UnityEngine
 {
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Logarithmic, Linear }
 
 	public class AudioClip : Object
 	{
 		public float length = 1f;
-		public int frequency = 44100;
-		public int channels = 2;
 
 		public AudioClip() : this("AudioClip") { }
 
@@ -20,22 +18,15 @@ namespace UnityEngine
 			this.name = name;
 			this.length = length;
 		}
-
-		public int samples { get { return (int)(length * frequency); } }
 	}
 
 	public class AudioListener : Behaviour
 	{
 		/// <summary>Pauses every source that does not ignore the listener pause.</summary>
 		public static bool pause;
-		public static float volume = 1f;
 
 		// For Engine.Reset.
-		internal static void Reset()
-		{
-			pause = false;
-			volume = 1f;
-		}
+		internal static void Reset() { pause = false; }
 	}
 
 	public class AudioSource : Behaviour
@@ -44,7 +35,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		// Kept only: nothing plays on its own when an object wakes.
 		public bool playOnAwake = true;
 		public bool ignoreListenerPause;
@@ -54,18 +44,13 @@ namespace UnityEngine
 		public float maxDistance = 500f;
 		public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 		public float dopplerLevel = 1f;
-		public int priority = 128;
 		bool playing;
 		bool paused;
 		float position;
 		float delay;
 
 		/// <summary>Playback position in seconds.</summary>
-		public float time
-		{
-			get { return position; }
-			set { position = clip != null ? Mathf.Clamp(value, 0f, clip.length) : 0f; }
-		}
+		public float time { get { return position; } }
 
 		/// <summary>True from Play until the clip has run out (or Stop/Pause/disabling); a listener pause keeps it true.</summary>
 		public bool isPlaying { get { return playing && !paused && enabled; } }
@@ -87,10 +72,6 @@ namespace UnityEngine
 			this.delay = delay;
 		}
 
-		// A one-shot does not change the source's clip or state.
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-
 		public void Stop()
 		{
 			playing = false;
@@ -103,8 +84,6 @@ namespace UnityEngine
 			if (playing)
 				paused = true;
 		}
-
-		public void UnPause() { paused = false; }
 
 		internal static void UpdateAll(float unscaledDt)
 		{

@@ -103,9 +103,6 @@ namespace UnityEngine
 			return pendingSceneOperation;
 		}
 
-		internal static string SceneName(int index) { return scenes.TryGetValue(index, out var s) ? s.Key : ""; }
-		internal static int SceneIndex(string name) { return scenes.FirstOrDefault(s => s.Value.Key == name).Key; }
-
 		static void FinishSceneLoad()
 		{
 			int index = pendingScene;
@@ -115,7 +112,6 @@ namespace UnityEngine
 			foreach (GameObject g in sceneObjects.Where(g => g.transform.parent == null && !g.dontDestroyOnLoad).ToArray())
 				DestroyNow(g);
 			loadedScene = index;
-			Time.levelLoadTime = Time.time;
 			if (!scenes.TryGetValue(index, out var scene))
 				throw new ArgumentException("No scene registered under build index " + index);
 			Build(scene.Value);
@@ -149,9 +145,8 @@ namespace UnityEngine
 			Broadcast("Update");
 			RunInvokes();
 			ResumeCoroutines(c => c.waitFor == null || c.waitFor is WaitForSeconds || c.waitFor is WaitForSecondsRealtime
-				|| c.waitFor is Coroutine || c.waitFor is AsyncOperation || c.waitFor is CustomYieldInstruction);
+				|| c.waitFor is Coroutine || c.waitFor is AsyncOperation);
 			Broadcast("LateUpdate");
-			Animator.UpdateAll(Time.deltaTime);
 			AudioSource.UpdateAll(Time.unscaledDeltaTime);
 			GUI.BeginFrame();
 			Broadcast("OnGUI");
@@ -218,7 +213,7 @@ namespace UnityEngine
 		internal static bool Has(MonoBehaviour mb, string name) { return Find(mb.GetType(), name, false) != null; }
 
 		/// <summary>Calls a method by name on one script; a coroutine method is started. Returns the Coroutine, the result, or null.</summary>
-		internal static object Call(MonoBehaviour mb, string name, object arg, bool hasArg, bool asCoroutine = false)
+		internal static object Call(MonoBehaviour mb, string name, object arg, bool hasArg)
 		{
 			MethodInfo m = Find(mb.GetType(), name, hasArg);
 			if (m == null)
@@ -229,12 +224,7 @@ namespace UnityEngine
 			{
 				object result = m.Invoke(mb, args);
 				if (result is IEnumerator e)
-				{
-					Coroutine c = StartCoroutine(mb, e);
-					if (c != null)
-						c.methodName = name;
-					return c;
-				}
+					return StartCoroutine(mb, e);
 				return result;
 			}
 			catch (TargetInvocationException ex)
@@ -459,7 +449,6 @@ namespace UnityEngine
 				case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= c.resumeTime - 1e-5f;
 				case Coroutine inner: return inner.done;
 				case AsyncOperation op: return op.isDone;
-				case CustomYieldInstruction custom: return !custom.keepWaiting;
 				default: return c.steppedFrame < Time.frameCount || c.waitFor is WaitForEndOfFrame;
 			}
 		}

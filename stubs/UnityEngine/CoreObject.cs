@@ -44,13 +44,9 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return id; }
 
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Engine.Instantiate(original, position, rotation, parent); }
-		public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, null, null, parent); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Instantiate(original, position, rotation, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Instantiate(original, null, null, parent); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
@@ -64,7 +60,6 @@ namespace UnityEngine
 				Engine.pendingDestroys.Add(obj);
 		}
 
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
@@ -75,7 +70,6 @@ namespace UnityEngine
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
 		public static Object[] FindObjectsOfType(Type type)
@@ -98,24 +92,13 @@ namespace UnityEngine
 		public bool CompareTag(string tag) { return owner.tag == tag; }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-		public T[] GetComponentsInParent<T>() { return owner.GetComponentsInParent<T>(); }
 
 		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessageUpwards(methodName, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, parameter, options); }
 	}
 
 	public class Behaviour : Component
@@ -134,8 +117,6 @@ namespace UnityEngine
 					Engine.EnabledChanged(mb);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledFlag && owner != null && owner.activeInHierarchy; } }
 	}
 
 	public sealed class GameObject : Object
@@ -164,11 +145,9 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return tr; } }
-		public GameObject gameObject { get { return this; } }
 		public string tag { get { return tagName; } set { tagName = value; } }
 		public int layer { get; set; }
 		public bool activeSelf { get { return activeFlag; } }
-		public bool isStatic { get; set; }
 
 		public bool activeInHierarchy
 		{
@@ -180,8 +159,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-
-		public bool CompareTag(string tag) { return tagName == tag; }
 
 		public void SetActive(bool value)
 		{
@@ -214,9 +191,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => Is(c, type)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 		public T[] GetComponents<T>() { return components.Where(c => Is(c, typeof(T))).Cast<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return components.Where(c => Is(c, type)).ToArray(); }
 
 		internal IEnumerable<GameObject> Descendants(bool includeInactive)
 		{
@@ -249,30 +224,7 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value, true, options); }
-
-		public void SendMessageUpwards(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool found = false;
-			for (Transform t = tr; t != null; t = t.parentTransform)
-				found |= Engine.Send(t.gameObject, methodName, null, false, SendMessageOptions.DontRequireReceiver);
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Broadcast(methodName, null, false, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Broadcast(methodName, parameter, true, options); }
-
-		void Broadcast(string methodName, object parameter, bool hasArg, SendMessageOptions options)
-		{
-			bool found = false;
-			foreach (GameObject g in Descendants(false).ToArray())
-				found |= Engine.Send(g, methodName, parameter, hasArg, SendMessageOptions.DontRequireReceiver);
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
 
 		public static GameObject Find(string name)
 		{

@@ -4,24 +4,19 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
 	public static class Time
 	{
-		static float scaledDelta, unscaledDelta, now, unscaledNow, realtime;
-		internal static float fixedAccumulator, levelLoadTime;
+		static float scaledDelta, unscaledDelta, now, realtime;
+		internal static float fixedAccumulator;
 
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return Engine.inFixedUpdate ? Engine.FixedStep : scaledDelta; } }
 		public static float unscaledDeltaTime { get { return unscaledDelta; } }
-		public static float smoothDeltaTime { get { return scaledDelta; } }
-		public static float fixedDeltaTime { get { return Engine.FixedStep; } set { Engine.FixedStep = value; } }
 		public static float time { get { return now; } }
-		public static float unscaledTime { get { return unscaledNow; } }
 		public static float realtimeSinceStartup { get { return realtime; } }
-		public static float timeSinceLevelLoad { get { return now - levelLoadTime; } }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
@@ -29,14 +24,13 @@ namespace UnityEngine
 			unscaledDelta = dt;
 			scaledDelta = dt * timeScale;
 			now += scaledDelta;
-			unscaledNow += dt;
 			realtime += dt;
 			frameCount++;
 		}
 
 		internal static void Reset()
 		{
-			scaledDelta = unscaledDelta = now = unscaledNow = realtime = fixedAccumulator = levelLoadTime = 0f;
+			scaledDelta = unscaledDelta = now = realtime = fixedAccumulator = 0f;
 			timeScale = 1f;
 			frameCount = 0;
 		}
@@ -45,34 +39,18 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log.Add(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log("Error: " + message); }
-		public static void LogException(Exception exception) { Engine.LogException(exception, "script"); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
 	}
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return Engine.Platform; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static int loadedLevel { get { return Engine.loadedScene; } }
-		public static string loadedLevelName { get { return Engine.SceneName(Engine.loadedScene); } }
-		public static string persistentDataPath { get { return Path.GetDirectoryName(PlayerPrefs.FilePath); } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 
 		public static void Quit() { Engine.Quit(); }
 		public static void LoadLevel(int index) { Engine.RequestScene(index); }
-		public static void LoadLevel(string name) { Engine.RequestScene(Engine.SceneIndex(name)); }
-		public static AsyncOperation LoadLevelAsync(int index) { return Engine.RequestScene(index); }
 	}
 
 	public static class Resources
@@ -127,7 +105,6 @@ namespace UnityEngine
 			return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
 		}
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
 
 		public static Object[] LoadAll(string path, Type type)
@@ -167,7 +144,6 @@ namespace UnityEngine
 		static string Get(string key, string type) { return Values.TryGetValue(key, out string[] v) && v[0] == type ? v[1] : null; }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 		public static void SetInt(string key, int value) { Values[key] = new[] { "i", value.ToString(System.Globalization.CultureInfo.InvariantCulture) }; }
 		public static void SetFloat(string key, float value) { Values[key] = new[] { "f", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture) }; }
@@ -188,25 +164,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
-
-	public struct Scene
-	{
-		internal int index;
-		public int buildIndex { get { return index; } }
-		public string name { get { return Engine.SceneName(index); } }
-		public bool isLoaded { get { return true; } }
-	}
+	public enum LoadSceneMode { Single }
 
 	public static class SceneManager
 	{
-		public static int sceneCountInBuildSettings { get { return 7; } }
-		public static Scene GetActiveScene() { return new Scene { index = Engine.loadedScene }; }
-		public static void LoadScene(int sceneBuildIndex) { Engine.RequestScene(sceneBuildIndex); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { Engine.RequestScene(sceneBuildIndex); }
-		public static void LoadScene(string sceneName) { Engine.RequestScene(Engine.SceneIndex(sceneName)); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Engine.RequestScene(sceneBuildIndex); }
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return Engine.RequestScene(sceneBuildIndex); }
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestScene(Engine.SceneIndex(sceneName)); }
 	}
 }

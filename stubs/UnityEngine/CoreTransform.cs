@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform parentTransform;
@@ -40,12 +38,7 @@ namespace UnityEngine
 			get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
 		}
 
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -53,8 +46,6 @@ namespace UnityEngine
 			Vector3 q = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : q.x / s.x, s.y == 0 ? 0 : q.y / s.y, s.z == 0 ? 0 : q.z / s.z);
 		}
-
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 
@@ -68,8 +59,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
@@ -108,12 +97,6 @@ namespace UnityEngine
 
 		public Transform FindChild(string name) { return Find(name); }
 
-		public void DetachChildren()
-		{
-			foreach (Transform c in children.ToArray())
-				c.SetParent(null);
-		}
-
 		public bool IsChildOf(Transform other)
 		{
 			for (Transform t = this; t != null; t = t.parentTransform)
@@ -124,43 +107,12 @@ namespace UnityEngine
 
 		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
 
-		public void SetSiblingIndex(int index)
-		{
-			if (parentTransform == null)
-				return;
-			parentTransform.children.Remove(this);
-			parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
-		}
-
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : TransformDirection(translation); }
-
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis * angle, Space.Self); }
-
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-				localRot = localRot * q;
-			else
-				rotation = q * rotation;
-		}
-
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}

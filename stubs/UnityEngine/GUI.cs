@@ -1,16 +1,15 @@
 // Stands in for Unity's immediate-mode GUI (GUI, GUIStyle, GUIContent, GUISkin) and Graphics.DrawTexture:
 // nothing is rendered; every draw of a frame is recorded in GUI.drawings for the host to print.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum FontStyle { Normal, Bold }
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleCenter = 4 }
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { StretchToFill }
 
 	public class GUIContent
 	{
@@ -31,7 +30,6 @@ namespace UnityEngine
 		public Font font;
 		public FontStyle fontStyle;
 		public TextAnchor alignment;
-		public bool wordWrap;
 		public GUIStyleState normal = new GUIStyleState();
 
 		public static GUIStyle none { get { return new GUIStyle(); } }
@@ -46,35 +44,24 @@ namespace UnityEngine
 			string[] lines = (content.text ?? "").Split('\n');
 			return new Vector2(lines.Max(l => l.Length) * CharWidth, lines.Length * LineHeight);
 		}
-
-		public float CalcHeight(GUIContent content, float width)
-		{
-			int count = 0;
-			foreach (string line in (content.text ?? "").Split('\n'))
-				count += wordWrap && width > 0f ? Math.Max(1, (int)Math.Ceiling(line.Length * CharWidth / width)) : 1;
-			return count * LineHeight;
-		}
 	}
 
 	public class GUISkin : Object
 	{
 		public GUIStyle label = new GUIStyle { normal = new GUIStyleState { textColor = Color.white } };
-		public GUIStyle box = new GUIStyle { normal = new GUIStyleState { textColor = Color.white }, alignment = TextAnchor.UpperCenter };
-		public GUIStyle button = new GUIStyle { normal = new GUIStyleState { textColor = Color.white }, alignment = TextAnchor.MiddleCenter };
 
 		public GUISkin() { name = "GUISkin"; }
 	}
 
 	public static class GUI
 	{
-		/// <summary>One thing drawn: kind (Label, Box, Button, Texture, Graphics), screen rect, text or texture name, GUI.color and GUI.depth at the time.</summary>
+		/// <summary>One thing drawn: kind (Label, Texture, Graphics), screen rect, text or texture name, GUI.color at the time.</summary>
 		public class Drawing
 		{
 			public string kind;
 			public Rect rect;
 			public string text;
 			public Color color;
-			public int depth;
 
 			public override string ToString() { return kind + " " + (text ?? "") + " @(" + rect.x + "," + rect.y + " " + rect.width + "x" + rect.height + ")"; }
 		}
@@ -88,17 +75,12 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		public static int depth;
 
-		public static GUISkin skin
-		{
-			get { return currentSkin ?? (currentSkin = new GUISkin()); }
-			set { currentSkin = value; }
-		}
+		public static GUISkin skin { get { return currentSkin ?? (currentSkin = new GUISkin()); } }
 
 		internal static void Reset()
 		{
 			BeginFrame();
 			color = Color.white;
-			depth = 0;
 			currentSkin = null;
 		}
 
@@ -115,20 +97,11 @@ namespace UnityEngine
 		internal static void Record(string kind, Rect position, string text, bool inGroup)
 		{
 			Vector2 o = inGroup ? Offset : Vector2.zero;
-			drawings.Add(new Drawing { kind = kind, rect = new Rect(position.x + o.x, position.y + o.y, position.width, position.height), text = text, color = color, depth = depth });
+			drawings.Add(new Drawing { kind = kind, rect = new Rect(position.x + o.x, position.y + o.y, position.width, position.height), text = text, color = color });
 		}
 
 		public static void Label(Rect position, string text) { Record("Label", position, text, true); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, true); }
-
-		public static void Box(Rect position, string text) { Record("Box", position, text, true); }
-
-		// There is no pointer here, so a button is drawn and never clicked.
-		public static bool Button(Rect position, string text)
-		{
-			Record("Button", position, text, true);
-			return false;
-		}
 
 		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill); }
 

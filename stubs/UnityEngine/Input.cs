@@ -4,22 +4,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	// Unity's key codes and values (a subset: keyboard, mouse and joystick buttons).
+	// Unity's key codes and values (a subset: the keys the game names, and the joystick buttons).
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Quote = 39, Comma = 44, Minus = 45, Period = 46, Slash = 47,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		Semicolon = 59, Equals = 61, LeftBracket = 91, Backslash = 92, RightBracket = 93, BackQuote = 96,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-		KeypadPeriod, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		Numlock = 300, CapsLock, ScrollLock, RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6,
+		Return = 13, Escape = 27, Space = 32,
+		A = 97, D = 100, G = 103, L = 108, S = 115, T = 116, W = 119, Z = 122,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
 		JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
 		JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9,
 		JoystickButton10, JoystickButton11, JoystickButton12, JoystickButton13, JoystickButton14,

@@ -39,57 +39,6 @@ namespace UnityEngine
 			return Euler(euler.x, euler.y, euler.z);
 		}
 
-		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-		{
-			Vector3 a = fromDirection.normalized, b = toDirection.normalized;
-			float dot = Mathf.Clamp(Vector3.Dot(a, b), -1f, 1f);
-			Vector3 axis = Vector3.Cross(a, b);
-			if (axis.sqrMagnitude < 1E-12f)
-			{
-				if (dot > 0f)
-					return identity;
-				axis = Vector3.Cross(a, Vector3.right);
-				if (axis.sqrMagnitude < 1E-12f)
-					axis = Vector3.Cross(a, Vector3.up);
-			}
-			return AngleAxis((float)Math.Acos(dot) * Mathf.Rad2Deg, axis);
-		}
-
-		public static Quaternion LookRotation(Vector3 forward)
-		{
-			return LookRotation(forward, Vector3.up);
-		}
-
-		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-		{
-			Vector3 f = forward.normalized;
-			if (f.sqrMagnitude < 1E-12f)
-				return identity;
-			Vector3 r = Vector3.Cross(upwards, f).normalized;
-			if (r.sqrMagnitude < 1E-12f)
-				return FromToRotation(Vector3.forward, f);
-			Vector3 u = Vector3.Cross(f, r);
-			// rotation matrix with columns r, u, f
-			float trace = r.x + u.y + f.z;
-			if (trace > 0f)
-			{
-				float s = (float)Math.Sqrt(trace + 1f) * 2f;
-				return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
-			}
-			if (r.x > u.y && r.x > f.z)
-			{
-				float s = (float)Math.Sqrt(1f + r.x - u.y - f.z) * 2f;
-				return new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-			}
-			if (u.y > f.z)
-			{
-				float s = (float)Math.Sqrt(1f + u.y - r.x - f.z) * 2f;
-				return new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
-			}
-			float t = (float)Math.Sqrt(1f + f.z - r.x - u.y) * 2f;
-			return new Quaternion((f.x + r.z) / t, (f.y + u.z) / t, 0.25f * t, (r.y - u.x) / t);
-		}
-
 		public Vector3 eulerAngles
 		{
 			get
@@ -116,10 +65,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Normalize(ex * Mathf.Rad2Deg), Normalize(ey * Mathf.Rad2Deg), Normalize(ez * Mathf.Rad2Deg));
 			}
-			set
-			{
-				this = Euler(value);
-			}
 		}
 
 		static float Normalize(float angle)
@@ -135,11 +80,6 @@ namespace UnityEngine
 		public static Quaternion Inverse(Quaternion q)
 		{
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
-		}
-
-		public static float Dot(Quaternion a, Quaternion b)
-		{
-			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -162,10 +102,6 @@ namespace UnityEngine
 				(xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
 				(xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
 		}
-
-		// approximate, as in Unity
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
 		public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
 		public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }

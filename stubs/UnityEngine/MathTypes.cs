@@ -68,7 +68,6 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Exp(float power) { return (float)Math.Exp(power); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int value) { return Math.Abs(value); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 
@@ -163,9 +162,8 @@ namespace UnityEngine
 			mExtents = size * 0.5f;
 		}
 
-		public Vector3 center { get { return mCenter; } set { mCenter = value; } }
-		public Vector3 size { get { return mExtents * 2f; } set { mExtents = value * 0.5f; } }
-		public Vector3 extents { get { return mExtents; } set { mExtents = value; } }
+		public Vector3 center { get { return mCenter; } }
+		public Vector3 size { get { return mExtents * 2f; } }
 		public Vector3 min { get { return mCenter - mExtents; } }
 		public Vector3 max { get { return mCenter + mExtents; } }
 
@@ -242,8 +240,6 @@ namespace UnityEngine
 			{ 27, "without_collider_and_light" },
 		};
 
-		public int value { get { return mMask; } set { mMask = value; } }
-
 		public static implicit operator int(LayerMask mask) { return mask.mMask; }
 
 		public static implicit operator LayerMask(int intVal)
@@ -261,12 +257,6 @@ namespace UnityEngine
 					return pair.Key;
 			}
 			return -1;
-		}
-
-		public static string LayerToName(int layer)
-		{
-			string name;
-			return layerNames.TryGetValue(layer, out name) ? name : "";
 		}
 	}
 }

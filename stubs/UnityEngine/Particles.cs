@@ -7,28 +7,15 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public float startLifetime = 5f;
-		bool playing;
-		bool emissionEnabled = true;
 		int count;
 
-		public struct EmissionModule
-		{
-			internal ParticleSystem system;
+		public struct EmissionModule { }
 
-			public bool enabled
-			{
-				get { return system.emissionEnabled; }
-				set { system.emissionEnabled = value; }
-			}
-		}
+		public EmissionModule emission { get { return new EmissionModule(); } }
 
-		public EmissionModule emission { get { return new EmissionModule { system = this }; } }
-
-		public bool isPlaying { get { return playing; } }
 		public int particleCount { get { return count; } }
 
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
+		public void Play() { }
 		public void Clear() { count = 0; }
 		public void Emit(int count) { this.count += count; }
 	}
@@ -40,12 +27,7 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		int count;
 
-		public int particleCount { get { return count; } }
-
-		public void Emit() { count++; }
-		public void Emit(int count) { this.count += count; }
 		public void Simulate(float deltaTime) { }
 	}
 

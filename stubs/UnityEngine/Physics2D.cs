@@ -18,8 +18,6 @@ namespace UnityEngine
 		// solid colliders closer than this touch (Unity's default contact offset); triggers must overlap
 		const float contactOffset = 0.01f;
 
-		static readonly HashSet<int> ignoredLayerPairs = new HashSet<int>();
-
 		class Contact
 		{
 			public Collider2D a;
@@ -48,38 +46,16 @@ namespace UnityEngine
 			List<RaycastHit2D> hits = new List<RaycastHit2D>();
 			foreach (Collider2D c in Colliders(layerMask))
 			{
-				Vector2 normal = Vector2.zero;
 				float t;
 				if (c.OverlapPoint(origin))
 					t = queriesStartInColliders ? 0f : -1f;
 				else
-					t = dir.sqrMagnitude == 0f ? -1f : c.RayEntry(origin, dir, distance, out normal);
+					t = dir.sqrMagnitude == 0f ? -1f : c.RayEntry(origin, dir, distance);
 				if (t < 0f || t > distance)
 					continue;
-				if (t == 0f)
-					normal = -dir;
-				hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, normal = normal, distance = t, fraction = float.IsInfinity(distance) || distance == 0f ? 0f : t / distance });
+				hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, distance = t });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
-		}
-
-		// the project's layer collision matrix: all layers collide unless set here
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-		{
-			if (ignore)
-				ignoredLayerPairs.Add(LayerPair(layer1, layer2));
-			else
-				ignoredLayerPairs.Remove(LayerPair(layer1, layer2));
-		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-		{
-			return ignoredLayerPairs.Contains(LayerPair(layer1, layer2));
-		}
-
-		static int LayerPair(int a, int b)
-		{
-			return Math.Min(a, b) * 32 + Math.Max(a, b);
 		}
 
 		// ---- shapes ----
@@ -117,7 +93,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			contacts = new Dictionary<long, Contact>();
-			ignoredLayerPairs.Clear();
 			gravity = new Vector2(0f, -9.81f);
 			queriesStartInColliders = true;
 		}
@@ -157,8 +132,7 @@ namespace UnityEngine
 			if (!body.isKinematic && own.Count > 0)
 			{
 				List<Bounds> ownBounds = own.Select(c => c.bounds).ToList();
-				List<Bounds> obstacles = colliders.Where(c => !c.isTrigger && bodyOf[c] != body && c.gameObject != body.gameObject
-					&& own.Any(o => !GetIgnoreLayerCollision(o.gameObject.layer, c.gameObject.layer))).Select(c => c.bounds).ToList();
+				List<Bounds> obstacles = colliders.Where(c => !c.isTrigger && bodyOf[c] != body && c.gameObject != body.gameObject).Select(c => c.bounds).ToList();
 				Vector2 push = PushOut(ownBounds, obstacles);
 				float dy = Sweep(1, delta.y, ownBounds, obstacles);
 				if (dy != delta.y)
@@ -268,8 +242,6 @@ namespace UnityEngine
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !(ra != null && !ra.isKinematic) && !(rb != null && !rb.isKinematic))
 						continue;
-					if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer))
-						continue;
 					if (Touching(a, bounds[a], b, bounds[b], trigger ? -1e-5f : contactOffset))
 						current[PairKey(a, b)] = new Contact { a = a, b = b, trigger = trigger };
 				}
@@ -310,7 +282,7 @@ namespace UnityEngine
 				body.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
-		// contact points at the ends of the touching edge; the normal points from the other collider to this one
+		// contact points at the ends of the touching edge
 		static Collision2D MakeCollision(Collider2D self, Collider2D other)
 		{
 			Bounds a = self.bounds, b = other.bounds;
@@ -322,16 +294,14 @@ namespace UnityEngine
 				float y = (y0 + y1) * 0.5f;
 				p.point = new Vector2(Math.Min(x0, x1), y);
 				q.point = new Vector2(Math.Max(x0, x1), y);
-				p.normal = q.normal = new Vector2(0f, a.center.y >= b.center.y ? 1f : -1f);
 			}
 			else
 			{
 				float x = (x0 + x1) * 0.5f;
 				p.point = new Vector2(x, Math.Min(y0, y1));
 				q.point = new Vector2(x, Math.Max(y0, y1));
-				p.normal = q.normal = new Vector2(a.center.x >= b.center.x ? 1f : -1f, 0f);
 			}
-			return new Collision2D { collider = other, rigidbody = other.attachedRigidbody, contacts = new[] { p, q } };
+			return new Collision2D { collider = other, contacts = new[] { p, q } };
 		}
 	}
 }

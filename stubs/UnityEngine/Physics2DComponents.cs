@@ -22,9 +22,8 @@ namespace UnityEngine
 		}
 
 		// distance along the ray origin + direction * t at which it enters the collider, or -1
-		internal virtual float RayEntry(Vector2 origin, Vector2 direction, float distance, out Vector2 normal)
+		internal virtual float RayEntry(Vector2 origin, Vector2 direction, float distance)
 		{
-			normal = Vector2.zero;
 			return -1f;
 		}
 	}
@@ -56,9 +55,8 @@ namespace UnityEngine
 		}
 
 		// slab test in the box's own space, where the box is axis aligned
-		internal override float RayEntry(Vector2 origin, Vector2 direction, float distance, out Vector2 normal)
+		internal override float RayEntry(Vector2 origin, Vector2 direction, float distance)
 		{
-			normal = Vector2.zero;
 			Transform t = transform;
 			float z = t.position.z;
 			Vector2 o = t.InverseTransformPoint(new Vector3(origin.x, origin.y, z));
@@ -66,7 +64,6 @@ namespace UnityEngine
 			Vector2 lo = offset - new Vector2(Math.Abs(size.x), Math.Abs(size.y)) * 0.5f;
 			Vector2 hi = offset + new Vector2(Math.Abs(size.x), Math.Abs(size.y)) * 0.5f;
 			float enter = 0f, exit = distance;
-			Vector2 localNormal = Vector2.zero;
 			for (int axis = 0; axis < 2; axis++)
 			{
 				float oa = axis == 0 ? o.x : o.y, da = axis == 0 ? d.x : d.y;
@@ -78,27 +75,10 @@ namespace UnityEngine
 					continue;
 				}
 				float t1 = (la - oa) / da, t2 = (ha - oa) / da;
-				float sign = -1f;
-				if (t1 > t2)
-				{
-					float tmp = t1;
-					t1 = t2;
-					t2 = tmp;
-					sign = 1f;
-				}
-				if (t1 > enter)
-				{
-					enter = t1;
-					localNormal = axis == 0 ? new Vector2(sign, 0f) : new Vector2(0f, sign);
-				}
-				exit = Math.Min(exit, t2);
+				enter = Math.Max(enter, Math.Min(t1, t2));
+				exit = Math.Min(exit, Math.Max(t1, t2));
 				if (enter > exit)
 					return -1f;
-			}
-			if (localNormal != Vector2.zero)
-			{
-				Vector2 p = o + d * enter;
-				normal = ((Vector2)t.TransformPoint(p + localNormal) - (Vector2)t.TransformPoint(p)).normalized;
 			}
 			return enter;
 		}
@@ -132,9 +112,8 @@ namespace UnityEngine
 			return (point - (Vector2)transform.TransformPoint(offset)).sqrMagnitude <= r * r;
 		}
 
-		internal override float RayEntry(Vector2 origin, Vector2 direction, float distance, out Vector2 normal)
+		internal override float RayEntry(Vector2 origin, Vector2 direction, float distance)
 		{
-			normal = Vector2.zero;
 			Vector2 c = transform.TransformPoint(offset);
 			float r = worldRadius;
 			Vector2 m = origin - c;
@@ -149,10 +128,7 @@ namespace UnityEngine
 			if (disc < 0f)
 				return -1f;
 			float t = (-b - (float)Math.Sqrt(disc)) / a;
-			if (t < 0f || t > distance)
-				return -1f;
-			normal = (origin + direction * t - c).normalized;
-			return t;
+			return t < 0f || t > distance ? -1f : t;
 		}
 	}
 
@@ -240,12 +216,9 @@ namespace UnityEngine
 	{
 		public Collider2D collider;
 		public Vector2 point;
-		public Vector2 normal;
 		public float distance;
-		public float fraction;
 
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 
 		// true when something was hit
 		public static implicit operator bool(RaycastHit2D hit)
@@ -257,17 +230,12 @@ namespace UnityEngine
 	public struct ContactPoint2D
 	{
 		public Vector2 point;
-		public Vector2 normal;
 	}
 
-	// what a collision message receives: the other collider, its rigidbody and the contact points
+	// what a collision message receives: the other collider and the contact points
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public Rigidbody2D rigidbody;
 		public ContactPoint2D[] contacts;
-
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 }

@@ -14,10 +14,7 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float depth;
-		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
-		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		float fixedAspect;
 
 		/// <summary>The first enabled camera of the scene tagged "MainCamera".</summary>
 		public static Camera main
@@ -27,12 +24,8 @@ namespace UnityEngine
 
 		Rect PixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 
-		/// <summary>Width over height of the camera's part of the screen, unless set.</summary>
-		public float aspect
-		{
-			get { return fixedAspect > 0f ? fixedAspect : PixelRect.width / PixelRect.height; }
-			set { fixedAspect = value; }
-		}
+		/// <summary>Width over height of the camera's part of the screen.</summary>
+		public float aspect { get { return PixelRect.width / PixelRect.height; } }
 
 		// Half the view's height at a distance in front of the camera.
 		float HalfHeight(float distance)
@@ -47,24 +40,10 @@ namespace UnityEngine
 			return transform.position + transform.rotation * local;
 		}
 
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float h = HalfHeight(local.z);
-			return new Vector3((local.x / (h * aspect) + 1f) * 0.5f, (local.y / h + 1f) * 0.5f, local.z);
-		}
-
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			Rect p = PixelRect;
 			return ViewportToWorldPoint(new Vector3((position.x - p.x) / p.width, (position.y - p.y) / p.height, position.z));
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Rect p = PixelRect;
-			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(p.x + v.x * p.width, p.y + v.y * p.height, v.z);
 		}
 	}
 
@@ -75,12 +54,6 @@ namespace UnityEngine
 		public int sortingOrder;
 		Material shared;
 		int instanceOwner;
-
-		public Material sharedMaterial
-		{
-			get { return shared; }
-			set { shared = value; instanceOwner = 0; }
-		}
 
 		/// <summary>This renderer's own copy of the shared material, made on first use (as in Unity).</summary>
 		public Material material
@@ -94,7 +67,6 @@ namespace UnityEngine
 				}
 				return shared;
 			}
-			set { sharedMaterial = value; }
 		}
 
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
@@ -104,8 +76,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
-		public bool flipY;
 
 		public override Bounds bounds
 		{
@@ -123,11 +93,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		public bool useWorldSpace = true;
 		public float startWidth = 1f;
-		public float endWidth = 1f;
-		public Color startColor = Color.white;
-		public Color endColor = Color.white;
 		Vector3[] positions = { Vector3.zero, new Vector3(0f, 0f, 1f) };
 
 		public int positionCount
@@ -147,24 +113,12 @@ namespace UnityEngine
 
 		public Vector3 GetPosition(int index) { return positions[index]; }
 
-		public void SetWidth(float start, float end)
-		{
-			startWidth = start;
-			endWidth = end;
-		}
-
-		public void SetColors(Color start, Color end)
-		{
-			startColor = start;
-			endColor = end;
-		}
+		public void SetWidth(float start, float end) { startWidth = start; }
 	}
 
 	public class Light : Behaviour
 	{
 		public float intensity = 1f;
-		public Color color = Color.white;
-		public float range = 10f;
 	}
 
 	public class Shader : Object
@@ -209,7 +163,6 @@ namespace UnityEngine
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
 		public Vector2 mainTextureScale
 		{
@@ -217,18 +170,9 @@ namespace UnityEngine
 			set { vectors["_MainTex_ST"] = value; }
 		}
 
-		public Vector2 mainTextureOffset
-		{
-			get { return vectors.TryGetValue("_MainTex_Offset", out Vector2 v) ? v : Vector2.zero; }
-			set { vectors["_MainTex_Offset"] = value; }
-		}
-
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
 		public void SetColor(string name, Color value) { colors[name] = value; }
 		public Color GetColor(string name) { return colors.TryGetValue(name, out Color v) ? v : new Color(0f, 0f, 0f, 0f); }
-		public void SetTexture(string name, Texture value) { textures[name] = value; }
-		public Texture GetTexture(string name) { return textures.TryGetValue(name, out Texture v) ? v : null; }
 	}
 
 	public class Texture : Object
@@ -310,10 +254,7 @@ namespace UnityEngine
 
 		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
 
-		public TextAsset(byte[] bytes) { data = bytes; }
-
 		public string text { get { return Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 
 		public override string ToString() { return text; }
 	}

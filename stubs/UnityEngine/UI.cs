@@ -1,5 +1,4 @@
 // Stands in for Unity's UI components (namespace UnityEngine.UI) that the game uses: Text and Image keep what is set on them.
-using UnityEngine;
 
 namespace UnityEngine.UI
 {
@@ -7,14 +6,10 @@ namespace UnityEngine.UI
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public Font font;
-		public int fontSize = 14;
 	}
 
 	public class Image : Behaviour
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
-		public float fillAmount = 1f;
 	}
 }
