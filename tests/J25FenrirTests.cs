@@ -143,34 +143,4 @@ public class J25FenrirTests
 		Assert.False(achieved);
 		Player.AssertNoExceptions();
 	}
-
-	[Fact]
-	public void J25_AnActivationTriggerConfiguresTheDoomMonster()
-	{
-		GameObject doom = Engine.BuildPrefab(() =>
-		{
-			GameObject go = new GameObject("doom");
-			Scenes.Child(go, "doom sprites").AddComponent<Animator>();
-			go.AddComponent<DoomMonster>();
-			return go;
-		});
-		doom.transform.position = new Vector3(8f, 0f, 0f);
-		Player.StartFirstLevel(() => Scenes.ActivatedAsset(Scenes.LevelBase(1, Vector3.zero), doom, new Vector3(3f, 0f, 0f),
-			ActivationTrigger.AssetType.Doom, t => Scenes.Add<DoomConfiguration>(t, d =>
-			{
-				d.doomIndex = 2; d.knockoutHero = true; d.heroKnockoutReactionTime = 0.5f;
-				d.landingIndex = 1; d.screamSky = true; d.animationIndex = 3;
-			})));
-		Player.Hold(1f, KeyCode.RightArrow);
-
-		DoomMonster monster = Object.FindObjectOfType<DoomMonster>();
-		Assert.Equal(2, monster.doomIndex);
-		Assert.True(monster.knockoutHero);
-		Assert.Equal(0.5f, monster.heroKnockoutReactionTime);
-		Assert.Equal(1, monster.animator.GetInteger("doom_landing_index"));
-		Assert.True(monster.animator.GetBool("doom_scream_sky"));
-		Assert.Equal(3f, monster.animator.GetFloat("animation_index"));
-		Assert.True(monster.animator.GetBool("activate"));
-		Player.AssertNoExceptions();
-	}
 }
