@@ -6,10 +6,8 @@ using UnityEngine;
 public class HateMonster : MonoBehaviour
 {
 	public bool buildingLie;
-	[HideInInspector] public GameObject lieMonster;
 
 	public void BuildingLieEvent(GameObject newLieMonster)
 	{
-		lieMonster = newLieMonster;
 	}
 }

@@ -12,15 +12,12 @@ public class DoomMonster : MonoBehaviour {
 	public Animator animator;
 	[HideInInspector]
 	public AudioVolumes doomAmbientAudio;
-	[HideInInspector]
-	public GameObject triggerObject;
 
 	void Awake() {
 		animator = GetComponentInChildren<Animator>();
 	}
 
 	public void GetTriggerObject(string tag) {
-		triggerObject = GameObject.FindGameObjectWithTag(tag);
 	}
 
 	void Activate() {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Animation-event receiver on animated objects. Animations report their name through SetAnimationName;
+// On animated objects: the name of the animation they show;
 // monster build-ups carry how their monster is to be instantiated.
 public class SimpleAnimationEvents : MonoBehaviour
 {
@@ -8,11 +8,6 @@ public class SimpleAnimationEvents : MonoBehaviour
 	public bool mirrowedInstantiation;
 
 	string animationName = string.Empty;
-
-	void SetAnimationName(string name)
-	{
-		animationName = name;
-	}
 
 	public string GetAnimationName()
 	{
