@@ -23,6 +23,16 @@ public class J25FenrirTests
 		return fight.fenrirAnimator.GetBool("attack" + zone);
 	}
 
+	// the game ended: after the fade the main menu is up, at the first chapter again
+	static void AssertBackInTheMainMenuAtTheStart()
+	{
+		Player.Wait(3f);
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.True(Menu.menuActive);
+		Assert.Equal(0, Menu.chapterNumber);
+		Player.AssertNoExceptions();
+	}
+
 	[Fact]
 	public void J25_TheShowdownStartsTheFightAndItsLastPhaseEndsInTheEpilogue()
 	{
@@ -58,11 +68,7 @@ public class J25FenrirTests
 		SteamUserStats.GetAchievement("FINISH_EPILOGUE", out bool achieved);
 		Assert.True(achieved);
 		Player.Press(KeyCode.Return);
-		Player.Wait(3f);
-		Assert.Equal(0, Application.loadedLevel);
-		Assert.True(Menu.menuActive);
-		Assert.Equal(0, Menu.chapterNumber);
-		Player.AssertNoExceptions();
+		AssertBackInTheMainMenuAtTheStart();
 	}
 
 	[Fact]
@@ -116,11 +122,7 @@ public class J25FenrirTests
 		StartFight();
 		Menu.Instance.isDemoMenu = true;
 		Engine.AnimationEvent(GameObject.Find("cinematic fenrir"), "CheckDemo");
-		Player.Wait(3f);
-		Assert.Equal(0, Application.loadedLevel);
-		Assert.True(Menu.menuActive);
-		Assert.Equal(0, Menu.chapterNumber);
-		Player.AssertNoExceptions();
+		AssertBackInTheMainMenuAtTheStart();
 	}
 
 	[Fact]
