@@ -1,4 +1,7 @@
 using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>Stands in for the animation clips Unity would play: the engine stand-in's Animator keeps its parameters but
@@ -6,7 +9,8 @@ using UnityEngine;
 /// parameter turns on (or its float rises above 0) and stops when it turns off, or starts when its trigger is set (the
 /// trigger is consumed then, as the state machine does) and plays to its end; a clip without a parameter plays from
 /// the start. At their times into the clip it calls its events by name on the Animator's object; a looping clip
-/// repeats while its parameter stays on.</summary>
+/// repeats while its parameter stays on. An event named "Type.field" is a key of a curve the clip animates: it sets that
+/// field of the component of that type in the animated hierarchy to its argument.</summary>
 public class AnimationClips : MonoBehaviour
 {
 	[Serializable]
@@ -105,6 +109,14 @@ public class AnimationClips : MonoBehaviour
 
 	void Fire(ClipEvent clipEvent)
 	{
+		string[] field = clipEvent.function.Split('.');
+		if (field.Length == 2)
+		{
+			Component target = transform.root.GetComponentsInChildren<Component>().First(c => c.GetType().Name == field[0]);
+			FieldInfo info = target.GetType().GetField(field[1]);
+			info.SetValue(target, Convert.ChangeType(clipEvent.argument, info.FieldType, CultureInfo.InvariantCulture));
+			return;
+		}
 		Engine.AnimationEvent(gameObject, clipEvent.function, clipEvent.argument);
 	}
 
@@ -119,7 +131,7 @@ public class AnimationClips : MonoBehaviour
 			events = Array.ConvertAll(events, e =>
 			{
 				string[] parts = e.Split(' ');
-				return new ClipEvent { time = float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture), function = parts[1], argument = parts.Length > 2 ? parts[2] : null };
+				return new ClipEvent { time = float.Parse(parts[0], CultureInfo.InvariantCulture), function = parts[1], argument = parts.Length > 2 ? parts[2] : null };
 			})
 		};
 	}

@@ -2,33 +2,36 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The prologue's first segment as its intro plays it: the level without the debug start, a cutscene camera,
-	/// the IntroSecuence (with an Animator, whose clip calls InstantiateStuff) dropping the head at x 0 and two falling
-	/// letters, a head braker at x 2.5 and the hero's body lying on the ground ahead (tag body_e).</summary>
+	/// <summary>The prologue's first segment as its intro plays it: the level without the debug start, and the intro
+	/// from x 0 with the body lying at the given place.</summary>
 	public static IntroSecuence Intro(Vector3 bodyPosition)
 	{
-		Common();
-		CameraObjects();
-		GameObject world = WorldObject(0, Vector3.zero);
-		Ground(new Vector3(-50f, 0f, 0f), 120f);
-		DisplayCameraObject();
+		GameObject world = WorldBase(0, Vector3.zero);
 		Segment(world, 0, Vector3.zero, new GameObject[0][], new GameObject[0]);
-		GameObject cutscene = new GameObject("cutscene camera");
-		cutscene.tag = "cutscene_camera";
+		return IntroObjects(Vector3.zero, bodyPosition);
+	}
 
-		GameObject body = new GameObject("body_e", typeof(SpriteRenderer));
+	/// <summary>The intro from its origin, under its IntroSecuence (with an Animator, whose clip calls InstantiateStuff):
+	/// a cutscene camera, the head dropped at the origin and two falling letters, a head braker 2.5 right of it and
+	/// the hero's body lying on the ground at the given offset (tag body_e).</summary>
+	public static IntroSecuence IntroObjects(Vector3 origin, Vector3 bodyOffset)
+	{
+		GameObject intro = new GameObject("intro");
+		intro.transform.position = origin;
+		intro.AddComponent<Animator>();
+		Add<AnimationClips>(intro, a => a.clips = new[] { AnimationClips.On(null, false, 0f, "2 InstantiateStuff") });
+		Child(intro, "cutscene camera").tag = "cutscene_camera";
+
+		GameObject body = Child(intro, "body_e", bodyOffset + new Vector3(0f, 0.5f, 0f));
 		body.tag = "body_e";
-		body.transform.position = bodyPosition + new Vector3(0f, 0.5f, 0f);
+		body.AddComponent<SpriteRenderer>();
 		Add<BoxCollider2D>(body, c => { c.size = new Vector2(1f, 1f); c.isTrigger = true; });
 
 		// stops the head where it lands
-		GameObject braker = new GameObject("head braker");
+		GameObject braker = Child(intro, "head braker", new Vector3(2.5f, 0.5f, 0f));
 		braker.tag = "head_braker";
-		braker.transform.position = new Vector3(2.5f, 0.5f, 0f);
 		Add<BoxCollider2D>(braker, c => c.size = new Vector2(0.2f, 1f));
 
-		GameObject intro = new GameObject("intro");
-		intro.AddComponent<Animator>();
 		GameObject letters = Child(intro, "letters");
 		return Add<IntroSecuence>(intro, s =>
 		{
@@ -39,13 +42,14 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>IntroSecuence.herohead: a root with child "01_JustHead" (the player's rolling head: body, circle collider, HeadSounds,
-	/// JustHead handing over to the hero prefab).</summary>
+	/// <summary>IntroSecuence.herohead: a root whose clip lets the head roll once it has fallen off the dump, with child
+	/// "01_JustHead" (the player's rolling head: body, circle collider, HeadSounds, JustHead handing over to the hero prefab).</summary>
 	static GameObject IntroHeadPrefab()
 	{
 		return Engine.BuildPrefab(() =>
 		{
-			GameObject go = new GameObject("intro head");
+			GameObject go = new GameObject("intro head", typeof(Animator));
+			Add<AnimationClips>(go, a => a.clips = new[] { AnimationClips.On(null, false, 0f, "3 JustHead.fallingOfDump false") });
 			GameObject head = Child(go, "01_JustHead");
 			head.tag = "Player";
 			Add<Rigidbody2D>(head, r => r.gravityScale = 4f);

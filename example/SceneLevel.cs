@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 
@@ -10,39 +12,23 @@ public static partial class Scenes
 
 	public static GameObject Hero;
 
-	/// <summary>The segments of each chapter, as Menu counts them.</summary>
-	public static readonly int[] SegmentCounts = { 9, 10, 16, 13 };
-
-	/// <summary>Scenes 1 to 4: one small level of the chapter. From the start point: an "o" apart from "pen", to push
-	/// into "open" for the door further on, the golden word "sun" and the easter-egg word "old" behind the start; the
-	/// chapter's later segments start one after the other from x 32.5, each with its trigger.</summary>
-	public static void Level(int chapter)
+	/// <summary>What every level holds: input, cameras, the World with its start point and the ground from x -50 to 70
+	/// at height 0, and the debug start of the hero; the segments are added to the returned World.</summary>
+	public static GameObject LevelBase(int chapter, Vector3 startPoint)
 	{
-		GameObject world = LevelBase(chapter, Vector3.zero);
-		Segment(world, 0, Vector3.zero,
-			new[] { Letters("o", new Vector3(1.5f, 0f, 0f)), Letters("pen", new Vector3(4f, 0f, 0f)), Letters("sun", new Vector3(24f, 0f, 0f)), Letters("old", new Vector3(-10f, 0f, 0f)) },
-			new[] { Asset("door", "open", new Vector3(16f, 0f, 0f)) });
-		for (int i = 1; i < SegmentCounts[chapter]; i++)
-			Add<BoxCollider2D>(Segment(world, i, new Vector3(30f + 2.5f * i, 0f, 0f), new GameObject[0][], new GameObject[0]).gameObject, c =>
-			{
-				c.isTrigger = true;
-				c.size = new Vector2(0.5f, 10f);
-				c.offset = new Vector2(30f + 2.5f * i, 5f);
-			});
-		LevelScrambler(world);
-		LevelMachine(world);
+		GameObject world = WorldBase(chapter, startPoint);
+		new GameObject("level start").AddComponent<LevelStart>();
+		return world;
 	}
 
-	/// <summary>What every level holds: input, cameras, the World with its start point and the ground from x -50 to 70
-	/// at height 0; the segments are added to the returned World.</summary>
-	public static GameObject LevelBase(int chapter, Vector3 startPoint)
+	/// <summary>A level without the hero's start: the intro brings him.</summary>
+	public static GameObject WorldBase(int chapter, Vector3 startPoint)
 	{
 		Common();
 		CameraObjects();
 		GameObject world = WorldObject(chapter, startPoint);
 		Ground(new Vector3(-50f, 0f, 0f), 120f);
 		DisplayCameraObject();
-		new GameObject("level start").AddComponent<LevelStart>();
 		return world;
 	}
 
@@ -425,6 +411,9 @@ public static partial class Scenes
 				AnimationClips.On("layDown", false, 0f, "0.3 DropLetter"),
 				AnimationClips.On("death", true, 0f, "1.5 HeroDied"),
 				AnimationClips.On("easter_egg_reaction", true, 0f, "4 ResetAllEasterEggBlocks"),
+				// the intro's assembly: the hero moves to his body, then stands up stage by stage
+				AnimationClips.On("getBody", true, 0f, Enumerable.Range(1, 10).Select(i => (0.2f + i / 10f).ToString(CultureInfo.InvariantCulture) + " HeroHead.heroLerpIndex " + (i / 10f).ToString(CultureInfo.InvariantCulture))
+					.Concat(new[] { "1.4 SwitchToBodyAndHead", "1.6 HeroAssembled", "2.5 SwitchToHeadBodyFeet", "3.5 SwitchToCompleteHero" }).ToArray()),
 			});
 			GameObject headObject = Child(go, "heroHead", new Vector3(0f, 1.7f, 0f));
 			HeroController controller = Add<HeroController>(go, h =>

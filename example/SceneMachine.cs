@@ -4,26 +4,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The use machine of a level: spawned by segment 0 at x 34, configured for "sun-old-cat".</summary>
-	public static void LevelMachine(GameObject world)
-	{
-		WorldTriggers segment = world.GetComponent<World>().worldTriggers[0].GetComponent<WorldTriggers>();
-		foreach (GameObject prefab in UseMachineObjects(UseMachine.MachineType.useMachine, "sun-old-cat", new Vector3(34f, 0f, 0f)))
-		{
-			segment.spawnPrefabs = Append(segment.spawnPrefabs, prefab);
-			segment.spawnPositions = Append(segment.spawnPositions, Child(segment.gameObject, "spawn " + prefab.name, prefab.transform.position).transform);
-			segment.objectsReset = Append(segment.objectsReset, true);
-		}
-	}
-
-	static T[] Append<T>(T[] array, T item)
-	{
-		T[] longer = new T[array.Length + 1];
-		Array.Copy(array, longer, array.Length);
-		longer[array.Length] = item;
-		return longer;
-	}
-
 	/// <summary>A use machine (or spawnsor) standing on the ground at its position and, spawned right after it, the
 	/// activation trigger that configures it with its allowed words at its Start: as a group of a segment's prefabs.</summary>
 	public static GameObject[] UseMachineObjects(UseMachine.MachineType type, string allowedWords, Vector3 position, int selectionCount = 4)

@@ -13,7 +13,7 @@ public static partial class Scenes
 		for (int chapter = 0; chapter < 4; chapter++)
 		{
 			int index = chapter;
-			Engine.RegisterScene(chapter + 1, "Chapter" + chapter, () => Level(index));
+			Engine.RegisterScene(chapter + 1, "Chapter" + chapter, () => Chapter(index));
 		}
 		Engine.RegisterScene(5, "Epilogue", Epilogue);
 	}

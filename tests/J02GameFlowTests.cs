@@ -14,6 +14,7 @@ public class J02GameFlowTests
 
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.True(Menu.gameStarted);
+		Player.Wait(3f);
 		Assert.NotNull(World.hero);
 		Player.AssertNoExceptions();
 	}
@@ -21,10 +22,10 @@ public class J02GameFlowTests
 	[Fact]
 	public void J02_ProgressIsSavedAndResumedOnTheNextStart()
 	{
-		Player.StartFirstLevel();
-		World.hero.transform.position = new Vector3(35f, 0f, 0f);
+		Player.ResumeAt(0, 2);
+		World.hero.transform.position = new Vector3(38f, 0f, 0f);
 		Player.Wait(0.5f);
-		Assert.Equal(2, Menu.segmentNumber);
+		Assert.Equal(3, Menu.segmentNumber);
 		Player.Press(KeyCode.Escape);
 		Player.Pick("MAIN_MENU");
 		Player.Wait(2f);
@@ -35,8 +36,8 @@ public class J02GameFlowTests
 		Player.Press(KeyCode.Return);
 		Player.Wait(1.5f);
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.Equal(2, Menu.startSegment);
-		Assert.Equal(35f, World.hero.transform.position.x, 1);
+		Assert.Equal(3, Menu.startSegment);
+		Assert.Equal(40f, World.hero.transform.position.x, 1);
 	}
 
 	[Fact]
@@ -60,7 +61,7 @@ public class J02GameFlowTests
 	[Fact]
 	public void J02_RestartStartsTheSegmentAgain()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		World.hero.transform.position = new Vector3(10f, 0f, 0f);
 		Player.Press(KeyCode.Escape);
 		Player.Pick("RESTART");

@@ -6,7 +6,7 @@ public class J03PauseTests
 	[Fact]
 	public void J03_EscapePausesTheLevelAndResumeContinues()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		Player.Press(KeyCode.Escape);
 
 		Assert.Equal("[RESUME]", Player.Points()[0]);
@@ -27,7 +27,7 @@ public class J03PauseTests
 	[Fact]
 	public void J03_BackClosesThePauseMenu()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		Player.Press(KeyCode.Escape);
 		Player.Wait(0.5f);
 		Player.Press(KeyCode.Escape);
@@ -39,14 +39,14 @@ public class J03PauseTests
 	[Fact]
 	public void J03_MainMenuReturnsToTheMainMenuScene()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		Player.Press(KeyCode.Escape);
 		Player.Pick("MAIN_MENU");
 		Player.Wait(2f);
 
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal("[START]", Player.Points()[0]);
+		Assert.Equal("[RESUME]", Player.Points()[0]);
 		Player.Press(KeyCode.Return);
 		Player.Wait(1.5f);
 		Assert.Equal(1, Application.loadedLevel);

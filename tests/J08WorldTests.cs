@@ -8,11 +8,11 @@ public class J08WorldTests
 	[Fact]
 	public void J08_HeroDiesTheScreenFadesAndTheLevelStartsAgain()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		World world = World.Instance;
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.Equal(12, world.spawnObjects.Count(o => o != null));
-		Assert.Equal(world.startPoint.position, World.hero.transform.position);
+		Assert.Equal(10, world.spawnObjects.Count(o => o != null));
+		Assert.Equal(World.staticStartPoint.position, World.hero.transform.position);
 		Assert.Equal(0, SaveGameWrapper.getInstance().GetInt("chapter"));
 		GameObject firstHero = World.hero;
 		GameObject letter = world.spawnObjects[0];
@@ -28,7 +28,7 @@ public class J08WorldTests
 
 		Assert.True(firstHero == null);
 		Assert.NotNull(World.hero);
-		Assert.Equal(world.startPoint.position, World.hero.transform.position);
+		Assert.Equal(World.staticStartPoint.position, World.hero.transform.position);
 		Assert.True(letter == null);
 		Assert.Equal(world.spawnPositions[0].position, world.spawnObjects[0].transform.position);
 		Engine.RunSeconds(2.5f);

@@ -4,21 +4,24 @@ using Xunit;
 
 public class J09IntroTests
 {
-	static readonly string[] AssemblyEvents = { "SwitchToBodyAndHead", "HeroAssembled", "SwitchToHeadBodyFeet", "SwitchToCompleteHero" };
+	static readonly float Body = Scenes.SegmentX(0, 0) + Scenes.IntroBody;
 
-	/// <summary>The prologue from START: its clip drops the head, which lands against the head braker.</summary>
+	/// <summary>START plays the prologue's intro: its clip drops the head, which lands against the head braker.</summary>
 	static JustHead StartIntro()
 	{
-		Player.StartFirstLevel(() => Scenes.Intro(new Vector3(6f, 0f, 0f)));
-		Engine.AnimationEvent(UnityEngine.Object.FindObjectOfType<IntroSecuence>().gameObject, "InstantiateStuff");
-		Engine.RunSeconds(2.5f);
+		Player.StartFirstLevel();
+		Player.Wait(1.5f);
 		return World.hero.GetComponent<JustHead>();
 	}
 
-	static HeroController RollToBody(JustHead head)
+	/// <summary>Once the head has fallen off the dump, the player rolls it right until the hero takes over.</summary>
+	static HeroController RollToBody()
 	{
-		head.fallingOfDump = false;
-		Player.Hold(2f, KeyCode.RightArrow);
+		Player.Wait(3f);
+		Input.SetKeys(KeyCode.RightArrow);
+		for (int i = 0; i < 300 && !World.hero.GetComponent<HeroController>(); i++)
+			Engine.RunFrame();
+		Input.SetKeys();
 		return World.hero.GetComponent<HeroController>();
 	}
 
@@ -30,28 +33,19 @@ public class J09IntroTests
 		Assert.Equal(2, UnityEngine.Object.FindObjectOfType<IntroSecuence>().letterParent.childCount);
 		Assert.True(World.playingIntro);
 
-		HeroController hero = RollToBody(head);
+		HeroController hero = RollToBody();
 		Assert.False(World.playingIntro);
-		Assert.True(head == null);
 		Assert.False(body.activeSelf);
 		Assert.Same(World.hero.transform, CameraFollow.hero);
 		Assert.False(Camera.main.GetComponent<AudioListener>().enabled);
-		Assert.True(hero.heroAssembling && hero.blockMovent && hero.animator.GetBool("getBody"));
-		HeroHead heroHead = hero.heroHead.GetComponent<HeroHead>();
-		for (int i = 1; i <= 10; i++)
-		{
-			heroHead.heroLerpIndex = i / 10f; // the getBody clip's curve
-			Engine.RunFrame();
-		}
-		Assert.Equal(6f, hero.transform.position.x, 2);
-		foreach (string name in AssemblyEvents)
-			Engine.AnimationEvent(hero.animator.gameObject, name);
-		Engine.RunSeconds(2.5f);
+		Assert.True(hero.heroAssembling && hero.blockMovent);
+		Player.Wait(4f);
 
-		Assert.True(body == null);
+		Assert.Equal(Body, hero.transform.position.x, 2);
+		Assert.True(head == null && body == null);
 		Assert.True(World.completeHero);
 		Player.Hold(0.5f, KeyCode.RightArrow);
-		Assert.True(hero.transform.position.x > 8f);
+		Assert.True(hero.transform.position.x > Body + 2f);
 		Player.AssertNoExceptions();
 	}
 
@@ -64,7 +58,7 @@ public class J09IntroTests
 		Assert.Equal(x, head.transform.position.x);
 		Assert.True(World.playingIntro);
 
-		head.fallingOfDump = false;
+		Player.Wait(2f);
 		Player.Hold(0.5f, KeyCode.LeftArrow);
 		Assert.Equal(x - 2.5f, head.transform.position.x, 1);
 		Assert.False(World.playingIntro);
@@ -75,25 +69,23 @@ public class J09IntroTests
 	[Fact]
 	public void J09_EachAssemblyStageFreesMoreOfTheHero()
 	{
-		HeroController hero = RollToBody(StartIntro());
-		GameObject sprites = hero.animator.gameObject;
+		StartIntro();
+		HeroController hero = RollToBody();
 		Assert.True(hero.blockMovent && hero.blockJump && hero.thisRigidBody.isKinematic);
 
-		Engine.AnimationEvent(sprites, "SwitchToBodyAndHead");
+		Player.Wait(1.45f);
 		Assert.True(hero.animator.GetBool("head_body"));
 		Assert.False(hero.blockMovent);
 		Assert.True(hero.thisRigidBody.isKinematic);
-		Engine.AnimationEvent(sprites, "HeroAssembled");
-		Engine.RunFrame();
+		Player.Wait(0.2f);
 		Assert.False(hero.thisRigidBody.isKinematic);
-		Engine.AnimationEvent(sprites, "SwitchToHeadBodyFeet");
+		Player.Wait(1f);
 		Assert.True(hero.animator.GetBool("head_body_feet"));
-		Engine.RunSeconds(0.5f);
 		Player.Press(KeyCode.UpArrow);
 		Assert.False(hero.jump);
 		Assert.False(World.completeHero);
 
-		Engine.AnimationEvent(sprites, "SwitchToCompleteHero");
+		Player.Wait(1f);
 		Assert.True(World.completeHero);
 		Player.Press(KeyCode.UpArrow);
 		Assert.True(hero.jump);

@@ -46,7 +46,7 @@ public class J12LettersTests
 	[Fact]
 	public void J12_AThrownWordFliesOffScreen()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		LetterBehaviour[] sun = Enumerable.Range(0, 3).Select(i => LetterOf("sun", i)).ToArray();
 
 		Engine.AnimationEvent(sun[1].gameObject, "ThrowLetterRight");

@@ -23,7 +23,7 @@ public class J13WordCraftTests
 	[Fact]
 	public void J13_TheHeroPushesTheOToPenAndTheDoorSwitchesOn()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		Assert.False(AssetAnimator("door").GetBool("open"));
 		Player.Hold(1f, KeyCode.RightArrow);
 		Engine.RunSeconds(0.5f);

@@ -23,7 +23,7 @@ public class J14GoldenWordsTests
 	[Fact]
 	public void J14_TheGoldenWordLightsAPooledSonarUntilItBreaks()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		Vector2 centre = CentreOf("sun");
 		Transform sonar = LetterOf("sun", 0).goldenSonar;
 		CircleCollider2D light = sonar.GetComponentInChildren<CircleCollider2D>();

@@ -230,10 +230,8 @@ public class J21ActivationTriggerTests
 			Scenes.Child(trigger, "place", new Vector3(3f, -0.6f, 0f));
 			trigger.AddComponent<RepositioningTrigger>();
 		});
-		Engine.AnimationEvent(UnityEngine.Object.FindObjectOfType<IntroSecuence>().gameObject, "InstantiateStuff");
-		Engine.RunSeconds(2.5f);
+		Engine.RunSeconds(3f);
 		JustHead head = World.hero.GetComponent<JustHead>();
-		head.fallingOfDump = false;
 		Input.SetKeys(KeyCode.RightArrow);
 		for (int i = 0; i < 120 && !head.blockMovement; i++)
 			Engine.RunFrame();

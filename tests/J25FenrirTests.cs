@@ -128,7 +128,7 @@ public class J25FenrirTests
 	[Fact]
 	public void J25_TheEpilogueWaitsForItsEndUnlessEscapeIsPressedOutsideThePause()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		Engine.LoadScene(5);
 		Player.Press(KeyCode.Return);
 		Player.Wait(3f);

@@ -7,7 +7,7 @@ public class J26CameraTests
 {
 	static MainCamera StartLevel()
 	{
-		Player.StartFirstLevel();
+		Player.ResumeAt(0, 2);
 		return Camera.main.GetComponent<MainCamera>();
 	}
 
@@ -18,7 +18,7 @@ public class J26CameraTests
 		Transform group = CameraFollow.thisTransform;
 		Assert.Same(World.hero.transform, CameraFollow.hero);
 		Player.Hold(1f, KeyCode.RightArrow);
-		Assert.True(group.position.x > 2f && group.position.x < World.hero.transform.position.x);
+		Assert.True(group.position.x > 2f && group.position.x < World.hero.transform.position.x, group.position.x + " " + World.hero.transform.position.x);
 		Player.Wait(1.5f);
 		Assert.InRange(group.position.x - World.hero.transform.position.x, -0.05f, 0.05f);
 		Assert.InRange(group.position.y - World.hero.transform.position.y, 1.95f, 2.05f);

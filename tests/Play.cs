@@ -119,6 +119,18 @@ public static class Player
 		Wait(3f);
 	}
 
+	/// <summary>A player who has reached a segment resumes it from the main menu.</summary>
+	public static void ResumeAt(int chapter, int segment)
+	{
+		int achieved = segment;
+		for (int i = 0; i < chapter; i++)
+			achieved += Scenes.SegmentCounts[i];
+		SaveProgress(chapter, segment, achieved).SaveGameStorage();
+		ToMainMenu(keepSave: true);
+		Press(KeyCode.Return);
+		Wait(3f);
+	}
+
 	public static void AssertNoExceptions()
 	{
 		Assert.Equal("", string.Join("\n", Errors()));
