@@ -5,14 +5,18 @@ using UnityEngine;
 
 /// <summary>The start: registers the scenes, loads scene 0 and runs frames. Each line of standard input is one
 /// frame's keys ("Return", "LeftArrow+Space"), held for a number of seconds if one follows ("RightArrow 1.5"),
-/// or "wait N" for N seconds without keys. After each line it prints what the screen shows and the log.</summary>
+/// or "wait N" for N seconds without keys; "pad NAME" plugs in a pad (no name: unplugged) and "axis NAME VALUE"
+/// sets an axis, each for one frame without keys; LeftShift+Tab opens or closes the Steam overlay. STEAM=off starts
+/// without the Steam client. After each line it prints what the screen shows and the log.</summary>
 public static class Program
 {
 	public static void Main()
 	{
+		Steamworks.SteamAPI.running = Environment.GetEnvironmentVariable("STEAM") != "off";
 		Scenes.Register();
 		Engine.LoadScene(0);
 		int logShown = 0;
+		bool overlay = false;
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -22,14 +26,25 @@ public static class Program
 			if (line.Length == 0 || line.StartsWith("#"))
 				continue;
 			string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (parts[0] == "wait")
+			if (parts[0] == "pad" || parts[0] == "axis")
+			{
+				if (parts[0] == "pad")
+					Input.SetJoystickNames(line.Substring(3).Trim());
+				else
+					Input.SetAxis(parts[1], float.Parse(parts[2], CultureInfo.InvariantCulture));
+				Engine.RunFrame();
+			}
+			else if (parts[0] == "wait")
 			{
 				Input.SetKeys();
 				Engine.RunSeconds(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
 			}
 			else
 			{
-				Input.SetKeys(parts[0].Split('+').Select(k => Enum.Parse<KeyCode>(k, true)).ToArray());
+				KeyCode[] keys = parts[0].Split('+').Select(k => Enum.Parse<KeyCode>(k, true)).ToArray();
+				if (keys.Contains(KeyCode.LeftShift) && keys.Contains(KeyCode.Tab))
+					Steamworks.SteamAPI.SetOverlayActive(overlay = !overlay);
+				Input.SetKeys(keys);
 				if (parts.Length > 1)
 					Engine.RunSeconds(float.Parse(parts[1], CultureInfo.InvariantCulture));
 				else
@@ -48,7 +63,8 @@ public static class Program
 	/// <summary>What the last frame drew, in drawing order, and the state of a level.</summary>
 	public static string Screen()
 	{
-		string drawn = string.Join(" | ", GUI.drawings.Where(d => d.text != null && d.color.a > 0f).Select(d => d.text.Replace("\n", " ").Trim()).Where(t => t.Length > 0).Distinct());
+		string drawn = string.Join(" | ", GUI.drawings.Where(d => d.text != null && d.color.a > 0f).Select(d => d.text.Replace("\n", " ").Trim()).Where(t => t.Length > 0)
+			.Concat(UnityEngine.Object.FindObjectsOfType<AnimatedLogo>().Select(l => l.name)).Distinct());
 		string screen = "  scene " + Application.loadedLevel + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + ": " + (drawn.Length > 0 ? drawn : GameObject.FindWithTag("world") != null && World.hero != null ? "(the level, no GUI)" : "(black)");
 		if (GameObject.FindWithTag("world") != null && World.hero != null)
 			screen += "\n  hero at " + World.hero.transform.position + ", words: " + string.Join(" ", WordCraft.horizontalWordCrafts ?? new System.Collections.Generic.List<string>())

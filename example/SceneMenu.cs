@@ -5,8 +5,8 @@ public static partial class Scenes
 {
 	static readonly string[] menuPointNames = Enum.GetNames(typeof(Menu.MenuPointIndex));
 
-	/// <summary>Scene 0: the main menu, with its input object and a camera; its Menu object stands in the scene
-	/// until the persistent one comes back from a level.</summary>
+	/// <summary>Scene 0: the main menu, with its input object, a camera and the two animated logos; its Menu object
+	/// stands in the scene until the persistent one comes back from a level.</summary>
 	public static void MainMenu()
 	{
 		Common();
@@ -17,6 +17,8 @@ public static partial class Scenes
 		camera.AddComponent<MainMenuSceneManager>();
 		if (GameObject.FindWithTag("menu") == null)
 			MenuObject();
+		new GameObject("BravoLix logo").AddComponent<AnimatedLogo>();
+		Add<AnimatedLogo>(new GameObject("Typoman logo"), l => l.typoman = true);
 	}
 
 	/// <summary>Scene 6: the empty scene manager between the menu and a chapter.</summary>
@@ -107,5 +109,21 @@ public static partial class Scenes
 		for (char c = 'a'; c <= 'z'; c++)
 			Resources.Register("Sprites/letterset/letter_" + c, new Sprite("letter_" + c));
 		RegisterLevelAssets();
+	}
+}
+
+/// <summary>Stands in for the main menu scene's two animated logos (blank): at its start each hands itself to the Menu
+/// there, which switches it on while it shows it.</summary>
+public class AnimatedLogo : MonoBehaviour
+{
+	public bool typoman;
+
+	void Start()
+	{
+		if (typoman)
+			Menu.Instance.SetAnimatedTypomanLogo(gameObject);
+		else
+			Menu.Instance.SetAnimatedBravoLixLogo(gameObject);
+		gameObject.SetActive(false);
 	}
 }

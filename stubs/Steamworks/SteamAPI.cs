@@ -57,6 +57,7 @@ namespace Steamworks
 			if (!initialized) {
 				return;
 			}
+			UnityEngine.Debug.Log("Steam: overlay " + (active ? "opened" : "closed"));
 			GameOverlayActivated_t param = new GameOverlayActivated_t();
 			param.m_bActive = (byte)(active ? 1 : 0);
 			pending.Add(() => Callback<GameOverlayActivated_t>.Dispatch(param));

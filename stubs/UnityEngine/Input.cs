@@ -4,12 +4,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	// Unity's key codes and values (a subset: the keys the game names, and the joystick buttons).
+	// Unity's key codes and values (a subset: the keys the game names, Shift+Tab of the Steam overlay, and the joystick buttons).
 	public enum KeyCode
 	{
-		Return = 13, Escape = 27, Space = 32,
+		Tab = 9, Return = 13, Escape = 27, Space = 32,
 		A = 97, D = 100, G = 103, L = 108, S = 115, T = 116, W = 119, Z = 122,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow, LeftShift = 304,
 		JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
 		JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9,
 		JoystickButton10, JoystickButton11, JoystickButton12, JoystickButton13, JoystickButton14,
