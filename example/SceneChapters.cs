@@ -30,6 +30,9 @@ public static partial class Scenes
 		switch (chapter)
 		{
 			case 0: Chapter0(world); break;
+			case 1: Chapter1(world); break;
+			case 2: Chapter2(world); break;
+			case 3: Chapter3(world); break;
 		}
 		World w = world.GetComponent<World>();
 		for (int i = 0; i < SegmentCounts[chapter]; i++)
