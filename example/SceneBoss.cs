@@ -65,20 +65,26 @@ public static partial class Scenes
 		Segment(world, 0, Vector3.zero, new[] { new[] { asset, trigger } }, new GameObject[0]);
 	}
 
-	/// <summary>The Fenrir arena on a level whose segment starts (at its point tagged "start_point") in the left zone at x -12:
-	/// Fenrir (Animator, FenrirEvents, FenrirAttacks over five 6-wide zones from x -15 to 15, the ladder) above the
-	/// arena; FenrirFight with its six recurring events (Fenrir's attacks recur in phases 0-3, the others wait for
-	/// their animation events), gates, tubes, death wave, letters, Garmr and the teleporters; the showdown
-	/// (PlayShowdownCinematic at x 0) whose start reaction stops the hero and gives the new hero at x -12 and whose
-	/// end reaction waits at x 40; the cinematic Fenrir (Animator, FenrirAnimationEvents) with its camera.</summary>
-	public static FenrirFight FenrirArena()
+	/// <summary>The Fenrir arena in a segment, centred 12 past the segment's start (its point tagged
+	/// "start_point", in the left zone): the boss intro trigger 3 past the start (SwitchToBossIntroCinematic: its
+	/// cinematic animator is Fenrir's, whose clip on "activate" plays PlayBossFightIntro and then StartBossFight);
+	/// Fenrir (Animator, FenrirEvents, FenrirAttacks over five 6-wide zones from the arena's x -15 to 15, the ladder)
+	/// above the arena; FenrirFight with its six recurring events (Fenrir's attacks recur in phases 0-3, the others wait
+	/// for their animation events), gates, tubes, death wave, letters, Garmr and the teleporters; the showdown (at the
+	/// arena's x 0) whose start reaction stops the hero and gives the new hero at the segment's start, and whose end
+	/// reaction waits 40 past the arena's centre (in chapter 3 behind the right wall); the cinematic Fenrir (Animator,
+	/// FenrirAnimationEvents) with its camera.</summary>
+	static void FenrirArena(WorldTriggers segment)
 	{
-		GameObject world = LevelBase(2, new Vector3(-12f, 0f, 0f));
-		Segment(world, 0, new Vector3(-12f, 0f, 0f), new GameObject[0][], new GameObject[0]).startPoint.gameObject.tag = "start_point";
+		segment.startPoint.gameObject.tag = "start_point";
+		Vector3 centre = segment.startPoint.position + new Vector3(12f, 0f, 0f);
 		GameObject fenrir = new GameObject("Fenrir");
-		fenrir.transform.position = new Vector3(0f, 12f, 0f);
+		fenrir.transform.position = centre + new Vector3(0f, 12f, 0f);
 		Animator fenrirAnimator = fenrir.AddComponent<Animator>();
+		Add<AnimationClips>(fenrir, a => a.clips = new[] { AnimationClips.On("activate", true, 0f, "1 PlayBossFightIntro", "3 StartBossFight") });
+		CinematicReaction(centre + new Vector3(-9f, 0f, 0f), HeroCinematicReactions.Reactions.SwitchToBossIntroCinematic).cinematicAnimator = fenrirAnimator;
 		GameObject arena = new GameObject("fenrir gameplay");
+		arena.transform.position = centre;
 		FenrirFight fight = arena.AddComponent<FenrirFight>();
 
 		Intervall[] zones = new Intervall[5];
@@ -97,6 +103,7 @@ public static partial class Scenes
 		});
 
 		GameObject cinematicFenrir = new GameObject("cinematic fenrir");
+		cinematicFenrir.transform.position = centre;
 		Animator cinematicAnimator = cinematicFenrir.AddComponent<Animator>();
 		cinematicFenrir.AddComponent<FenrirAnimationEvents>();
 		Camera fenrirCamera = Add<Camera>(Child(cinematicFenrir, "cinematic camera", new Vector3(0f, 5f, -10f)), c => c.enabled = false);
@@ -122,9 +129,10 @@ public static partial class Scenes
 		TeleporterConfigurator configurator = Add<TeleporterConfigurator>(Child(arena, "teleporter configurator"), t => t.teleporters = new[] { teleporter });
 
 		GameObject showdown = new GameObject("showdown");
-		HeroCinematicReactions start = CinematicReaction(new Vector3(20f, 0f, 0f), HeroCinematicReactions.Reactions.Stop);
+		showdown.transform.position = centre;
+		HeroCinematicReactions start = CinematicReaction(centre + new Vector3(20f, 0f, 0f), HeroCinematicReactions.Reactions.Stop);
 		start.heroInstantiationPosition = Child(showdown, "new hero position", new Vector3(-12f, 0f, 0f)).transform;
-		HeroCinematicReactions end = CinematicReaction(new Vector3(40f, 0f, 0f), HeroCinematicReactions.Reactions.Stop);
+		HeroCinematicReactions end = CinematicReaction(centre + new Vector3(40f, 0f, 0f), HeroCinematicReactions.Reactions.Stop);
 		end.enabled = false;
 		GameObject showdownCinematic = Child(showdown, "showdown cinematic");
 		showdownCinematic.SetActive(false);
@@ -160,7 +168,6 @@ public static partial class Scenes
 		fight.deathWave = Child(arena, "death wave").AddComponent<Animator>();
 		fight.lettersAnimator = Child(arena, "letters").AddComponent<Animator>();
 		fight.rightHandLightAttack = Child(fenrir, "right hand light attack");
-		return fight;
 	}
 
 	static Intervall Zone(GameObject parent, string name, Vector3 min, Vector3 max)

@@ -2,8 +2,9 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>Chapter 3.</summary>
+	/// <summary>Chapter 3. Segment 12, the last (x 480): the Fenrir arena, its boss intro 3 past the start.</summary>
 	static void Chapter3(GameObject world)
 	{
+		FenrirArena(SegmentAt(world, 3, 12));
 	}
 }

@@ -7,15 +7,20 @@ public class J25FenrirTests
 	static FenrirFight fight;
 	static GameObject fenrir;
 
-	/// <summary>The arena played to the fight's phase 0: the showdown stopped the hero, a new hero stands at x -12.</summary>
+	/// <summary>Chapter 3's last segment resumed (x 480), the hero walks into the boss intro 3 further on.</summary>
+	static void WalkIntoTheBossIntro()
+	{
+		Player.ResumeAt(3, 12);
+		fight = Object.FindObjectOfType<FenrirFight>();
+		fenrir = GameObject.Find("Fenrir");
+		Player.Hold(1f, KeyCode.RightArrow);
+	}
+
+	/// <summary>Fenrir's intro clip played the showdown and started the fight's phase 0: a new hero stands at x 480.</summary>
 	static void StartFight()
 	{
-		Player.StartFirstLevel(() => fight = Scenes.FenrirArena());
-		fenrir = GameObject.Find("Fenrir");
-		Engine.AnimationEvent(fenrir, "PlayBossFightIntro");
-		Player.Wait(2f);
-		Engine.AnimationEvent(fenrir, "StartBossFight");
-		Player.Wait(0.1f);
+		WalkIntoTheBossIntro();
+		Player.Wait(2.5f);
 	}
 
 	static bool Attacked(string zone)
@@ -36,22 +41,21 @@ public class J25FenrirTests
 	[Fact]
 	public void J25_TheShowdownStartsTheFightAndItsLastPhaseEndsInTheEpilogue()
 	{
-		Player.StartFirstLevel(() => fight = Scenes.FenrirArena());
-		fenrir = GameObject.Find("Fenrir");
+		WalkIntoTheBossIntro();
 		GameObject firstHero = World.hero;
-		Engine.AnimationEvent(fenrir, "PlayBossFightIntro");
 		Player.Wait(2f);
 		Assert.True(fight.playShowdownCinematic.showdownCinematic.activeSelf);
 		Assert.False(World.myHeroController.forceRunning);
 		Assert.True(World.myHeroController.brakeHeroSpeed);
-		Engine.AnimationEvent(fenrir, "StartBossFight");
-		Player.Wait(2.5f);
+		Assert.Equal(-1, fight.phase);
+		Player.Wait(3f);
 
 		Assert.True(firstHero == null);
-		Assert.Equal(-12f, World.hero.transform.position.x, 1);
+		Assert.Equal(480f, World.hero.transform.position.x, 1);
 		Assert.Equal(0, fight.phase);
 		Assert.Equal(0, World.GetMemorizedPhase());
 		Assert.True(Attacked("Left"));
+		// the phases and the end come from Fenrir's state machine, which no clip stands in for
 		for (int phase = 1; phase <= 4; phase++)
 			Engine.AnimationEvent(fenrir, "BeginNextPhase");
 		Assert.Equal(4, World.GetMemorizedPhase());
@@ -64,7 +68,8 @@ public class J25FenrirTests
 		Player.Wait(1f);
 		Assert.Equal(5, Application.loadedLevel);
 
-		Engine.AnimationEvent(GameObject.Find("Hoper"), "AllowAbort");
+		// the epilogue's clip allows the abort after 20 seconds
+		Player.Wait(20f);
 		SteamUserStats.GetAchievement("FINISH_EPILOGUE", out bool achieved);
 		Assert.True(achieved);
 		Player.Press(KeyCode.Return);
@@ -95,8 +100,7 @@ public class J25FenrirTests
 		World.hero.SendMessage("PressDestroy");
 		Engine.AnimationEvent(fenrir, "BeginNextPhase");
 		Assert.Equal(1, fight.phase);
-		Engine.AnimationEvent(World.hero.transform.Find("heroSprites").gameObject, "HeroDied");
-		Player.Wait(2f);
+		Player.Wait(3.5f);
 
 		fight.fenrirAnimator.ResetTrigger("attackLeft");
 		Player.Wait(2f);
@@ -107,7 +111,7 @@ public class J25FenrirTests
 		Assert.True(Attacked("Left"));
 		Engine.AnimationEvent(fenrir, "BeginNextPhase");
 		Assert.Equal(2, fight.phase);
-		Assert.Equal(new Vector3(5f, 0f, 0f), World.staticStartPoint.position);
+		Assert.Equal(new Vector3(497f, 0f, 0f), World.staticStartPoint.position);
 		Player.AssertNoExceptions();
 	}
 
