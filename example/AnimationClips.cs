@@ -10,7 +10,8 @@ using UnityEngine;
 /// trigger is consumed then, as the state machine does) and plays to its end; a clip without a parameter plays from
 /// the start. At their times into the clip it calls its events by name on the Animator's object; a looping clip
 /// repeats while its parameter stays on. An event named "Type.field" is a key of a curve the clip animates: it sets that
-/// field of the component of that type in the animated hierarchy to its argument.</summary>
+/// field of the component of that type in the animated hierarchy to its argument; a key of "m_LocalPosition.x" (Unity's
+/// name of the curve) moves the animated object itself along x.</summary>
 public class AnimationClips : MonoBehaviour
 {
 	[Serializable]
@@ -109,6 +110,13 @@ public class AnimationClips : MonoBehaviour
 
 	void Fire(ClipEvent clipEvent)
 	{
+		if (clipEvent.function == "m_LocalPosition.x")
+		{
+			Vector3 position = transform.localPosition;
+			position.x = float.Parse(clipEvent.argument, CultureInfo.InvariantCulture);
+			transform.localPosition = position;
+			return;
+		}
 		string[] field = clipEvent.function.Split('.');
 		if (field.Length == 2)
 		{
@@ -117,7 +125,8 @@ public class AnimationClips : MonoBehaviour
 			info.SetValue(target, Convert.ChangeType(clipEvent.argument, info.FieldType, CultureInfo.InvariantCulture));
 			return;
 		}
-		Engine.AnimationEvent(gameObject, clipEvent.function, clipEvent.argument);
+		// a whole number is the event's int parameter, which Unity's clips keep apart from the string one
+		Engine.AnimationEvent(gameObject, clipEvent.function, int.TryParse(clipEvent.argument, NumberStyles.Integer, CultureInfo.InvariantCulture, out int number) ? number : clipEvent.argument);
 	}
 
 	/// <summary>A clip for the scene builders, its events written "time function [argument]", e.g. "0.15 PlayFootStepsAudio_foot left".</summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -12,12 +14,32 @@ public static partial class Scenes
 	}
 
 	/// <summary>A press or feed machine: group (the letters' parent) -> box -> machine (PressMachine, Animator) with its
-	/// five door plates one apart, right of the hidden letters s and r (at the machine and 3 left of it).</summary>
+	/// five door plates one apart, right of the hidden letters s and r (at the machine and 3 left of it). Its clips: the
+	/// bool "activate" activates it, each trigger "open_N" shows the letter of door N, "open_close" changes all five doors
+	/// and resets itself. The press machine is started by the hero (or a letter) walking into its trigger 4 left of it on
+	/// the ground below, which switches "activate" on.</summary>
 	public static PressMachine PressMachineObject(string machineType, Vector3 position, string inputName = null)
 	{
 		GameObject group = new GameObject(machineType + " group");
 		GameObject machine = Child(Child(group, "box"), machineType, position);
 		machine.AddComponent<Animator>();
+		string[] doors = Enumerable.Range(1, 5).Select(i => (0.2f * i).ToString(CultureInfo.InvariantCulture) + " ChangeDoorLetters " + i).ToArray();
+		Add<AnimationClips>(machine, a => a.clips = new[]
+		{
+			AnimationClips.On("activate", false, 0f, "0.5 ActivatePressMachine"),
+			AnimationClips.On("open_close", false, 0f, doors.Concat(new[] { "1.2 ResetOpenCloseBools" }).ToArray()),
+		}.Concat(doors.Select((door, i) => AnimationClips.On("open_" + (i + 1), true, 0f, door))).ToArray());
+		if (machineType == "press_machine")
+		{
+			Add<BoxCollider2D>(machine, c => { c.size = new Vector2(1f, 4f); c.offset = new Vector2(-4f, 2f - position.y); c.isTrigger = true; });
+			Add<TriggerAnimation_WithTrigger>(machine, t =>
+			{
+				t.dictionaryType = AdditionalObjectsToTrigger.dictionaryTypes.SIMPLE;
+				t.parfametertype = TriggerAnimation.parameterTypes.BOOLEAN;
+				t.animatorParameterName = "activate";
+				t.booleanCondition = true;
+			});
+		}
 		Transform[] plates = new Transform[5];
 		for (int i = 0; i < plates.Length; i++)
 			plates[i] = Add<SpriteRenderer>(Child(machine, "door plate " + (i + 1), new Vector3(2f + i, 2f, 0f))).transform;
@@ -30,20 +52,31 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>Two press walls (tag "wall_press", ground layer, 1 wide, 4 high, kinematic) standing on the ground with
-	/// their inner faces the gap apart around the centre's x, children of the SolidWalls trigger that spans them.</summary>
-	public static SolidWalls PressWalls(Vector3 centre, float gap)
+	/// <summary>Two press walls (tag "wall_press", ground layer, 1 wide, 4 high or lower, kinematic) standing on the
+	/// ground with their inner faces the gap apart around the centre's x, children of the SolidWalls trigger that spans
+	/// them. With a period, each wall's looping clip moves it (keys of its x every 0.05 s): the walls stand open for the
+	/// first and the last quarter, close until they meet at the half and open again.</summary>
+	public static SolidWalls PressWalls(Vector3 centre, float gap, float height = 4f, float period = 0f)
 	{
 		GameObject go = new GameObject("press walls");
 		go.transform.position = centre + new Vector3(0f, 2f, 0f);
 		Add<BoxCollider2D>(go, c => { c.size = new Vector2(gap + 2f, 4f); c.isTrigger = true; });
 		foreach (int side in new[] { -1, 1 })
 		{
-			GameObject wall = Child(go, side < 0 ? "left wall" : "right wall", new Vector3(side * (gap / 2f + 0.5f), 0f, 0f));
+			GameObject wall = Child(go, side < 0 ? "left wall" : "right wall", new Vector3(side * (gap / 2f + 0.5f), height / 2f - 2f, 0f));
 			wall.tag = "wall_press";
 			wall.layer = GroundLayer;
 			Add<Rigidbody2D>(wall, r => r.isKinematic = true);
-			Add<BoxCollider2D>(wall, c => c.size = new Vector2(1f, 4f));
+			Add<BoxCollider2D>(wall, c => c.size = new Vector2(1f, height));
+			if (period > 0f)
+			{
+				wall.AddComponent<Animator>();
+				Add<AnimationClips>(wall, a => a.clips = new[] { AnimationClips.On(null, false, period, Enumerable.Range(0, (int)Math.Round(period / 0.05f)).Select(k =>
+				{
+					float closed = Mathf.Max(0f, 1f - Mathf.Abs(4f * k * 0.05f / period - 2f));
+					return (k * 0.05f).ToString(CultureInfo.InvariantCulture) + " m_LocalPosition.x " + (side * (gap / 2f * (1f - closed) + 0.5f)).ToString(CultureInfo.InvariantCulture);
+				}).ToArray()) });
+			}
 		}
 		return go.AddComponent<SolidWalls>();
 	}

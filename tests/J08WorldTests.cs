@@ -6,22 +6,20 @@ using Xunit;
 public class J08WorldTests
 {
 	[Fact]
-	public void J08_HeroDiesTheScreenFadesAndTheLevelStartsAgain()
+	public void J08_HeroDiesOnTheSpikesTheScreenFadesAndTheSegmentStartsAgain()
 	{
-		Player.ResumeAt(0, 2);
+		Player.ResumeAt(0, 4);
 		World world = World.Instance;
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.Equal(10, world.spawnObjects.Count(o => o != null));
-		Assert.Equal(World.staticStartPoint.position, World.hero.transform.position);
+		Assert.Equal(1, world.spawnObjects.Count(o => o != null));
+		Assert.Equal(new Vector3(Scenes.SegmentX(0, 4), 0f, 0f), World.hero.transform.position);
 		Assert.Equal(0, SaveGameWrapper.getInstance().GetInt("chapter"));
 		GameObject firstHero = World.hero;
 		GameObject letter = world.spawnObjects[0];
-		Input.SetKeys(KeyCode.RightArrow);
-		Engine.RunSeconds(0.5f);
-		Input.SetKeys();
+		Player.Hold(1f, KeyCode.RightArrow);
+		Assert.Equal(0, World.myHeroController.animator.GetInteger("death_index"));
 
-		Engine.AnimationEvent(firstHero.transform.Find("heroSprites").gameObject, "HeroDied");
-		Engine.RunSeconds(0.5f);
+		Engine.RunSeconds(2f);
 		Assert.True(world.guiColor.a > 0.4f && world.guiColor.a < 1f);
 		Assert.Contains(GUI.drawings, d => d.text == "black");
 		Engine.RunSeconds(1f);
@@ -33,7 +31,6 @@ public class J08WorldTests
 		Assert.Equal(world.spawnPositions[0].position, world.spawnObjects[0].transform.position);
 		Engine.RunSeconds(2.5f);
 		Assert.Equal(0f, world.guiColor.a);
-		Assert.Equal(new[] { "old", "pen", "sun" }, WordCraft.horizontalWordCrafts.OrderBy(w => w));
 		Player.AssertNoExceptions();
 	}
 

@@ -21,9 +21,13 @@ public class J11HeroEasterEggTests
 	}
 
 	[Fact]
-	public void J11_AReactionWordBesideTheHeroPlaysItsReactionThenFreesTheHero()
+	public void J11_TheHeroPushesTheGToApAndTheReactionOfGapPlaysThenFreesHim()
 	{
-		HeroController hero = StartWithWord("gap");
+		Player.ResumeAt(0, 3);
+		HeroController hero = World.myHeroController;
+		Player.Hold(1f, KeyCode.RightArrow);
+		Engine.RunSeconds(0.5f);
+		Assert.Contains("gap", WordCraft.horizontalWordCrafts);
 		Assert.Equal(7, hero.animator.GetInteger("easter_egg_reaction_index"));
 		Assert.True(hero.blockJump);
 		Assert.False(Walks(hero));

@@ -10,36 +10,26 @@ public class J12LettersTests
 	}
 
 	[Fact]
-	public void J12_ALetterKilledByATrapRespawnsFromItsPrefab()
+	public void J12_ALetterPushedIntoTheTrapDiesAndRespawnsFromItsPrefab()
 	{
-		Player.StartFirstLevel(() => Scenes.Segment(Scenes.LevelBase(0, Vector3.zero), 0, Vector3.zero,
-			new[] { Scenes.Letters("open", new Vector3(4f, 0f, 0f)) }, new[] { Scenes.Asset("door", "open", new Vector3(16f, 0f, 0f)) }));
+		Player.ResumeAt(0, 4);
 		World world = World.Instance;
 		GameObject letter = world.spawnObjects[0];
-		LetterBehaviour o = letter.GetComponentInChildren<LetterBehaviour>();
-		Assert.True(o.letterIsGrounded);
-		Assert.Equal(Scenes.LetterHeight / 2f, o.transform.position.y, 0.1f);
-
-		GameObject trap = new GameObject("trap");
-		trap.tag = "trap_death";
-		trap.transform.position = o.transform.position;
-		BoxCollider2D spikes = trap.AddComponent<BoxCollider2D>();
-		spikes.size = new Vector2(0.3f, 0.3f);
-		spikes.isTrigger = true;
+		LetterBehaviour t = letter.GetComponentInChildren<LetterBehaviour>();
+		Assert.True(t.letterIsGrounded);
+		Player.Hold(0.4f, KeyCode.RightArrow);
+		Player.Press(KeyCode.RightArrow, KeyCode.UpArrow);
+		Player.Hold(2.4f, KeyCode.RightArrow);
 		Engine.RunSeconds(0.5f);
-		Object.Destroy(trap);
-		Assert.True(o.letterDestroyed);
-		Assert.DoesNotContain("open", WordCraft.horizontalWordCrafts);
-		Assert.False(GameObject.Find("door(Clone)").GetComponent<Animator>().GetBool("open"));
-		Engine.RunSeconds(2.5f);
 
+		Assert.True(t.letterDestroyed);
+		Assert.False(HeroController.heroDied);
+		Engine.RunSeconds(2.5f);
 		Assert.True(letter == null);
 		LetterBehaviour respawned = world.spawnObjects[0].GetComponentInChildren<LetterBehaviour>();
-		Assert.Equal("o", respawned.letterScript.thisLetter);
+		Assert.Equal("t", respawned.letterScript.thisLetter);
 		Assert.True(respawned.letterIsGrounded);
 		Assert.Equal(world.spawnPositions[0].position.x, respawned.transform.position.x, 0.01f);
-		Engine.RunSeconds(1f);
-		Assert.True(GameObject.Find("door(Clone)").GetComponent<Animator>().GetBool("open"));
 		Player.AssertNoExceptions();
 	}
 

@@ -31,7 +31,7 @@ public class J16WorldEasterEggsTests
 	[Fact]
 	public void J16_MeteorFallsAndGooHoldsItsLettersUntilTheWordBreaks()
 	{
-		StartWith(Scenes.Letters("meteor", new Vector3(4f, 0f, 0f)), Scenes.Letters("goo", new Vector3(14f, 0f, 0f)));
+		Player.ResumeAt(0, 2);
 		SimpleMovement meteor = Eggs(6).Single().GetComponentInChildren<SimpleMovement>();
 		LetterBehaviour[] goo = Enumerable.Range(0, 3).Select(i => LetterOf("goo", i).letterBehaviour).ToArray();
 		float height = meteor.transform.position.y;

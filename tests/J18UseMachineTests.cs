@@ -5,13 +5,21 @@ using Xunit;
 
 public class J18UseMachineTests
 {
-	// the display of a machine configured for "cat-sun" (its letters c a t s u n) stands where the hero starts
-	static void StartAt(UseMachine.MachineType type)
+	// the display of the use machine configured for "cat-sun" (its letters c a t s u n) in segment 6, past the scrambler's
+	// tutorial, where the hero walks up to it
+	static void StartAtDisplay()
+	{
+		Player.ResumeAt(0, 6);
+		Player.Hold(0.6f, KeyCode.RightArrow);
+	}
+
+	// a spawnsor configured for "cat-sun" stands where the hero starts
+	static void StartAtSpawnsor()
 	{
 		Player.StartFirstLevel(() =>
 		{
 			GameObject world = Scenes.LevelBase(0, Vector3.zero);
-			Scenes.Segment(world, 0, Vector3.zero, new[] { Scenes.UseMachineObjects(type, "cat-sun", new Vector3(4f, 0f, 0f)) },
+			Scenes.Segment(world, 0, Vector3.zero, new[] { Scenes.UseMachineObjects(UseMachine.MachineType.Spawnsor, "cat-sun", new Vector3(4f, 0f, 0f)) },
 				new[] { Scenes.Asset("door", "open", new Vector3(40f, 0f, 0f)) });
 			Scenes.LevelScrambler(world);
 		});
@@ -51,7 +59,7 @@ public class J18UseMachineTests
 	[Fact]
 	public void J18_ThePlayerQueuesCatAndTheMachineSpawnsIt()
 	{
-		StartAt(UseMachine.MachineType.useMachine);
+		StartAtDisplay();
 		Assert.True(HeroController.inDisplayTrigger);
 		Key(KeyCode.Return);
 		Assert.True(HeroController.heroIsUsingDisplay);
@@ -79,7 +87,7 @@ public class J18UseMachineTests
 	[Fact]
 	public void J18_InTheQueueActionReordersRemoveDropsAndCancelRestores()
 	{
-		StartAt(UseMachine.MachineType.useMachine);
+		StartAtDisplay();
 		Key(KeyCode.Return);
 		PickLetters(0, 1, 1);
 		Key(KeyCode.DownArrow);
@@ -104,6 +112,7 @@ public class J18UseMachineTests
 		Assert.Equal("", Plates());
 		Assert.False(HeroController.heroIsUsingDisplay);
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(Player.Points());
 		Player.Wait(2f);
 		Assert.Equal("", Spawned());
 		Player.AssertNoExceptions();
@@ -112,7 +121,7 @@ public class J18UseMachineTests
 	[Fact]
 	public void J18_AFullQueueTakesNoMoreLetters()
 	{
-		StartAt(UseMachine.MachineType.useMachine);
+		StartAtDisplay();
 		Key(KeyCode.Return);
 		PickLetters(0, 0, 1, 1);
 		Assert.Equal("tacc", Queue());
@@ -127,7 +136,7 @@ public class J18UseMachineTests
 	[Fact]
 	public void J18_ASpawnsorSpawnsIntoItsSpawnsorUntilPlatformEventsStopIt()
 	{
-		StartAt(UseMachine.MachineType.Spawnsor);
+		StartAtSpawnsor();
 		GameObject platform = new GameObject("platform");
 		platform.AddComponent<PlatformEvents>();
 		Engine.RunFrame();

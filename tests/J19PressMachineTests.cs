@@ -11,12 +11,14 @@ public class J19PressMachineTests
 		return UnityEngine.Object.FindObjectOfType<PressMachine>();
 	}
 
-	static void ActivateAndOpenDoors(PressMachine machine)
+	// the hero walks from the start of segment 7 into the press machine's trigger, which starts it
+	static PressMachine WalkUpToThePressMachine()
 	{
-		Engine.AnimationEvent(machine.gameObject, "ActivatePressMachine");
-		for (int door = 1; door <= 5; door++)
-			Engine.AnimationEvent(machine.gameObject, "ChangeDoorLetters", door);
-		Engine.RunSeconds(1f);
+		Player.ResumeAt(0, 7);
+		PressMachine machine = UnityEngine.Object.FindObjectsOfType<PressMachine>().Single(m => m.machineType == "press_machine");
+		Player.Hold(0.5f, KeyCode.RightArrow);
+		Engine.RunSeconds(2f);
+		return machine;
 	}
 
 	static string Plates(PressMachine machine)
@@ -35,38 +37,33 @@ public class J19PressMachineTests
 	}
 
 	[Fact]
-	public void J19_ThePressMachineShowsSpaceForTheKeyboardAndPresentsItsS()
+	public void J19_TheHeroWalksUpToThePressMachineWhichShowsSpaceAndPresentsItsS()
 	{
-		PressMachine machine = Start("press_machine");
-		Player.Hold(0.2f, KeyCode.A);
-		Player.Press(KeyCode.Space);
-		ActivateAndOpenDoors(machine);
+		PressMachine machine = WalkUpToThePressMachine();
 
 		Assert.Equal("space", machine.inputName);
 		Assert.Equal("space", Plates(machine));
 		AssertPresents(machine, "s");
 		Animator animator = machine.GetComponent<Animator>();
-		Assert.True(animator.GetBool("activate") && animator.GetBool("open_5"));
+		Assert.True(animator.GetBool("activate"));
 		Assert.Equal(1f, animator.GetLayerWeight(5));
 		Player.AssertNoExceptions();
 	}
 
 	[Fact]
-	public void J19_WithoutAKeyTheMachineKeepsItsNameAPadThenSwitchesItToRtAndItsR()
+	public void J19_PastTheMachineAPadSwitchesItToRtAndItsR()
 	{
-		PressMachine machine = Start("press_machine", "space");
-		ActivateAndOpenDoors(machine);
-		Assert.Equal("space", Plates(machine));
-		AssertPresents(machine, "s");
+		PressMachine machine = WalkUpToThePressMachine();
 		GameObject s = machine.theLetter;
+		Player.Hold(0.3f, KeyCode.RightArrow);
+		Player.Press(KeyCode.RightArrow, KeyCode.UpArrow);
+		Player.Hold(0.5f, KeyCode.RightArrow);
 
 		Input.SetAxis("Horizontal", 1f);
 		Engine.RunFrame();
 		Input.ClearAxes();
 		Assert.True(machine.GetComponent<Animator>().GetBool("open_close"));
-		for (int door = 1; door <= 5; door++)
-			Engine.AnimationEvent(machine.gameObject, "ChangeDoorLetters", door);
-		Engine.RunSeconds(1f);
+		Engine.RunSeconds(1.5f);
 
 		Assert.Equal("rt", machine.inputName);
 		Assert.StartsWith("rt", Plates(machine));
@@ -80,13 +77,11 @@ public class J19PressMachineTests
 	public void J19_TheFeedMachinePresentsItsLetterAndOpensItsFirstDoorAtOnce()
 	{
 		PressMachine machine = Start("feed_machine", "rt");
-		Engine.AnimationEvent(machine.gameObject, "ChangeDoorLetters", 1);
 		Engine.RunSeconds(1f);
 
 		Assert.StartsWith("rt", Plates(machine));
 		AssertPresents(machine, "r");
-		Assert.True(machine.GetComponent<Animator>().GetBool("open_1"));
-		Assert.False(machine.GetComponent<Animator>().GetBool("open_2"));
+		Assert.Equal(new[] { 1f, 0f }, new[] { 1, 2 }.Select(machine.GetComponent<Animator>().GetLayerWeight));
 		Player.AssertNoExceptions();
 	}
 }

@@ -17,28 +17,20 @@ public class J20PressWallsTests
 		}
 	}
 
-	static LetterBehaviour LetterAt(float x)
-	{
-		return UnityEngine.Object.FindObjectsOfType<LetterBehaviour>().Single(l => Mathf.Abs(l.transform.position.x - x) < 2f);
-	}
-
 	[Fact]
-	public void J20_TheHeroAndALetterBetweenPressWallsAreCrushed()
+	public void J20_TheClosingPressCrushesItsLetterAndTheHeroWhoJumpedIn()
 	{
-		SolidWalls heroPress = null, letterPress = null;
-		Player.StartFirstLevel(() =>
-		{
-			GameObject world = Scenes.LevelBase(0, Vector3.zero);
-			Scenes.Segment(world, 0, Vector3.zero, new[] { Scenes.Letters("a", new Vector3(11.5f, 0f, 0f)) }, new GameObject[0]);
-			heroPress = Scenes.PressWalls(Vector3.zero, 5f);
-			letterPress = Scenes.PressWalls(new Vector3(12f, 0f, 0f), 5f);
-		});
-		LetterBehaviour letter = LetterAt(12f);
-		Close(letterPress, 0.85f);
-		Close(heroPress, 1f);
-
+		Player.ResumeAt(0, 8);
+		LetterBehaviour letter = World.Instance.spawnObjects[0].GetComponentInChildren<LetterBehaviour>();
 		Assert.True(letter.letterDestroyed);
 		Assert.True(letter.GetComponent<Animator>().GetBool("press"));
+		Player.Wait(1.5f);
+		Player.Hold(0.9f, KeyCode.RightArrow);
+		Player.Press(KeyCode.RightArrow, KeyCode.UpArrow);
+		Player.Hold(0.6f, KeyCode.RightArrow);
+		Assert.False(HeroController.heroDied);
+		Player.Wait(4f);
+
 		Assert.True(HeroController.heroDied);
 		Assert.Equal(6, World.hero.GetComponent<HeroController>().animator.GetInteger("death_index"));
 		Player.AssertNoExceptions();
