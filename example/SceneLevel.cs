@@ -326,8 +326,8 @@ public static partial class Scenes
 		master.layer = LetterLayer;
 		master.tag = "letter";
 		Add<Rigidbody2D>(master, r => r.freezeRotation = true);
-		// the body is narrower than the letter: WordCraft keeps a word's letters 0.875 apart
-		Add<BoxCollider2D>(master, c => c.size = new Vector2(LetterWidth - 0.2f, LetterHeight));
+		// the body is narrower than the letter: WordCraft keeps a word's letters 0.875 apart, the scrambler puts them 0.525 apart
+		Add<BoxCollider2D>(master, c => c.size = new Vector2(LetterWidth - 0.5f, LetterHeight));
 		Add<OriginalValues>(master, o => o.aplyRigidBodyValues = true);
 		master.AddComponent<Animator>();
 		Add<SpriteRenderer>(Child(master, "letter_sprite"), s => s.sprite = Resources.Load<Sprite>("Sprites/letterset/letter_" + letter));
