@@ -39,19 +39,20 @@ public class J26CameraTests
 	}
 
 	[Fact]
-	public void J26_ThePauseBlurRampsInAndOut()
+	public void J26_TheDisplayBlursTheCameraWhileInUseAndTheBlurRampsOut()
 	{
 		MainCamera main = StartLevel();
 		MyBlur blur = main.GetComponent<MyBlur>();
-		main.ToggleBlurMainCamera(1);
-		Engine.RunFrame();
+		World.hero.transform.position = new Vector3(31f, 0f, 0f);
+		Player.Wait(0.5f);
+		Player.Press(KeyCode.Return);
+		Player.Wait(0.5f);
+		Assert.True(HeroController.heroIsUsingDisplay);
 		Assert.True(blur.enabled);
-		Assert.InRange(blur.blurSize, 0.1f, 1.9f);
-		Engine.RunSeconds(0.2f);
 		Assert.Equal(main.targetBlurSize, blur.blurSize);
-		Assert.False(MainCamera.blurMainCamera);
 
-		main.ToggleBlurMainCamera(-1);
+		Player.Press(KeyCode.Escape);
+		Assert.InRange(blur.blurSize, 0.1f, 1.9f);
 		Engine.RunSeconds(0.2f);
 		Assert.Equal(0f, blur.blurSize);
 		Assert.False(blur.enabled);

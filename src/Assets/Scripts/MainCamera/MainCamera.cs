@@ -194,6 +194,7 @@ public class MainCamera : MonoBehaviour {
 	public void GoToTargetBlur(){
 		blurScript.enabled = true;
 		blurScript.blurSize = targetBlurSize;
+		blurIndex = 1;
 	}
 
 	void BlurMainCamera(){

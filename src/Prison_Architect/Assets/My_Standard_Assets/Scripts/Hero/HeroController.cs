@@ -1068,6 +1068,7 @@ public class HeroController : MonoBehaviour
 		{
 			displayPaused = true;
 			Time.timeScale = 0f;
+			Camera.main.GetComponent<MainCamera>().GoToTargetBlur();
 			displaySript.StartCoroutine(displaySript.UpdateOnPause());
 		}
 		else if (!heroIsUsingDisplay && displayPaused)
