@@ -57,9 +57,14 @@ public class J13WordCraftTests
 	public void J13_ANewDictionaryWordIsFoundAndShownANonWordIsNot()
 	{
 		StartWith(new[] { Scenes.Asset("door", "open", new Vector3(40f, 0f, 0f)) },
-			Scenes.Letters("cat", new Vector3(2f, 0f, 0f)), Scenes.Letters("qzx", new Vector3(8f, 0f, 0f)));
+			Scenes.Letters("qz", new Vector3(-6f, 0f, 0f)), Scenes.Letters("x", new Vector3(-3f, 0f, 0f)),
+			Scenes.Letters("c", new Vector3(1.5f, 0f, 0f)), Scenes.Letters("at", new Vector3(4f, 0f, 0f)));
+		Assert.Empty(SaveGameWrapper.getInstance().GetDictionary("FoundWords"));
+		Player.Hold(1f, KeyCode.RightArrow);
+		Player.Hold(2f, KeyCode.LeftArrow);
+		Engine.RunSeconds(0.5f);
 
-		Assert.Equal(new[] { "cat", "qzx" }, WordCraft.horizontalWordCrafts);
+		Assert.Equal(new[] { "qzx", "cat" }, WordCraft.horizontalWordCrafts);
 		Assert.Equal(new[] { "cat" }, SaveGameWrapper.getInstance().GetDictionary("FoundWords").Keys);
 		Assert.Equal(new[] { "CAT", "" }, UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text ?? "").Distinct().OrderByDescending(t => t));
 	}

@@ -1,5 +1,7 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// One segment of a level, listed in World.worldTriggers by segment index: its start point, the objects it spawns
@@ -64,6 +66,20 @@ public class WorldTriggers : MonoBehaviour
 		}
 
 		ConfigureWordCraft(world.spawnWcObjects);
+		StartCoroutine(HandWordsLyingToWordCraft(world.gameObject));
+	}
+
+	// the words lying in the level when the segment is reached are none the player made: once the segment's letters have
+	// joined WordCraft (after its first check, or in the frame they are spawned), it reads them and is handed them as crafted
+	IEnumerator HandWordsLyingToWordCraft(GameObject world)
+	{
+		while (!WordCraft.wordcraftCached)
+		{
+			yield return null;
+		}
+		yield return null;
+		world.SendMessage("GetWords");
+		WordCraft.SetWordsAlreadyCraftedInScene(WordCraft.horizontalWordCrafts.Distinct().ToArray());
 	}
 
 	// the word tables of WordCraft run parallel to the segment's word craftable assets
