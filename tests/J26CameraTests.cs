@@ -18,7 +18,7 @@ public class J26CameraTests
 		Transform group = CameraFollow.thisTransform;
 		Assert.Same(World.hero.transform, CameraFollow.hero);
 		Player.Hold(1f, KeyCode.RightArrow);
-		Assert.True(group.position.x > 2f && group.position.x < World.hero.transform.position.x, group.position.x + " " + World.hero.transform.position.x);
+		Assert.True(group.position.x > 2f && group.position.x < World.hero.transform.position.x);
 		Player.Wait(1.5f);
 		Assert.InRange(group.position.x - World.hero.transform.position.x, -0.05f, 0.05f);
 		Assert.InRange(group.position.y - World.hero.transform.position.y, 1.95f, 2.05f);
@@ -41,10 +41,10 @@ public class J26CameraTests
 	[Fact]
 	public void J26_TheDisplayBlursTheCameraWhileInUseAndTheBlurRampsOut()
 	{
-		MainCamera main = StartLevel();
+		Player.ResumeAt(0, 6);
+		MainCamera main = Camera.main.GetComponent<MainCamera>();
 		MyBlur blur = main.GetComponent<MyBlur>();
-		World.hero.transform.position = new Vector3(31f, 0f, 0f);
-		Player.Wait(0.5f);
+		Player.Hold(0.6f, KeyCode.RightArrow);
 		Player.Press(KeyCode.Return);
 		Player.Wait(0.5f);
 		Assert.True(HeroController.heroIsUsingDisplay);
