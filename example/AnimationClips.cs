@@ -117,7 +117,8 @@ public class AnimationClips : MonoBehaviour
 			info.SetValue(target, Convert.ChangeType(clipEvent.argument, info.FieldType, CultureInfo.InvariantCulture));
 			return;
 		}
-		Engine.AnimationEvent(gameObject, clipEvent.function, clipEvent.argument);
+		// an animation event's whole number is its int parameter
+		Engine.AnimationEvent(gameObject, clipEvent.function, int.TryParse(clipEvent.argument, NumberStyles.Integer, CultureInfo.InvariantCulture, out int number) ? number : clipEvent.argument);
 	}
 
 	/// <summary>A clip for the scene builders, its events written "time function [argument]", e.g. "0.15 PlayFootStepsAudio_foot left".</summary>

@@ -20,19 +20,21 @@ public static partial class Scenes
 	}
 
 	/// <summary>A HeroCinematicReactions trigger (1 wide, 4 high, from the ground at the point) with its cinematic:
-	/// the cinematic hero 3 to the right (AudioListener, Animator, inactive), the cinematic camera 6 to the right under
-	/// its group with a "paper_overlay" child, and the point where a new playable hero appears (on the trigger).</summary>
-	public static HeroCinematicReactions CinematicReaction(Vector3 position, HeroCinematicReactions.Reactions reaction)
+	/// its Animator on the trigger, the cinematic hero 3 to the right (AudioListener, inactive), the cinematic camera 6 to the
+	/// right under its group, and the point where a new playable hero appears (on the trigger). The events given are the
+	/// cinematic's clip, played when its trigger "activate" is set (e.g. "2 AllowHeroMovement").</summary>
+	public static HeroCinematicReactions CinematicReaction(Vector3 position, HeroCinematicReactions.Reactions reaction, params string[] clipEvents)
 	{
 		GameObject go = new GameObject("cinematic " + reaction);
 		go.transform.position = position;
 		Add<BoxCollider2D>(go, c => { c.size = new Vector2(1f, 4f); c.offset = new Vector2(0f, 2f); c.isTrigger = true; });
+		Animator animator = go.AddComponent<Animator>();
+		if (clipEvents.Length > 0)
+			Add<AnimationClips>(go, a => a.clips = new[] { AnimationClips.On("activate", true, 0f, clipEvents) });
 		GameObject cameraGroup = Child(go, "cinematic camera group", new Vector3(6f, 2f, 0f));
 		Camera camera = Add<Camera>(Child(cameraGroup, "cinematic camera"), c => { c.orthographic = true; c.orthographicSize = 9f; c.enabled = false; });
-		Child(cameraGroup, "paper_overlay");
 		GameObject cinematicHero = Child(go, "cinematic hero", new Vector3(3f, 0f, 0f));
 		Add<AudioListener>(cinematicHero, l => l.enabled = false);
-		Animator animator = cinematicHero.AddComponent<Animator>();
 		cinematicHero.SetActive(false);
 		return Add<HeroCinematicReactions>(go, r =>
 		{
@@ -49,20 +51,11 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>An asset spawned in segment 0 and, spawned after it, the ActivationTrigger (2 wide, 4 high) that
-	/// configures and activates it when the hero walks in; setup adds the trigger's configuration component.</summary>
-	public static void ActivatedAsset(GameObject world, GameObject asset, Vector3 triggerPosition, ActivationTrigger.AssetType type, Action<GameObject> setup)
+	/// <summary>An asset and, spawned after it, the ActivationTrigger that configures and activates it when the hero walks
+	/// in: the pair for a segment's prefabs; setup adds the trigger's configuration component.</summary>
+	public static GameObject[] ActivatedAsset(GameObject asset, Vector3 triggerPosition, ActivationTrigger.AssetType type, Action<GameObject> setup = null)
 	{
-		GameObject trigger = Engine.BuildPrefab(() =>
-		{
-			GameObject go = new GameObject("activation trigger " + type);
-			Add<BoxCollider2D>(go, c => { c.size = new Vector2(2f, 4f); c.offset = new Vector2(0f, 2f); c.isTrigger = true; });
-			Add<ActivationTrigger>(go, t => t.assetType = type);
-			setup(go);
-			return go;
-		});
-		trigger.transform.position = triggerPosition;
-		Segment(world, 0, Vector3.zero, new[] { new[] { asset, trigger } }, new GameObject[0]);
+		return new[] { asset, ActivationTriggerPrefab<ActivationTrigger>(triggerPosition, t => t.assetType = type, setup) };
 	}
 
 	/// <summary>The Fenrir arena on a level whose segment starts (at its point tagged "start_point") in the left zone at x -12:

@@ -87,7 +87,7 @@ public static partial class Scenes
 		main.AddComponent<NoiseEffect>();
 		main.AddComponent<ColorCorrection>();
 		Add<MainCamera>(main, m => m.letterBehaviours = new System.Collections.Generic.List<LetterBehaviour>());
-		GameObject overlay = Child(pivot, "paper overlay");
+		GameObject overlay = Child(pivot, "paper_overlay");
 		overlay.tag = "paper_overlay";
 		SpriteRenderer paper = overlay.AddComponent<SpriteRenderer>();
 		// predefined colours by ColorManager's index: 0 normal, 3 the sting effect's
@@ -409,6 +409,7 @@ public static partial class Scenes
 				AnimationClips.On("lift", false, 0f, "0.25 LiftLetter", "0.5 Lifted"),
 				AnimationClips.On("throw", false, 0f, "0.15 ThrowLetter", "0.4 ResetThrowAnimation"),
 				AnimationClips.On("layDown", false, 0f, "0.3 DropLetter"),
+				AnimationClips.On("blow", true, 0f, "1 RegainHeroMovementAfterBlow"),
 				AnimationClips.On("death", true, 0f, "1.5 HeroDied"),
 				AnimationClips.On("easter_egg_reaction", true, 0f, "4 ResetAllEasterEggBlocks"),
 				// the intro's assembly: the hero moves to his body, then stands up stage by stage

@@ -81,6 +81,20 @@ public static partial class Scenes
 		return prefab;
 	}
 
+	/// <summary>A spawned prefab for the named animation triggers: an Animator on the root, beside what setup adds.</summary>
+	public static GameObject AnimatedPrefab(string name, Vector3 position, Action<GameObject> setup)
+	{
+		GameObject prefab = Engine.BuildPrefab(() =>
+		{
+			GameObject go = new GameObject(name);
+			go.AddComponent<Animator>();
+			setup(go);
+			return go;
+		});
+		prefab.transform.position = position;
+		return prefab;
+	}
+
 	/// <summary>The infinity room around its centre: the room's Animator, its "loop" asset, Ikarus, the respawn point
 	/// 5 above the centre and its triggers (2 wide, 4 high on the ground; the portals 1 wide, outward of their place, so that
 	/// the hero let go inside does not touch them; PortalTriggers 0-4): "enable_loop" at the centre

@@ -31,25 +31,27 @@ public class J15TransformerTests
 	}
 
 	[Fact]
-	public void J15_LieBuildsTheLieMonsterFromItsLetters()
+	public void J15_TheHeroPushesLetterAfterLetterIntoLieHateDoomAndFearTheirMonstersFormAndHeWalksOn()
 	{
-		LetterBehaviour[] lie = SpellLie();
+		Player.ResumeAt(1, 0);
+		Player.Hold(1f, KeyCode.RightArrow);
 		GameObject monster = Built("Lie_Monster_WC");
-		Lie lieScript = monster.GetComponent<Lie>();
-		Assert.False(monster.activeSelf);
-		Assert.Equal(lieScript.lieAnimatedLetters, lie.Select(l => l.definedPositionTransform));
-		Assert.DoesNotContain("lie", WordCraft.horizontalWordCrafts);
-		Engine.RunSeconds(1.4f);
+		LetterBehaviour[] lie = { LetterOf('l'), LetterOf('i'), LetterOf('e') };
+		Assert.Equal(monster.GetComponent<Lie>().lieAnimatedLetters, lie.Select(l => l.definedPositionTransform));
+		Player.Hold(3f, KeyCode.RightArrow);
 
 		Assert.True(monster.activeSelf);
-		Assert.True(lieScript.justMonsterSprites.activeSelf);
-		Assert.All(lie, l => Assert.False(l.letterSprite.activeSelf));
-		Assert.NotEqual("lie_monster", monster.tag);
-		Engine.RunSeconds(1.6f);
-
 		Assert.Equal("lie_monster", monster.tag);
-		Assert.All(lie, l => Assert.Equal(Vector3.zero, l.transform.position));
+		Assert.All(lie, l => Assert.False(l.letterSprite.activeSelf));
 		Assert.All(lie, l => Assert.True(l.thisRigisbody2D.isKinematic));
+		// the letters of each word are taken into its monster: nothing is left in the hero's way
+		Player.Hold(3.5f, KeyCode.RightArrow);
+		Assert.True(Built("HATE_BUILDUP").activeSelf);
+		Player.Hold(8f, KeyCode.RightArrow);
+		Assert.True(Built("DOOM_BUILDUP").activeSelf && Built("FEAR_BUILDUP").activeSelf);
+		Assert.True(Built("FEAR_BUILDUP").GetComponentInChildren<SimpleAnimationEvents>().mirrowedInstantiation);
+		Player.Hold(2f, KeyCode.RightArrow);
+		Assert.Equal(2, Menu.segmentNumber);
 		Player.AssertNoExceptions();
 	}
 
@@ -88,6 +90,21 @@ public class J15TransformerTests
 		Assert.True(doom.GetComponentInChildren<SimpleAnimationEvents>().mirrowedInstantiation);
 		Assert.Contains("rain", WordCraft.horizontalWordCrafts);
 		Assert.Null(GameObject.Find("Rain_Cloud_CH_2(Clone)"));
+		Player.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J15_EscapeInChapter1Segment8FloatsItsLettersInItsContainerAndOpensTheLoophole()
+	{
+		Player.ResumeAt(1, 8);
+		Player.Hold(1.5f, KeyCode.RightArrow);
+		GameObject container = GameObject.Find("Escape_Float_Container(Clone)");
+
+		Assert.Equal(6, container.GetComponentsInChildren<LetterBehaviour>().Length);
+		Assert.True(GameObject.Find("loophole(Clone)").GetComponent<Animator>().GetBool("escape"));
+		Player.Hold(5f, KeyCode.RightArrow);
+		Assert.True(GameObject.Find("loophole(Clone)").GetComponent<Animator>().GetBool("escape"));
+		Assert.Equal(9, Menu.segmentNumber);
 		Player.AssertNoExceptions();
 	}
 

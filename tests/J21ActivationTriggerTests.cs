@@ -27,147 +27,65 @@ public class J21ActivationTriggerTests
 	}
 
 	[Fact]
-	public void J21_TheHeroEnteringADoomTriggerConfiguresTheDoomAndActivatesIt()
+	public void J21_WalkingThroughTheTriggersConfiguresAndActivatesDoomGorgeCrushAndPropaganda()
 	{
-		StartWith(Scenes.AnimatedAsset<DoomMonster>("doom", new Vector3(20f, 0f, 0f)),
-			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(2f, 0f, 0f), t => t.assetType = ActivationTrigger.AssetType.Doom,
-				go => Scenes.Add<DoomConfiguration>(go, d => { d.landingIndex = 2; d.screamSky = true; d.animationIndex = 3; d.doomIndex = 1; })));
-		Animator doom = AnimatorOf("doom");
-		Assert.False(doom.GetBool("activate"));
-		WalkRight(1f);
+		Player.ResumeAt(1, 2);
+		// the gorge's trigger only configures it at the start; entered, it activates it and leaves an active trigger for a respawn
+		Assert.Equal(2f, AnimatorOf("gorge").GetFloat("animation_index"));
+		Assert.False(AnimatorOf("gorge").GetBool("activate"));
+		WalkRight(1.8f);
 
+		Animator doom = AnimatorOf("doom");
 		Assert.Equal(2, doom.GetInteger("doom_landing_index"));
 		Assert.True(doom.GetBool("doom_scream_sky"));
 		Assert.Equal(3f, doom.GetFloat("animation_index"));
 		Assert.Equal(1, Spawned("doom").GetComponent<DoomMonster>().doomIndex);
 		Assert.True(doom.GetBool("activate"));
-		Assert.Equal("Untagged", Spawned("ActivationTrigger").tag);
-		Player.AssertNoExceptions();
-	}
-
-	[Fact]
-	public void J21_GorgeAndCrushAreConfiguredByTypeTheCrushActivatesAfterItsDelay()
-	{
-		StartWith(Scenes.AnimatedAsset<Gorge>("gorge", new Vector3(20f, 0f, 0f)),
-			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(1.5f, 0f, 0f), t => t.assetType = ActivationTrigger.AssetType.Gorge,
-				go => Scenes.Add<GorgeConfiguration>(go, g => g.animationIndex = 2)),
-			Scenes.AnimatedAsset<Crush>("crush", new Vector3(25f, 0f, 0f)),
-			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(2.5f, 0f, 0f), t => t.assetType = ActivationTrigger.AssetType.Crush,
-				go => Scenes.Add<CrushConfiguration>(go, c => { c.activationDelay = 1f; c.animatorSpeed = 2f; })));
-		WalkRight(1f);
-
-		Assert.Equal(2f, AnimatorOf("gorge").GetFloat("animation_index"));
 		Assert.True(AnimatorOf("gorge").GetBool("activate"));
+		Assert.Equal(ActivationTrigger.AssetType.Simple, UnityEngine.Object.FindObjectOfType<World>().spawnPrefabs[3].GetComponent<ActivationTrigger>().assetType);
+		WalkRight(1f);
 		Assert.Equal(2f, AnimatorOf("crush").speed);
 		Assert.False(AnimatorOf("crush").GetBool("activate"));
 		Player.Wait(1f);
 		Assert.True(AnimatorOf("crush").GetBool("activate"));
-		Player.AssertNoExceptions();
-	}
 
-	[Fact]
-	public void J21_ATriggerOnlyConfiguringDoesSoAtStartAndIsReplacedOnceActivated()
-	{
-		GameObject active = Scenes.ActivationTriggerPrefab<ActivationTrigger>(Vector3.zero, t => t.assetType = ActivationTrigger.AssetType.Simple);
-		StartWith(Scenes.AnimatedAsset<Gorge>("gorge", new Vector3(20f, 0f, 0f)),
-			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(2f, 0f, 0f), t =>
-			{
-				t.assetType = ActivationTrigger.AssetType.Gorge;
-				t.justConfiguration = true;
-				t.replaceInactiveTrigger = true;
-				t.avtiveActivationTrigger = active;
-			}, go => Scenes.Add<GorgeConfiguration>(go, g => g.animationIndex = 4)));
-		Assert.Equal(4f, AnimatorOf("gorge").GetFloat("animation_index"));
-		Assert.False(AnimatorOf("gorge").GetBool("activate"));
-		WalkRight(1f);
-
-		Assert.True(AnimatorOf("gorge").GetBool("activate"));
-		Assert.Same(active, UnityEngine.Object.FindObjectOfType<World>().spawnPrefabs[1]);
-		Player.AssertNoExceptions();
-	}
-
-	[Fact]
-	public void J21_PropagandaPlaysItsMusicAndKnocksTheHeroBack()
-	{
-		StartWith(Scenes.AnimatedAsset<Propaganda>("propaganda", new Vector3(20f, 0f, 0f)),
-			Scenes.ActivationTriggerPrefab<ActivationTrigger>(new Vector3(2f, 0f, 0f), t => t.assetType = ActivationTrigger.AssetType.Propaganda));
+		// the propaganda blasts the hero back; he gets up and walks on
 		Input.SetKeys(KeyCode.RightArrow);
 		while (!AnimatorOf("propaganda").GetBool("activate"))
 			Engine.RunFrame();
-		Input.SetKeys();
 		Engine.RunFrame();
-
 		Assert.True(Spawned("propaganda").GetComponent<AudioSource>().isPlaying);
 		Assert.True(World.hero.GetComponent<Rigidbody2D>().velocity.x < -3f);
-		Assert.True(World.hero.GetComponent<HeroController>().animator.GetBool("blow"));
+		WalkRight(3f);
+		Assert.Equal(3, Menu.segmentNumber);
+		Assert.All(UnityEngine.Object.FindObjectsOfType<ActivationTrigger>(), t => Assert.Equal("Untagged", t.tag));
 		Player.AssertNoExceptions();
 	}
 
 	[Fact]
-	public void J21_TheMultipleGenericTriggerStartsItsAnimatorsAtStartAfterTheirDelays()
+	public void J21_TheNamedAnimationTriggersAndTheMultipleGenericTriggerPlayAsTheHeroWalksBy()
 	{
-		StartWith(Scenes.AnimatedAsset<Animator>("first", new Vector3(20f, 0f, 0f)), Scenes.AnimatedAsset<Animator>("second", new Vector3(25f, 0f, 0f)),
-			Scenes.ActivationTriggerPrefab<ActivationTrigger_Multiple_Generic>(new Vector3(30f, 0f, 0f), t =>
-			{
-				t.justConfiguration = true;
-				t.objectsCount = 2;
-				t.activationOffsets = new[] { 5f, -1f };
-				t.animatorSpeeds = new[] { 0.5f, 2f };
-			}));
-		// the objects are taken back from the trigger: the second gets the first offset and speed, the first -1, clamped to 0
+		Player.ResumeAt(1, 3);
+		Assert.True(AnimatorOf("at start").GetBool("open"));
+		Assert.False(AnimatorOf("gate").GetBool("open"));
+		// the multiple generic trigger takes its objects back from itself: the second gets the first offset and speed
 		Assert.True(AnimatorOf("first").GetBool("activate"));
 		Assert.False(AnimatorOf("second").GetBool("activate"));
 		Assert.Equal(new[] { 2f, 0.5f }, new[] { AnimatorOf("first").speed, AnimatorOf("second").speed });
-		Player.Wait(5f);
-		Assert.True(AnimatorOf("second").GetBool("activate"));
-		Assert.Equal("Untagged", Spawned("ActivationTrigger_Multiple_Generic").tag);
-		Player.AssertNoExceptions();
-	}
 
-	static GameObject Prefab(string name, float x, Action<GameObject> setup)
-	{
-		GameObject prefab = Engine.BuildPrefab(() =>
-		{
-			GameObject go = new GameObject(name);
-			go.AddComponent<Animator>();
-			setup(go);
-			return go;
-		});
-		prefab.transform.position = new Vector3(x, 0f, 0f);
-		return prefab;
-	}
-
-	static void Animation<T>(GameObject go, AdditionalObjectsToTrigger.dictionaryTypes type, string parameter, float delay = 0f) where T : TriggerAnimation
-	{
-		Scenes.Add<T>(go, t => { t.dictionaryType = type; t.animatorParameterName = parameter; t.booleanCondition = true; t.timedelay = delay; });
-	}
-
-	[Fact]
-	public void J21_AnimationTriggersFireAtStartOnEntryByNameAndByAnimationEvent()
-	{
-		var types = AdditionalObjectsToTrigger.dictionaryTypes.TRIGGER_AT_START;
-		StartWith(Prefab("at start", 20f, go => Animation<TriggerAnimation>(go, types, "open")),
-			Prefab("gate", 25f, go => Animation<TriggerAnimation>(go, AdditionalObjectsToTrigger.dictionaryTypes.TUTORIAL_GATE, "open")),
-			Prefab("lamp", 2f, go =>
-			{
-				Scenes.Add<BoxCollider2D>(go, c => { c.size = new Vector2(1f, 4f); c.isTrigger = true; });
-				Animation<TriggerAnimation_WithTrigger>(go, AdditionalObjectsToTrigger.dictionaryTypes.SIMPLE, "lit", 0.5f);
-				go.GetComponent<TriggerAnimation>().parfametertype = TriggerAnimation.parameterTypes.BOOLEAN;
-			}),
-			Prefab("events", 30f, go => Scenes.Add<TriggerAnimationEvents>(go, e => { e.objectIndexes = new[] { 1, 0 }; e.triggerNames = new[] { "close", "fall" }; })));
-		Assert.True(AnimatorOf("at start").GetBool("open"));
-		Assert.False(AnimatorOf("gate").GetBool("open"));
-
+		// nothing in the game opens the tutorial gate: its call stands in
 		AdditionalObjectsToTrigger.TriggerAnimation(AdditionalObjectsToTrigger.dictionaryTypes.TUTORIAL_GATE);
 		Engine.RunFrame();
 		Assert.True(AnimatorOf("gate").GetBool("open"));
-		WalkRight(0.5f);
+		WalkRight(1.6f);
 		Assert.False(AnimatorOf("lamp").GetBool("lit"));
 		Player.Wait(0.5f);
 		Assert.True(AnimatorOf("lamp").GetBool("lit"));
-		Engine.AnimationEvent(Spawned("events"), "TriggerAnimation_AnimationIndex", 1);
+		Assert.False(AnimatorOf("at start").GetBool("fall"));
+		Player.Wait(0.6f);
 		Assert.True(AnimatorOf("at start").GetBool("fall"));
-		Assert.False(AnimatorOf("gate").GetBool("close"));
+		Player.Wait(3f);
+		Assert.True(AnimatorOf("second").GetBool("activate"));
 		Player.AssertNoExceptions();
 	}
 

@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,46 +5,65 @@ public class J22InfinityRoomTests
 {
 	static PortalTriggers room;
 
-	static void StartInRoom(params GameObject[][] letters)
-	{
-		Player.StartFirstLevel(() =>
-		{
-			Scenes.Segment(Scenes.LevelBase(0, Vector3.zero), 0, Vector3.zero, letters, new GameObject[0]);
-			room = Scenes.InfinityRoom(new Vector3(2f, 0f, 0f), new Vector3(-20f, 6f, 0f));
-		});
-	}
-
 	static Transform Portal(int index) { return room.triggerList[index].transform; }
 
-	[Fact]
-	public void J22_ThePortalsWrapTheHeroAndALetterToTheOtherSide()
+	// walks until the hero is beamed back the other way
+	static void WalkToThePortal(KeyCode key)
 	{
-		StartInRoom(Scenes.Letters("a", new Vector3(20f, 0f, 0f)));
-		Player.Hold(0.5f, KeyCode.RightArrow);
-		float half = 24f * 1920f / 1080f;
-		Assert.Equal(new[] { 2f - half, 2f + half }, new[] { Portal(3).position.x, Portal(4).position.x });
-		Assert.True(room.GetComponent<Animator>().GetBool("camera_centered"));
-
-		// walking left into the left portal: run out, beamed in from beyond the right one, let go inside
-		Input.SetKeys(KeyCode.LeftArrow);
+		Input.SetKeys(key);
 		float x = World.hero.transform.position.x;
-		while (World.hero.transform.position.x <= x + 1f)
+		while (Mathf.Abs(World.hero.transform.position.x - x) < 5f)
 		{
 			x = World.hero.transform.position.x;
 			Engine.RunFrame();
 		}
 		Input.SetKeys();
+	}
+
+	[Fact]
+	public void J22_ThePortalsWrapTheHeroAndTheLetterHePushesToTheOtherSide()
+	{
+		Player.ResumeAt(1, 6);
+		room = UnityEngine.Object.FindObjectOfType<PortalTriggers>();
+		Player.Hold(2.6f, KeyCode.RightArrow);
+		float half = 24f * 1920f / 1080f;
+		Assert.Equal(new[] { 260f - half, 260f + half }, new[] { Portal(3).position.x, Portal(4).position.x });
+		Assert.True(room.GetComponent<Animator>().GetBool("camera_centered"));
+
+		// walking left into the left portal: run out, beamed in from beyond the right one, let go inside
+		WalkToThePortal(KeyCode.LeftArrow);
 		Assert.InRange(World.hero.transform.position.x, Portal(4).position.x, Portal(4).position.x + 2.5f);
 		Player.Wait(1f);
 		Assert.InRange(World.hero.transform.position.x, Portal(4).position.x - 3f, Portal(4).position.x - 1f);
 		Assert.False(World.hero.GetComponent<HeroController>().forceRunning);
 
-		// a letter falling in beyond the right portal comes out of the left one, thrown inwards
+		WalkToThePortal(KeyCode.RightArrow);
+		Player.Wait(1f);
+		Assert.InRange(World.hero.transform.position.x, Portal(3).position.x + 1f, Portal(3).position.x + 3f);
+
+		// jumping into the fall trigger hanging in the room brings him down from above its centre
+		Input.SetKeys(KeyCode.RightArrow);
+		while (World.hero.transform.position.x < 250.5f)
+			Engine.RunFrame();
+		Player.Hold(0.3f, KeyCode.RightArrow, KeyCode.UpArrow);
+		Assert.InRange(World.hero.transform.position.x, 259.5f, 261.5f);
+		Assert.True(World.hero.transform.position.y > 2f);
+		Player.Wait(1f);
+
+		// the "o" pushed into the right portal comes out of the left one with the hero
 		Transform letter = UnityEngine.Object.FindObjectOfType<LetterBehaviour>().transform;
-		letter.position = Portal(4).position + new Vector3(0.6f, 3f, 0f);
-		Engine.RunFrame();
-		Assert.InRange(letter.position.x, Portal(3).position.x, Portal(3).position.x + 0.5f);
-		Assert.Equal(10f, letter.GetComponent<Rigidbody2D>().velocity.x);
+		WalkToThePortal(KeyCode.RightArrow);
+		Assert.InRange(World.hero.transform.position.x, Portal(3).position.x - 2.5f, Portal(3).position.x);
+		Assert.InRange(letter.position.x - World.hero.transform.position.x, 0f, 2f);
+
+		// the loop has reached segment 7: restarting it puts the hero past the room
+		Assert.Equal(7, Menu.segmentNumber);
+		Player.Press(KeyCode.Escape);
+		Player.Pick("RESTART");
+		Player.Wait(3f);
+		Assert.Equal(280f, World.hero.transform.position.x, 0);
+		Player.Hold(5f, KeyCode.RightArrow);
+		Assert.Equal(8, Menu.segmentNumber);
 		Player.AssertNoExceptions();
 	}
 }
