@@ -50,7 +50,8 @@ public static partial class Scenes
 
 	/// <summary>The effects of the world easter eggs, by WorldEasterEggs' prefab index (0 pen trail, 1 wind, 2 rasp, 4 rave,
 	/// 5 wasps, 6 meteor, 7-9 roots, 10 rose, 11 spider, 12 grave, 13-24 plants): blank, with an Animator; the wind, rasp
-	/// and wasps emit particles from a child, the wasps follow their target, the meteor's child moves.</summary>
+	/// and wasps emit particles from a child, the wasps follow their target, the meteor's child moves, the grave's
+	/// tombstone flies to the hero.</summary>
 	static GameObject EasterEggPrefab(int index)
 	{
 		return Engine.BuildPrefab(() =>
@@ -63,6 +64,8 @@ public static partial class Scenes
 				go.AddComponent<FollowTransform>();
 			if (index == 6)
 				Child(go, "meteor").AddComponent<SimpleMovement>();
+			if (index == 12)
+				Add<RipTombStone>(go, t => t.acceleration = 2f);
 			return go;
 		});
 	}

@@ -94,13 +94,8 @@ public class J15TransformerTests
 	[Fact]
 	public void J15_RainInItsSegmentParentsItsLettersIntoTheCloud()
 	{
-		Player.StartFirstLevel(() =>
-		{
-			GameObject world = Scenes.LevelBase(2, Vector3.zero);
-			Scenes.Segment(world, 0, Vector3.zero, new GameObject[0][], new GameObject[0]);
-			WorldTriggers rainSegment = Scenes.Segment(world, 10, Vector3.zero, new[] { Scenes.Letters("rain", new Vector3(4f, 0f, 0f)) }, new GameObject[0]);
-			Scenes.Add<BoxCollider2D>(rainSegment.gameObject, c => { c.size = new Vector2(4f, 4f); c.isTrigger = true; });
-		});
+		Player.ResumeAt(2, 10);
+		Player.Hold(1f, KeyCode.RightArrow);
 		GameObject cloud = GameObject.Find("Rain_Cloud_CH_2(Clone)");
 
 		Assert.Equal(10, Menu.segmentNumber);
