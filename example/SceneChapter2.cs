@@ -13,7 +13,7 @@ public static partial class Scenes
 	{
 		SoundSettings();
 		SegmentAt(world, 2, 0, new[] { new[] { RopeLetter('o', new Vector3(3f, 0f, 0f)), Decorations(new Vector3(14f, 0f, 0f)) } });
-		Spikes(new Vector3(8f, 0f, 0f));
+		Hazard("spikes_death", new Vector3(7.25f, 0f, 0f));
 		PaperOverlayTriggerObject(new Vector3(44f, 0f, 0f), 1, 0);
 		OblivionMachineObject(new Vector3(50f, 0f, 0f));
 		Eye(new Vector3(56f, 4f, 0f), GameObject.FindWithTag("main_camera_group").transform);

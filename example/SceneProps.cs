@@ -46,16 +46,6 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>Spikes on the ground: a trigger 1 wide and 0.5 high tagged "spikes_death".</summary>
-	public static GameObject Spikes(Vector3 position)
-	{
-		GameObject go = new GameObject("spikes");
-		go.tag = "spikes_death";
-		go.transform.position = position + new Vector3(0f, 0.25f, 0f);
-		Add<BoxCollider2D>(go, c => { c.size = new Vector2(1f, 0.5f); c.isTrigger = true; });
-		return go;
-	}
-
 	/// <summary>The oblivion machine standing at the place: its body work, the letter dump 2 above (with a kinematic letter
 	/// body) and the head dummy, which the machine makes World's hero when it starts; World drops the dummy when it brings
 	/// the hero.</summary>
