@@ -117,15 +117,13 @@ public static partial class Scenes
 	/// <summary>A spawned prefab for the named animation triggers: an Animator on the root, beside what setup adds.</summary>
 	public static GameObject AnimatedPrefab(string name, Vector3 position, Action<GameObject> setup)
 	{
-		GameObject prefab = Engine.BuildPrefab(() =>
+		return PrefabAt(position, () =>
 		{
 			GameObject go = new GameObject(name);
 			go.AddComponent<Animator>();
 			setup(go);
 			return go;
 		});
-		prefab.transform.position = position;
-		return prefab;
 	}
 
 	/// <summary>The infinity room around its centre: the room's Animator, its "loop" asset, Ikarus, the respawn point
