@@ -292,14 +292,6 @@ public static partial class Scenes
 		return letters;
 	}
 
-	/// <summary>A letter placed in the scene at its centre.</summary>
-	public static GameObject Letter(char letter, Vector3 position)
-	{
-		GameObject go = LetterObject(letter);
-		go.transform.position = position;
-		return go;
-	}
-
 	public static GameObject LetterPrefab(char letter)
 	{
 		return Engine.BuildPrefab(() => LetterObject(letter));
