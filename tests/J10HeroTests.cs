@@ -98,6 +98,14 @@ public class J10HeroTests
 		Player.Hold(0.1f, KeyCode.RightArrow);
 		Assert.True(hero.facingRight);
 		Assert.True(hero.heroSprites.localScale.x > 0f);
+
+		// a held stick walks the hero as a held key does
+		Input.SetJoystickNames("Wireless Controller");
+		Input.SetAxis("PS4_HORIZONTAL", -1f);
+		float x = hero.transform.position.x;
+		Engine.RunSeconds(1f);
+		Assert.False(hero.facingRight);
+		Assert.True(hero.transform.position.x < x - 3f);
 	}
 
 	[Fact]

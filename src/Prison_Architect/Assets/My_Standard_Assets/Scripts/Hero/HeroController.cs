@@ -325,11 +325,11 @@ public class HeroController : MonoBehaviour
 	#region walking and jumping
 	float HorizontalInput()
 	{
-		if (MyInput.IsHorizontalInputPressedRight())
+		if (MyInput.IsHorizontalInputPressedRight() || MyInput.HorizontalAxePressed("right", 0.7f))
 		{
 			return 1f;
 		}
-		if (MyInput.IsHorizontalInputPressedLeft())
+		if (MyInput.IsHorizontalInputPressedLeft() || MyInput.HorizontalAxePressed("left", 0.7f))
 		{
 			return -1f;
 		}
