@@ -10,54 +10,59 @@ using UnityEngine;
 /// without the Steam client. After each line it prints what the screen shows and the log.</summary>
 public static class Program
 {
+	static int logShown;
+	static bool overlay;
+
 	public static void Main()
 	{
 		Steamworks.SteamAPI.running = Environment.GetEnvironmentVariable("STEAM") != "off";
 		Scenes.Register();
 		Engine.LoadScene(0);
-		int logShown = 0;
-		bool overlay = false;
 		string line;
-		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
-		{
-			line = line.Trim();
-			if (line == "EXIT")
-				break;
-			if (line.Length == 0 || line.StartsWith("#"))
-				continue;
-			string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (parts[0] == "pad" || parts[0] == "axis")
-			{
-				if (parts[0] == "pad")
-					Input.SetJoystickNames(line.Substring(3).Trim());
-				else
-					Input.SetAxis(parts[1], float.Parse(parts[2], CultureInfo.InvariantCulture));
-				Engine.RunFrame();
-			}
-			else if (parts[0] == "wait")
-			{
-				Input.SetKeys();
-				Engine.RunSeconds(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
-			}
-			else
-			{
-				KeyCode[] keys = parts[0].Split('+').Select(k => Enum.Parse<KeyCode>(k, true)).ToArray();
-				if (keys.Contains(KeyCode.LeftShift) && keys.Contains(KeyCode.Tab))
-					Steamworks.SteamAPI.SetOverlayActive(overlay = !overlay);
-				Input.SetKeys(keys);
-				if (parts.Length > 1)
-					Engine.RunSeconds(float.Parse(parts[1], CultureInfo.InvariantCulture));
-				else
-					Engine.RunFrame();
-				Input.SetKeys();
-				Engine.RunFrame();
-			}
-			Console.WriteLine("> " + line);
-			Console.WriteLine(Screen());
-			for (; logShown < Engine.Log.Count; logShown++)
-				Console.WriteLine("  log: " + Engine.Log[logShown]);
-		}
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "EXIT")
+			RunLine(line);
 		Engine.Quit();
+	}
+
+	/// <summary>One line of input. While the Steam overlay is open it takes the keys: the game gets none but
+	/// LeftShift+Tab, which closes it.</summary>
+	public static void RunLine(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#"))
+			return;
+		string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (parts[0] == "pad" || parts[0] == "axis")
+		{
+			if (parts[0] == "pad")
+				Input.SetJoystickNames(line.Substring(3).Trim());
+			else
+				Input.SetAxis(parts[1], float.Parse(parts[2], CultureInfo.InvariantCulture));
+			Engine.RunFrame();
+		}
+		else if (parts[0] == "wait")
+		{
+			Input.SetKeys();
+			Engine.RunSeconds(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+		}
+		else
+		{
+			KeyCode[] keys = parts[0].Split('+').Select(k => Enum.Parse<KeyCode>(k, true)).ToArray();
+			bool toggle = keys.Contains(KeyCode.LeftShift) && keys.Contains(KeyCode.Tab);
+			if (toggle)
+				Steamworks.SteamAPI.SetOverlayActive(overlay = !overlay);
+			Input.SetKeys(overlay && !toggle ? new KeyCode[0] : keys);
+			if (parts.Length > 1)
+				Engine.RunSeconds(float.Parse(parts[1], CultureInfo.InvariantCulture));
+			else
+				Engine.RunFrame();
+			Input.SetKeys();
+			Engine.RunFrame();
+		}
+		Console.WriteLine("> " + line);
+		Console.WriteLine(Screen());
+		for (; logShown < Engine.Log.Count; logShown++)
+			Console.WriteLine("  log: " + Engine.Log[logShown]);
 	}
 
 	/// <summary>What the last frame drew, in drawing order, and the state of a level.</summary>

@@ -48,6 +48,19 @@ public class J27AchievementTests
 	}
 
 	[Fact]
+	public void J27_TheOverlayTakesThePlayersKeysWhileItIsOpen()
+	{
+		Player.ResumeAt(0, 2);
+		Program.RunLine("LeftShift+Tab");
+		Assert.Equal(0f, Time.timeScale);
+		Program.RunLine("Escape");
+		Program.RunLine("LeftShift+Tab");
+
+		Assert.Empty(Player.Points());
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void J27_UnlockThresholds()
 	{
 		Play.NewStart();
