@@ -120,7 +120,7 @@ public class AnimationClips : MonoBehaviour
 		string[] field = clipEvent.function.Split('.');
 		if (field.Length == 2)
 		{
-			Component target = transform.root.GetComponentsInChildren<Component>().First(c => c.GetType().Name == field[0]);
+			Component target = GetComponents<Component>().Concat(transform.root.GetComponentsInChildren<Component>()).First(c => c.GetType().Name == field[0]);
 			FieldInfo info = target.GetType().GetField(field[1]);
 			info.SetValue(target, Convert.ChangeType(clipEvent.argument, info.FieldType, CultureInfo.InvariantCulture));
 			return;

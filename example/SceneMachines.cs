@@ -15,8 +15,8 @@ public static partial class Scenes
 
 	/// <summary>A press or feed machine: group (the letters' parent) -> box -> machine (PressMachine, Animator) with its
 	/// five door plates one apart, right of the hidden letters s and r (at the machine and 3 left of it). Its clips: the
-	/// bool "activate" activates it, each trigger "open_N" shows the letter of door N, "open_close" changes all five doors
-	/// and resets itself. The press machine is started by the hero (or a letter) walking into its trigger 4 left of it on
+	/// bool "activate" activates it, opens the other doors, lets the letter out of the press and ends; each trigger
+	/// "open_N" shows the letter of door N, "open_close" changes all five doors and resets itself. The press machine is started by the hero (or a letter) walking into its trigger 4 left of it on
 	/// the ground below, which switches "activate" on.</summary>
 	public static PressMachine PressMachineObject(string machineType, Vector3 position, string inputName = null)
 	{
@@ -26,7 +26,7 @@ public static partial class Scenes
 		string[] doors = Enumerable.Range(1, 5).Select(i => (0.2f * i).ToString(CultureInfo.InvariantCulture) + " ChangeDoorLetters " + i).ToArray();
 		Add<AnimationClips>(machine, a => a.clips = new[]
 		{
-			AnimationClips.On("activate", false, 0f, "0.5 ActivatePressMachine"),
+			AnimationClips.On("activate", false, 0f, "0.5 ActivatePressMachine", "1 OpenRead", "1.5 PressMachine.theLetterIsOutOfPress True", "2 CloseLetterDoor"),
 			AnimationClips.On("open_close", false, 0f, doors.Concat(new[] { "1.2 ResetOpenCloseBools" }).ToArray()),
 		}.Concat(doors.Select((door, i) => AnimationClips.On("open_" + (i + 1), true, 0f, door))).ToArray());
 		if (machineType == "press_machine")

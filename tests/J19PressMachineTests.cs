@@ -45,19 +45,20 @@ public class J19PressMachineTests
 		Assert.Equal("space", Plates(machine));
 		AssertPresents(machine, "s");
 		Animator animator = machine.GetComponent<Animator>();
-		Assert.True(animator.GetBool("activate"));
+		Assert.True(machine.theLetterIsOutOfPress);
+		Assert.False(animator.GetBool("activate"));
 		Assert.Equal(1f, animator.GetLayerWeight(5));
 		Player.AssertNoExceptions();
 	}
 
 	[Fact]
-	public void J19_PastTheMachineAPadSwitchesItToRtAndItsR()
+	public void J19_OnceTheSIsOutAPadSwitchesThePlatesToRtAndTheSStaysWithThePlayer()
 	{
 		PressMachine machine = WalkUpToThePressMachine();
 		GameObject s = machine.theLetter;
-		Player.Hold(0.3f, KeyCode.RightArrow);
-		Player.Press(KeyCode.RightArrow, KeyCode.UpArrow);
-		Player.Hold(0.5f, KeyCode.RightArrow);
+		Player.Hold(1.5f, KeyCode.RightArrow);
+		Player.Hold(1f, KeyCode.RightArrow);
+		Assert.Contains("sun", WordCraft.horizontalWordCrafts);
 
 		Input.SetAxis("Horizontal", 1f);
 		Engine.RunFrame();
@@ -68,8 +69,8 @@ public class J19PressMachineTests
 		Assert.Equal("rt", machine.inputName);
 		Assert.StartsWith("rt", Plates(machine));
 		Assert.Equal(new[] { 1f, 1f, 0f, 0f, 0f }, Enumerable.Range(1, 5).Select(machine.GetComponent<Animator>().GetLayerWeight));
-		AssertPresents(machine, "r");
-		Assert.False(s.GetComponent<LetterChilds>().masterLetter.FindChild("letter_sprite").gameObject.activeSelf);
+		Assert.Same(s, machine.theLetter);
+		Assert.Contains("sun", string.Join(" ", WordCraft.horizontalWordCrafts));
 		Player.AssertNoExceptions();
 	}
 
