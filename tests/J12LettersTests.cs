@@ -19,7 +19,7 @@ public class J12LettersTests
 		Assert.True(t.letterIsGrounded);
 		Player.Hold(0.4f, KeyCode.RightArrow);
 		Player.Press(KeyCode.RightArrow, KeyCode.UpArrow);
-		Player.Hold(2.4f, KeyCode.RightArrow);
+		Player.Hold(2.3f, KeyCode.RightArrow);
 		Engine.RunSeconds(0.5f);
 
 		Assert.True(t.letterDestroyed);

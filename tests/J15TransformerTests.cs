@@ -64,7 +64,8 @@ public class J15TransformerTests
 		spikes.tag = "spikes_death";
 		spikes.transform.position = lie[0].transform.position;
 		Scenes.Add<BoxCollider2D>(spikes, c => { c.size = new Vector2(0.3f, 0.3f); c.isTrigger = true; });
-		Engine.RunSeconds(3f);
+		// the released letters, before the respawned "l" comes down beside them to build the lie again
+		Engine.RunSeconds(2.6f);
 
 		Assert.False(monster.activeSelf);
 		Assert.True(lie[0] == null);

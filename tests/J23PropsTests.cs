@@ -52,7 +52,7 @@ public class J23PropsTests
 		Rope rope = Find<Rope>();
 		LineRenderer line = rope.GetComponent<LineRenderer>();
 
-		Player.Hold(1.4f, KeyCode.RightArrow);
+		Player.Hold(1.2f, KeyCode.RightArrow);
 		Player.Wait(0.5f);
 		float halfWay = line.startWidth;
 		Player.Wait(1f);

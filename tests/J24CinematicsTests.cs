@@ -54,7 +54,7 @@ public class J24CinematicsTests
 		float x = World.hero.transform.position.x;
 		Player.Hold(1f, KeyCode.RightArrow);
 		Assert.True(World.myHeroController.brakeHeroSpeed);
-		Assert.InRange(x, 166f, 168f);
+		Assert.InRange(x, 165f, 168f);
 		Assert.Equal(x, World.hero.transform.position.x, 2);
 		// the stop's cinematic zooms the camera out where he stands, back in over the next 20
 		Assert.True(Camera.main.orthographicSize > 12f);

@@ -1,6 +1,6 @@
 // Stands in for Unity's Physics2D: queries answered from the enabled colliders of the active scene objects, and a plain
-// fixed step that moves rigidbodies by velocity and gravity, rests them on solid colliders, pushes them out of overlaps
-// and sends the trigger and collision messages from overlaps.
+// fixed step that moves rigidbodies by velocity and gravity, rests them on solid colliders with friction, pushes them out
+// of overlaps and sends the trigger and collision messages from overlaps.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +17,8 @@ namespace UnityEngine
 
 		// solid colliders closer than this touch (Unity's default contact offset); triggers must overlap
 		const float contactOffset = 0.01f;
+		// the friction of Unity's default physics material
+		const float friction = 0.4f;
 
 		class Contact
 		{
@@ -132,15 +134,28 @@ namespace UnityEngine
 			if (!body.isKinematic && own.Count > 0)
 			{
 				List<Bounds> ownBounds = own.Select(c => c.bounds).ToList();
-				List<Bounds> obstacles = colliders.Where(c => !c.isTrigger && bodyOf[c] != body && c.gameObject != body.gameObject).Select(c => c.bounds).ToList();
+				List<Collider2D> others = colliders.Where(c => !c.isTrigger && bodyOf[c] != body && c.gameObject != body.gameObject).ToList();
+				List<Bounds> obstacles = others.Select(c => c.bounds).ToList();
 				Vector2 push = PushOut(ownBounds, obstacles);
-				float dy = Sweep(1, delta.y, ownBounds, obstacles);
+				int blocker;
+				float dy = Sweep(1, delta.y, ownBounds, obstacles, out blocker);
 				if (dy != delta.y)
+				{
+					// resting on a collider, it loses its sliding speed by the friction of Unity's default material
+					if (delta.y < 0f)
+						v.x = Math.Sign(v.x) * Math.Max(0f, Math.Abs(v.x) + friction * gravity.y * body.gravityScale * dt);
 					v.y = 0f;
+				}
 				Shift(ownBounds, new Vector2(0f, dy));
-				float dx = Sweep(0, delta.x, ownBounds, obstacles);
+				float dx = Sweep(0, delta.x, ownBounds, obstacles, out blocker);
 				if (dx != delta.x)
+				{
+					// a dynamic body in the way is pushed along at the speed it was hit with
+					Rigidbody2D pushed = blocker < 0 ? null : bodyOf[others[blocker]];
+					if (pushed != null && !pushed.isKinematic && Math.Abs(pushed.velocity.x) < Math.Abs(v.x))
+						pushed.velocity = new Vector2(v.x, pushed.velocity.y);
 					v.x = 0f;
+				}
 				delta = push + new Vector2(dx, dy);
 			}
 			Transform t = body.transform;
@@ -187,30 +202,38 @@ namespace UnityEngine
 				bounds[i] = new Bounds(bounds[i].center + (Vector3)move, bounds[i].size);
 		}
 
-		// how far the body's colliders can move along one axis (0 = x, 1 = y) before they touch an obstacle;
+		// how far the body's colliders can move along one axis (0 = x, 1 = y) before they touch an obstacle (its index);
 		// one within the contact offset of an obstacle's surface is put onto it
-		static float Sweep(int axis, float move, List<Bounds> own, List<Bounds> obstacles)
+		static float Sweep(int axis, float move, List<Bounds> own, List<Bounds> obstacles, out int blocker)
 		{
+			blocker = -1;
 			if (move == 0f)
 				return 0f;
 			int other = 1 - axis;
 			float result = move;
 			foreach (Bounds o in own)
-				foreach (Bounds b in obstacles)
+				for (int i = 0; i < obstacles.Count; i++)
 				{
+					Bounds b = obstacles[i];
 					if (Get(o.max, other) <= Get(b.min, other) + contactOffset || Get(o.min, other) >= Get(b.max, other) - contactOffset)
 						continue;
 					if (move < 0f)
 					{
 						float gap = Get(b.max, axis) - Get(o.min, axis);
-						if (move < gap && gap <= contactOffset)
-							result = Math.Max(result, gap);
+						if (result < gap && gap <= contactOffset)
+						{
+							result = gap;
+							blocker = i;
+						}
 					}
 					else
 					{
 						float gap = Get(b.min, axis) - Get(o.max, axis);
-						if (move > gap && gap >= -contactOffset)
-							result = Math.Min(result, gap);
+						if (result > gap && gap >= -contactOffset)
+						{
+							result = gap;
+							blocker = i;
+						}
 					}
 				}
 			return result;

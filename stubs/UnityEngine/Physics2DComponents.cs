@@ -136,7 +136,6 @@ namespace UnityEngine
 	{
 		public float angularVelocity;
 		public float gravityScale = 1f;
-		public bool isKinematic;
 		public bool freezeRotation;
 		public float mass = 1f;
 		public float drag;
@@ -146,6 +145,7 @@ namespace UnityEngine
 		internal Vector2 force;
 		internal float torque;
 		internal bool sleeping;
+		bool kinematic;
 
 		// setting a velocity wakes the body
 		public Vector2 velocity
@@ -156,6 +156,21 @@ namespace UnityEngine
 				linearVelocity = value;
 				if (value != Vector2.zero)
 					sleeping = false;
+			}
+		}
+
+		// a body taken out of physics control stops where it is
+		public bool isKinematic
+		{
+			get { return kinematic; }
+			set
+			{
+				if (value && !kinematic)
+				{
+					linearVelocity = Vector2.zero;
+					angularVelocity = 0f;
+				}
+				kinematic = value;
 			}
 		}
 
