@@ -7,8 +7,9 @@ public static partial class Scenes
 	/// that run by themselves from x 14. Segment 1, from x 40: a trigger that greys the paper overlay, the oblivion
 	/// machine shivering and an eye set on the camera that follows the hero. Segment 2, from x 80: an "r" apart from
 	/// "ip", to push into "rip", whose tombstone flies to the hero, the lightning with its thunder and a trigger that
-	/// turns the paper overlay back. Segment 10, from x 400: an "r" apart from "ain", to push into "rain" for the rain
-	/// cloud, in rain. Segment 15, from x 600: the cinematic that loads chapter 3.</summary>
+	/// turns the paper overlay back. Segment 3, from x 120: a spawnsor for "cat" and "sun", active from its start.
+	/// Segment 10, from x 400: an "r" apart from "ain", to push into "rain" for the rain cloud, in rain. Segment 15,
+	/// from x 600: the cinematic that loads chapter 3.</summary>
 	static void Chapter2(GameObject world)
 	{
 		SoundSettings();
@@ -19,6 +20,7 @@ public static partial class Scenes
 		Eye(new Vector3(56f, 4f, 0f), GameObject.FindWithTag("main_camera_group").transform);
 		SegmentAt(world, 2, 2, new[] { Letters("r", new Vector3(81.5f, 0f, 0f)), Letters("ip", new Vector3(84f, 0f, 0f)), new[] { LightningPrefab(new Vector3(95f, 12f, 0f)) } });
 		PaperOverlayTriggerObject(new Vector3(110f, 0f, 0f), 0, 0);
+		SegmentAt(world, 2, 3, new[] { UseMachineObjects(UseMachine.MachineType.Spawnsor, "cat-sun", new Vector3(128f, 0f, 0f)) });
 		SegmentAt(world, 2, 10, new[] { Letters("r", new Vector3(401.5f, 0f, 0f)), Letters("ain", new Vector3(404f, 0f, 0f)), new[] { Rain(new Vector3(410f, 0f, 0f)) } });
 		CinematicReaction(new Vector3(606f, 0f, 0f), HeroCinematicReactions.Reactions.LoadChapter).chapterToLoad = 4;
 	}

@@ -13,16 +13,11 @@ public class J18UseMachineTests
 		Player.Hold(0.6f, KeyCode.RightArrow);
 	}
 
-	// a spawnsor configured for "cat-sun" stands where the hero starts
+	// the display of the spawnsor configured for "cat-sun" in chapter 2's segment 3, where the hero walks up to it
 	static void StartAtSpawnsor()
 	{
-		Player.StartFirstLevel(() =>
-		{
-			GameObject world = Scenes.LevelBase(0, Vector3.zero);
-			Scenes.Segment(world, 0, Vector3.zero, new[] { Scenes.UseMachineObjects(UseMachine.MachineType.Spawnsor, "cat-sun", new Vector3(4f, 0f, 0f)) },
-				new[] { Scenes.Asset("door", "open", new Vector3(40f, 0f, 0f)) });
-			Scenes.LevelScrambler(world);
-		});
+		Player.ResumeAt(2, 3);
+		Player.Hold(0.6f, KeyCode.RightArrow);
 	}
 
 	static UseMachine Machine { get { return UnityEngine.Object.FindObjectOfType<UseMachine>(); } }
