@@ -62,8 +62,9 @@ public static partial class Scenes
 	/// "start_point", in the left zone): the boss intro trigger 3 past the start (SwitchToBossIntroCinematic: its
 	/// cinematic animator is Fenrir's, whose clip on "activate" plays PlayBossFightIntro and then StartBossFight);
 	/// Fenrir (Animator, FenrirEvents, FenrirAttacks over five 6-wide zones from the arena's x -15 to 15, the ladder)
-	/// above the arena; FenrirFight with its six recurring events (Fenrir's attacks recur in phases 0-3, the others wait
-	/// for their animation events), gates, tubes, death wave, letters, Garmr and the teleporters; the showdown (at the
+	/// above the arena; FenrirFight with its six recurring events (Fenrir's attacks and the opening of the hero's
+	/// spawnsor recur in phases 0-3, the others wait for their animation events), gates, tubes, death wave, letters, Garmr,
+	/// the teleporters and the spawnsor; the showdown (at the
 	/// arena's x 0) whose start reaction stops the hero and gives the new hero at the segment's start, and whose end
 	/// reaction waits 40 past the arena's centre (in chapter 3 behind the right wall); the cinematic Fenrir (Animator,
 	/// FenrirAnimationEvents) with its camera.</summary>
@@ -146,7 +147,12 @@ public static partial class Scenes
 		fight.teleporterConfiguratorFenrirScript = configurator;
 		fight.fenrirSmashOrUndergroundAttack = attacks;
 		fight.fenrirAgroAttack = Add<FenrirTriggerEvent>(Child(arena, "agro attack"), t => { t.fenrirFight = fight; t.fenrirTrigger = "attackAgro"; });
-		fight.playerCreatesWord = Add<PlayerCreatesWord>(Child(arena, "player creates word"), p => p.fenrirFight = fight);
+		fight.playerCreatesWord = Add<PlayerCreatesWord>(Child(arena, "player creates word"), p =>
+		{
+			p.fenrirFight = fight;
+			p.phases = attacks.phases;
+			p.minInterval = p.maxInterval = 2f;
+		});
 		fight.fenrirDeactivateSpawnsorAttack = Add<SpawnsorDeactivationAttack>(Child(arena, "spawnsor deactivation"), s => s.fenrirFight = fight);
 		fight.fenrirPlatformLightningAttack = Add<FenrirTriggerEvent>(Child(arena, "platform lightning"), t => { t.fenrirFight = fight; t.fenrirTrigger = "attackPlatformLightning"; });
 		Add<MonsterAttacks>(Child(arena, "monster attacks"), m =>
@@ -161,6 +167,37 @@ public static partial class Scenes
 		fight.deathWave = Child(arena, "death wave").AddComponent<Animator>();
 		fight.lettersAnimator = Child(arena, "letters").AddComponent<Animator>();
 		fight.rightHandLightAttack = Child(fenrir, "right hand light attack");
+		BossSpawnsor(arena, fight);
+	}
+
+	/// <summary>The hero's spawnsor in the arena, 4 left of its centre, for 4-letter words (its display off until the
+	/// fight first opens it), with its timer and its teleporter: 4 teleport positions in a row above it, each letter's
+	/// curve rising from there to its place in the word over the arena; configured by the fight.</summary>
+	static void BossSpawnsor(GameObject arena, FenrirFight fight)
+	{
+		GameObject go = UseMachineObject(UseMachine.MachineType.BossfightSpawnsor, 4);
+		go.transform.SetParent(arena.transform, false);
+		go.transform.localPosition = new Vector3(-4f, 0f, 0f);
+		GameObject teleporter = Child(go, "teleporter spawnsor", new Vector3(0f, 6f, 0f));
+		Transform[] positions = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			// the queue is newest first: the word's last letter goes to position 0, on the right
+			GameObject position = Child(teleporter, "teleport position " + i, new Vector3(1.8f - 1.2f * i, 0f, 0f));
+			Transform[] curve = { Child(position, "curve top", new Vector3(0f, 4f, 0f)).transform, Child(arena, "word letter " + i, new Vector3(5.5f - 1.2f * i, 9f, 0f)).transform };
+			Add<CurvePositions>(position, c => c.curvePositions = curve);
+			positions[i] = position.transform;
+		}
+		UseMachine spawnsor = go.GetComponent<UseMachine>();
+		spawnsor.fenrirFightScript = fight;
+		spawnsor.teleportPositions = positions;
+		spawnsor.teleporterSpawnsor = teleporter.AddComponent<Animator>();
+		spawnsor.timer = Child(go, "timer").AddComponent<Animator>();
+		Display display = go.GetComponentInChildren<Display>();
+		display.mDisplayIsWorking = false;
+		display.usingTimer = true;
+		fight.spawnsor = spawnsor;
+		fight.spawnsorConfiguration = Add<UseMachineConfiguration>(Child(arena, "spawnsor configuration"), c => c.allowedWords = "hope-bolt");
 	}
 
 	static Intervall Zone(GameObject parent, string name, Vector3 min, Vector3 max)

@@ -38,10 +38,10 @@ public class J18UseMachineTests
 
 	static string Spawned() { return string.Concat(UnityEngine.Object.FindObjectsOfType<Letter>().OrderBy(l => l.transform.position.x).Select(l => l.thisLetter)); }
 
-	static void Key(KeyCode key) { Player.Press(key); Player.Wait(0.3f); }
+	internal static void Key(KeyCode key) { Player.Press(key); Player.Wait(0.3f); }
 
 	// picks letters of the display's grid: arrows to the right, the pass key on each letter given
-	static void PickLetters(params int[] steps)
+	internal static void PickLetters(params int[] steps)
 	{
 		foreach (int step in steps)
 		{

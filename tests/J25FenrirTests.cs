@@ -1,3 +1,4 @@
+using System.Linq;
 using Steamworks;
 using UnityEngine;
 using Xunit;
@@ -89,6 +90,29 @@ public class J25FenrirTests
 
 		Assert.True(Attacked("Right"));
 		Assert.False(Attacked("Left"));
+		Player.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void J25_InPhaseZeroTheSpawnsorOpensAndSendsTheWordTheHeroQueues()
+	{
+		StartFight();
+		Player.Wait(2f);
+		UseMachine spawnsor = fight.spawnsor;
+		Assert.True(spawnsor.IsActivated);
+		Player.Hold(0.6f, KeyCode.RightArrow);
+		J18UseMachineTests.Key(KeyCode.Return);
+		Assert.True(HeroController.heroIsUsingDisplay);
+		J18UseMachineTests.PickLetters(0, 1, 1, 1);
+		Assert.Equal("epoh", string.Concat(spawnsor.instantiationStrings));
+		J18UseMachineTests.Key(KeyCode.Return);
+		Player.Wait(1.5f);
+
+		Assert.True(SaveGameWrapper.getInstance().GetDictionary("FoundWords").ContainsKey("hope"));
+		Assert.Empty(spawnsor.instantiationStrings);
+		Assert.True(spawnsor.timer.GetBool("reset"));
+		Assert.Equal("hope", string.Concat(Object.FindObjectsOfType<LetterCurveLerp>().OrderBy(l => l.transform.position.x).Select(l => l.GetComponent<LetterBehaviour>().letterScript.thisLetter)));
+		Assert.All(fight.gates, g => Assert.True(g.GetBool("close")));
 		Player.AssertNoExceptions();
 	}
 

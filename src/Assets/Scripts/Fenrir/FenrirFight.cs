@@ -72,6 +72,7 @@ public class FenrirFight : MonoBehaviour {
 
 	void Start() {
 		hero = World.hero;
+		spawnsorConfiguration.ConfigureUseMachine(spawnsor);
 
 		// a fight that is set up again goes on from its memorized phase
 		if (World.GetMemorizedPhase() > -1) {
