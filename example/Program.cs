@@ -69,6 +69,9 @@ public static class Program
 		if (GameObject.FindWithTag("world") != null && World.hero != null)
 			screen += "\n  hero at " + World.hero.transform.position + ", words: " + string.Join(" ", WordCraft.horizontalWordCrafts ?? new System.Collections.Generic.List<string>())
 				+ ", switched on: " + string.Join(" ", UnityEngine.Object.FindObjectsOfType<Assets>().Where(a => a.myAnimator && a.wordCraftWords.Any(w => a.myAnimator.GetBool(w))).Select(a => a.name));
+		if (HeroController.heroIsUsingDisplay && HeroController.displaySript)
+			screen += "\n  display: " + string.Join(" ", HeroController.displaySript.useMachine.allowedWords.Replace("-", "").Distinct())
+				+ ", queue: " + myClasses.StringManager.GetReversedWord(HeroController.displaySript.useMachine.instantiationStrings.ToArray());
 		return screen;
 	}
 }
