@@ -55,6 +55,10 @@ public class J10HeroTests
 		Assert.False(hero.letterLifted);
 		Assert.False(hero.animator.GetBool("throw"));
 		Assert.True(a.position.x > hero.transform.position.x + 3f);
+		// the thrown letter has come to rest
+		float x = a.position.x;
+		Engine.RunSeconds(0.5f);
+		Assert.Equal(x, a.position.x, 2);
 
 		Player.Hold(1.5f, KeyCode.RightArrow);
 		Lift();

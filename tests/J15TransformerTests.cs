@@ -103,8 +103,11 @@ public class J15TransformerTests
 
 		Assert.Equal(6, container.GetComponentsInChildren<LetterBehaviour>().Length);
 		Assert.True(GameObject.Find("loophole(Clone)").GetComponent<Animator>().GetBool("escape"));
+		Vector3[] places = container.GetComponentsInChildren<LetterBehaviour>().Select(l => l.transform.position).ToArray();
 		Player.Hold(5f, KeyCode.RightArrow);
 		Assert.True(GameObject.Find("loophole(Clone)").GetComponent<Animator>().GetBool("escape"));
+		// the word's letters stay where it was built
+		Assert.Equal(places, container.GetComponentsInChildren<LetterBehaviour>().Select(l => l.transform.position));
 		Assert.Equal(9, Menu.segmentNumber);
 		Player.AssertNoExceptions();
 	}
