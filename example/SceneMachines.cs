@@ -16,8 +16,9 @@ public static partial class Scenes
 	/// <summary>A press or feed machine: group (the letters' parent) -> box -> machine (PressMachine, Animator) with its
 	/// five door plates one apart, right of the hidden letters s and r (at the machine and 3 left of it). Its clips: the
 	/// bool "activate" activates it, opens the other doors, lets the letter out of the press and ends; each trigger
-	/// "open_N" shows the letter of door N, "open_close" changes all five doors and resets itself. The press machine is started by the hero (or a letter) walking into its trigger 4 left of it on
-	/// the ground below, which switches "activate" on.</summary>
+	/// "open_N" shows the letter of door N, "open_close" changes all five doors and resets itself. The press machine is
+	/// started by the hero (or a letter) walking into its trigger 4 left of it on the ground below, which switches
+	/// "activate" on.</summary>
 	public static PressMachine PressMachineObject(string machineType, Vector3 position, string inputName = null)
 	{
 		GameObject group = new GameObject(machineType + " group");

@@ -137,8 +137,7 @@ namespace UnityEngine
 				List<Collider2D> others = colliders.Where(c => !c.isTrigger && bodyOf[c] != body && c.gameObject != body.gameObject).ToList();
 				List<Bounds> obstacles = others.Select(c => c.bounds).ToList();
 				Vector2 push = PushOut(ownBounds, obstacles);
-				int blocker;
-				float dy = Sweep(1, delta.y, ownBounds, obstacles, out blocker);
+				float dy = Sweep(1, delta.y, ownBounds, obstacles, out _);
 				if (dy != delta.y)
 				{
 					// resting on a collider, it loses its sliding speed by the friction of Unity's default material
@@ -147,7 +146,7 @@ namespace UnityEngine
 					v.y = 0f;
 				}
 				Shift(ownBounds, new Vector2(0f, dy));
-				float dx = Sweep(0, delta.x, ownBounds, obstacles, out blocker);
+				float dx = Sweep(0, delta.x, ownBounds, obstacles, out int blocker);
 				if (dx != delta.x)
 				{
 					// a dynamic body in the way is pushed along at the speed it was hit with
