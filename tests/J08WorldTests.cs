@@ -16,6 +16,9 @@ public class J08WorldTests
 		Assert.Equal(0, SaveGameWrapper.getInstance().GetInt("chapter"));
 		GameObject firstHero = World.hero;
 		GameObject letter = world.spawnObjects[0];
+		world.resetAmbientAudio = true;
+		world.ambientAudioPrefab = new GameObject("ambient");
+		world.ambientAudio = new GameObject("ambient playing");
 		Player.Hold(1f, KeyCode.RightArrow);
 		Assert.Equal(0, World.myHeroController.animator.GetInteger("death_index"));
 
@@ -28,6 +31,7 @@ public class J08WorldTests
 		Assert.NotNull(World.hero);
 		Assert.Equal(World.staticStartPoint.position, World.hero.transform.position);
 		Assert.True(letter == null);
+		Assert.Same(GameObject.Find("ambient(Clone)"), world.ambientAudio);
 		Assert.Equal(world.spawnPositions[0].position, world.spawnObjects[0].transform.position);
 		Engine.RunSeconds(2.5f);
 		Assert.Equal(0f, world.guiColor.a);

@@ -102,6 +102,7 @@ public class J23PropsTests
 		SpriteRenderer mask = GameObject.FindWithTag("lightning_mask").GetComponent<SpriteRenderer>();
 
 		Engine.RunSeconds(1.7f);
+		Assert.Equal(new[] { mask.gameObject }, World.lightningMasks);
 		Assert.Equal("Foreground", mask.sortingLayerName);
 		Assert.Equal(0f, mask.material.color.a);
 		Assert.Contains(thunder.clip, lightning.GetComponent<Audio>().audioClips);

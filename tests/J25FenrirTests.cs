@@ -85,6 +85,8 @@ public class J25FenrirTests
 		Player.Wait(1f);
 		Assert.True(Attacked("Middle"));
 		Assert.False(Attacked("Left") || Attacked("Right"));
+		Engine.AnimationEvent(fenrir, "HitHeroWithHand");
+		Assert.True(fight.fenrirAnimator.GetBool("hero_is_middle"));
 		Player.Hold(1f, KeyCode.RightArrow);
 		Player.Wait(1f);
 

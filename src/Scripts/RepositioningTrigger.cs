@@ -5,7 +5,7 @@ public class RepositioningTrigger : MonoBehaviour
 	private Vector3 lerpPosition;
 	private Vector3 startPosition;
 	private float lerpIndex;
-	public float lerpSpeed;
+	public float lerpSpeed = 16.0f;
 	private bool lerphero;
 	private JustHead justHead;
 	
@@ -15,7 +15,6 @@ public class RepositioningTrigger : MonoBehaviour
 		startPosition = Vector3.zero;
 		lerpIndex = 0.0f;
 		lerphero = false;
-		lerpSpeed = 16.0f;
 	}
 	
 	private void OnTriggerEnter2D(Collider2D myCollider) 

@@ -99,6 +99,15 @@ namespace UnityEngine
 			return a + (b - a) * Clamp01(t);
 		}
 
+		// along the shorter way round the circle
+		public static float LerpAngle(float a, float b, float t)
+		{
+			float delta = Repeat(b - a, 360f);
+			if (delta > 180f)
+				delta -= 360f;
+			return a + delta * Clamp01(t);
+		}
+
 		public static float Repeat(float t, float length)
 		{
 			return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);

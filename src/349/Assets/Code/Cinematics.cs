@@ -513,6 +513,7 @@ public class HeroCinematicReactions : MonoBehaviour {
 
 	void StartLerpToCinematicHero(){
 		lerpToCinematicHero = true;
+		lerpIndex = 0f;
 		lerpStartPosition = heroController.thisTransform.position;
 	}
 

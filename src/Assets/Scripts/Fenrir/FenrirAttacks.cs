@@ -121,6 +121,10 @@ public class FenrirAttacks : RecurringEvent {
 			fenrirFight.SetFenrirBoolTrue("hero_is_middle_left");
 		}
 		
+		if (middle.ContainsHorizontally(heroPositionX)) {
+			fenrirFight.SetFenrirBoolTrue("hero_is_middle");
+		}
+		
 		if (middleRight.ContainsHorizontally(heroPositionX)) {
 			fenrirFight.SetFenrirBoolTrue("hero_is_middle_right");
 		}

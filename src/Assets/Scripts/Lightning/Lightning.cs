@@ -44,7 +44,6 @@ public class Lightning : MonoBehaviour {
 
 
 		StartCoroutine (myClasses.Wait.CallMethod (0.1f, "GetLigtMasks", gameObject));
-		World.lightningMasks = lightningMasks;
 
 		distanceForLightning = 75;
 		lightningActive = true;
@@ -64,6 +63,7 @@ public class Lightning : MonoBehaviour {
 
 	void GetLigtMasks(){
 		lightningMasks = GameObject.FindGameObjectsWithTag ("lightning_mask");
+		World.lightningMasks = lightningMasks;
 
 		foreach (GameObject lightningMask in lightningMasks) {
 			SpriteRenderer lightningMaskSpriteRenderer = lightningMask.GetComponent<SpriteRenderer> ();

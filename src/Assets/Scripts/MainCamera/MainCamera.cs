@@ -297,7 +297,7 @@ public class MainCamera : MonoBehaviour {
 
 			EnableStingEffectScripts (false);
 			stingEffectIndex = 0;
-			blurDirection = 0;
+			blurDirection = -1;
 			stingEffect = -1;
 			thisTransform.localEulerAngles = Vector3.zero;
 			thisTransform.parent.localEulerAngles = Vector3.zero;
@@ -332,7 +332,7 @@ public class MainCamera : MonoBehaviour {
 			if (direction == 1) {
 				stingEffectIndex = Mathf.Lerp (stingEffectIndex, 1, Time.deltaTime * effectFadeInSpeed);
 			} else {
-				stingEffectIndex = Mathf.Lerp (stingEffectIndex, 0, Time.deltaTime * effectFadeInSpeed);
+				stingEffectIndex = Mathf.Lerp (stingEffectIndex, 0, Time.deltaTime * effectFadeOutSpeed);
 			}
 
 			myFishEye.strengthY = Mathf.Lerp (0, deformationStrength.x, stingEffectIndex);

@@ -778,6 +778,7 @@ public class World : MonoBehaviour
 		{
 			GameObject new1 = Instantiate(ambientAudioPrefab, Vector3.zero, Quaternion.identity) as GameObject;;
 			new1.transform.parent = transform;
+			ambientAudio = new1;
 		}
 	}
 	

@@ -40,7 +40,8 @@ public class HeroHead : MonoBehaviour
             lerpIndex = Mathf.Clamp(lerpIndex + (Time.deltaTime * outsideBodyLerpIndex), 0,1);
             
             outsideBody.position = Vector3.Lerp(outsideBodyStartPosition,body.transform.position, lerpIndex);
-            outsideBody.eulerAngles = Vector3.Lerp(outsideBodyStartRotation, body.transform.eulerAngles , lerpIndex);
+            Vector3 torsoAngles = body.transform.eulerAngles;
+            outsideBody.eulerAngles = new Vector3(Mathf.LerpAngle(outsideBodyStartRotation.x, torsoAngles.x, lerpIndex), Mathf.LerpAngle(outsideBodyStartRotation.y, torsoAngles.y, lerpIndex), Mathf.LerpAngle(outsideBodyStartRotation.z, torsoAngles.z, lerpIndex));
             
             Vector3 ebs = outsideBodyStartPosition; 
             ebs.y = hero.position.y;

@@ -56,7 +56,7 @@ public class HeroInkManager : MonoBehaviour
         lastDelay = delay;
         
         inkController[animatorIndex].StopAllCoroutines();
-        StartCoroutine(inkController[animatorIndex].SetAnimatorIn(delay, myInkAnimationindex));
+        inkController[animatorIndex].StartCoroutine(inkController[animatorIndex].SetAnimatorIn(delay, myInkAnimationindex));
     }
     
     private void InkStart(string animatorIndexes)
