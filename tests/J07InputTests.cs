@@ -117,6 +117,14 @@ public class J07InputTests
 		Assert.Contains("Connected controller: Logitech Cordless RumblePad 2 index: 1", Engine.Log);
 		Assert.Equal("MenuActionKeyDown MenuActionKeyPressed JumpKeyDown", Frame(KeyCode.JoystickButton1));
 		Assert.Equal("MenuBackKeyDown", Frame(KeyCode.JoystickButton2));
+
+		// a second pad does not take over; the grab button (7) is released once
+		Input.SetJoystickNames("Logitech Cordless RumblePad 2", "Wireless Controller");
+		Frame(KeyCode.JoystickButton7);
+		Frame();
+		Frame();
+		Assert.Single(Engine.Log, l => l.StartsWith("Connected controller"));
+		Assert.False(MyInput.ActionKeyUp());
 	}
 
 	[Fact]

@@ -34,6 +34,20 @@ public class J28SaveTests
 		Assert.Equal(new Dictionary<string, bool> { { "cat", true }, { "dog", false } }, save.GetDictionary("FoundWords"));
 	}
 
+	[Fact]
+	public void J28_ResettingAStorageKeepsTheKeysOfAnotherPrefix()
+	{
+		Start(false);
+		UnityStorage game = new UnityStorage(), other = new UnityStorage("other_");
+		game.setInt("chapter", 2);
+		other.setString("name", "x");
+		other.setFloat("volume", 0.5f);
+		other.resetStorage();
+
+		Assert.Equal(2, game.getInt("chapter"));
+		Assert.False(other.hasKey("name") || other.hasKey("volume"));
+	}
+
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]

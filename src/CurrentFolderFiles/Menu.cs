@@ -662,6 +662,8 @@ public class Menu : MonoBehaviour
 						SaveGameWrapper.getInstance().SetInt("chapter", 0);
 						SaveGameWrapper.getInstance().SetInt("achievedSegments", 0);
 						SaveGameWrapper.getInstance().SetInt("worldScramblerIcon", 1);
+						WorldScramblerIcon = true;
+						SwitchWorldScramblerOnOff();
 						if(DeveloperCfg.ShouldResetEverything())
 						{
 							SaveGameWrapper.getInstance().ResetEverything();

@@ -15,7 +15,12 @@ public class UnityStorage : SaveGameStorage
   }
 
   public void resetStorage() {
-    UnityEngine.PlayerPrefs.DeleteAll();
+    foreach (string list in new string[] { "keysString", "keysFloat", "keysInt" }) {
+      foreach (string key in UnityEngine.PlayerPrefs.GetString(getRealKey(list)).Split('-')) {
+        UnityEngine.PlayerPrefs.DeleteKey(key);
+      }
+      UnityEngine.PlayerPrefs.DeleteKey(getRealKey(list));
+    }
   }
 
   public void saveStorage() {
@@ -66,6 +71,9 @@ public class UnityStorage : SaveGameStorage
   private void addKey(string _list, string _key) {
     if(UnityEngine.PlayerPrefs.HasKey(_list)) {
       string keys = UnityEngine.PlayerPrefs.GetString(_list);
+      if (("-" + keys + "-").Contains("-" + _key + "-")) {
+        return;
+      }
       string[] keysArr = keys.Split('-');
       var i = 0;
       for(i=0; i<keysArr.Length; i++) {

@@ -144,7 +144,7 @@ namespace UnityEngine
 		static string Get(string key, string type) { return Values.TryGetValue(key, out string[] v) && v[0] == type ? v[1] : null; }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { Values.Clear(); }
+		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void SetInt(string key, int value) { Values[key] = new[] { "i", value.ToString(System.Globalization.CultureInfo.InvariantCulture) }; }
 		public static void SetFloat(string key, float value) { Values[key] = new[] { "f", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture) }; }
 		public static void SetString(string key, string value) { Values[key] = new[] { "s", value }; }

@@ -197,17 +197,21 @@ namespace UnityEngine
 			this.name = name;
 		}
 
-		// Only the size of the image is kept: a PNG's header gives it; other data is refused, as Unity refuses what it cannot decode.
-		public bool LoadImage(byte[] data)
+		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height)
 		{
-			byte[] png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
-			if (data == null || data.Length < 24 || !data.Take(8).SequenceEqual(png))
-				return false;
-			width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-			return true;
+		}
+
+		// The pixels are not kept: textures here are blank.
+		public void LoadRawTextureData(byte[] data)
+		{
+		}
+
+		public void Apply()
+		{
 		}
 	}
+
+	public enum TextureFormat { RGBA32 }
 
 	public class Sprite : Object
 	{

@@ -49,8 +49,9 @@ public class SteamAchievement : AchievementEngine {
 
         if (SteamUtils.GetImageRGBA(handle, image, (int)iconSize))
         {
-            Texture2D iconTexture = new Texture2D((int)width, (int)height);
-            iconTexture.LoadImage(image);
+            Texture2D iconTexture = new Texture2D((int)width, (int)height, TextureFormat.RGBA32, false);
+            iconTexture.LoadRawTextureData(image);
+            iconTexture.Apply();
             return iconTexture;
         }
 
@@ -138,6 +139,7 @@ public class SteamAchievement : AchievementEngine {
 
 		for (uint i = 0; i < names.Length; i++) 
         {
+            names[i] = SteamUserStats.GetAchievementName(i);
             SteamUserStats.ClearAchievement(names[i]);
 		}
 

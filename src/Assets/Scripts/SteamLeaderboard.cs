@@ -37,6 +37,7 @@ public class SteamLeaderboard {
 	{
 		SteamAPICall_t hSteamAPICall = SteamUserStats.FindLeaderboard ("LEA_CRAF_WORD");
 		mLeaderboardCallResult.Set (hSteamAPICall);
+		mCallRunning = true;
 	}
 
 	public void Refresh()

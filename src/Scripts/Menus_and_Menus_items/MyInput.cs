@@ -95,7 +95,7 @@ public class MyInput : MonoBehaviour {
 
 		if (grabLetterKeys != null) {
 			if (Input.GetKeyUp(grabLetterKeys[0])) {
-				actionInputUpAlready = false;
+				actionInputUpAlready = true;
 			}
 		}
 
@@ -121,8 +121,8 @@ public class MyInput : MonoBehaviour {
 					mConnectedControllerName = names[x];
 					Debug.Log ("Connected controller: " + mConnectedControllerName + " index: " + x);
 					SetupControllerInput ();
-					break;
 				}
+				break;
 			}
 	}
 
