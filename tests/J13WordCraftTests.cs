@@ -44,6 +44,7 @@ public class J13WordCraftTests
 		Assert.False(AssetAnimator("door").GetBool("open"));
 		Assert.True(LetterOf("open", 0).animator.GetBool("to_far"));
 		Assert.True(AssetAnimator("lamp").GetBool("on"));
+		WordCraft.RemoveWcWordFromWc("open");
 		LetterOf("on", 1).masterTransform.position += new Vector3(3f, 0f, 0f);
 		Engine.RunSeconds(0.5f);
 

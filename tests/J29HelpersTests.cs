@@ -26,9 +26,11 @@ public class J29HelpersTests
 		Bounds a = new Bounds(Vector3.zero, new Vector3(2f, 2f, 0f));
 		Assert.True(MyIntersections.ZindependentIntersection(a, new Bounds(new Vector3(0.4f, 0.4f, 9f), Vector3.one)));
 		Assert.False(MyIntersections.ZindependentIntersection(a, new Bounds(new Vector3(3f, 0f, 0f), Vector3.one)));
+		Assert.True(MyIntersections.ZindependentIntersection(a, new Bounds(new Vector3(0f, 0.5f, 0f), new Vector3(2f, 1f, 0f))));
 		Assert.True(MyIntersections.RectanglesIntersect(new Rect(0f, 0f, 2f, 2f), new Rect(1f, 1f, 2f, 2f)));
 		Assert.True(MyIntersections.RectanglesIntersect(new Rect(0f, 0f, 2f, 2f), new Rect(1f, 3f, 2f, -2f)));
 		Assert.False(MyIntersections.RectanglesIntersect(new Rect(0f, 0f, 2f, 2f), new Rect(3f, 0f, 1f, 1f)));
+		Assert.True(MyIntersections.RectanglesIntersect(new Rect(0f, 0f, 2f, 2f), new Rect(0f, 0f, 2f, 2f)));
 	}
 
 	[Fact]

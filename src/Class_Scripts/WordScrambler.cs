@@ -1902,9 +1902,9 @@ public class WordScrambler : MonoBehaviour
 	{
         int targetIndex = TargetIndex(remainingLettersTransforms.ToArray(), remainingLettersSpacing.ToArray(), scrambleLettersTransforms[scrambleIndex], false);
 
-        if (scrambleLettersTransforms.Count == maxScrambleLetters && remainingLetters.Count >= maxScrambleLetters)
+        if (scrambleLettersTransforms.Count == maxScrambleLetters && remainingLettersTransforms.Count >= maxScrambleLetters)
         {
-            targetIndex = Mathf.Clamp(targetIndex, leftOutOfBoundsSpacings.Count, remainingLetters.Count - rightOutOfBoundsSpacings.Count - 1);
+            targetIndex = Mathf.Clamp(targetIndex, leftOutOfBoundsSpacings.Count, remainingLettersTransforms.Count - rightOutOfBoundsSpacings.Count - 1);
         }
 
 		remainingLettersTransforms.Insert(targetIndex, scrambleLettersTransforms[scrambleIndex]);
@@ -2022,7 +2022,7 @@ public class WordScrambler : MonoBehaviour
         scrambleIndex += direction;
         PutLetterIntoRemainingLettersArray();
         RemoveLetterFromScrambleLayers();
-        int grabbedIndex = (direction == 1) ? scrambleIndex-- : scrambleIndex;
+        int grabbedIndex = (direction == 1) ? --scrambleIndex : scrambleIndex;
         GoToGrabbed(scrambleLettersTransforms[grabbedIndex], true);
         GoToWsUpperArray(scrambleLettersTransforms[grabbedIndex], false);
     }
@@ -2047,9 +2047,9 @@ public class WordScrambler : MonoBehaviour
             PutLetterIntoRemainingLettersArray();
             RemoveLetterFromScrambleLayers();
 
-            if (scrambleLettersTransforms.Count == maxScrambleLetters - 1 && remainingLetters.Count >= maxScrambleLetters)
+            if (scrambleLettersTransforms.Count == maxScrambleLetters - 1 && remainingLettersTransforms.Count - 1 >= maxScrambleLetters)
             {
-                targetIndex = Mathf.Clamp(targetIndex, leftOutOfBoundsSpacings.Count, remainingLetters.Count - rightOutOfBoundsSpacings.Count);
+                targetIndex = Mathf.Clamp(targetIndex, leftOutOfBoundsSpacings.Count, remainingLettersTransforms.Count - 1 - rightOutOfBoundsSpacings.Count);
             }
 
             scrambleIndex = targetIndex;

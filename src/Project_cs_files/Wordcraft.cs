@@ -1736,7 +1736,7 @@ public class WordCraft : MonoBehaviour
     if (!justWordsCrafted[jwI] && justWordsActivated[jwI])
     {
       justWordsActivated[jwI] = false;
-      ResetLetters(jwI, "justWord");
+      letterScripts.Where(letter => letter.justWordsHorizontalIndex == jwI).ToList().ForEach(letter => ResetLetter(letter, "justWord"));
     }
   }
 
@@ -2269,7 +2269,7 @@ public class WordCraft : MonoBehaviour
     bool noLetterIsLifted = true;
     for (int i = 0; i < horizontalWordsLetters[hWcI].Count; i++)
     {
-      if (myHeroController && myHeroController.liftedLetter && World.letterLifted ==  myHeroController.liftedLetter.GetChild(0))
+      if (myHeroController && myHeroController.liftedLetter && World.letterLifted ==  horizontalWordsLetters[hWcI][i].masterTransform)
       {
         noLetterIsLifted = false;
         break;
@@ -2575,7 +2575,7 @@ public class WordCraft : MonoBehaviour
   public static void RemoveWcWordFromWc(string word)
   {
     justWords.Add(word);
-    allowedWords.Remove(word);
+    allowedWords[allowedWords.IndexOf(word)] = string.Empty;
     justWordsCrafted.Add(false);
     justWordsActivated.Add(false);
   }
@@ -2596,7 +2596,7 @@ public class WordCraft : MonoBehaviour
       allowedWords.Add(savedAllowedWords[i]);
       if (justWords.Contains(savedAllowedWords[i]))
       {
-        justWords.Remove(savedAllowedWords[i]);
+        RemoveFromJustWords(savedAllowedWords[i]);
       }
     }
   }

@@ -379,7 +379,7 @@ public class WorldEasterEggs : MonoBehaviour
 
 			if (nextGoo) {
 				currentGoo.SetGoosTargets (nextGoo.GetThisTargets ());
-				StartCoroutine (currentGoo.GooifyInSeconds (0.2f, true));
+				currentGoo.StartCoroutine (currentGoo.GooifyInSeconds (0.2f, true));
 				currentGoo.FixRotation (true);
 			} else {
 				currentGoo.FixRotation (true);

@@ -12,9 +12,9 @@ namespace MyObjectManager
         {
             bool result = false;
             
-            bool xAxis = (source.min.x > target.min.x) && (source.min.x < target.max.x) || (source.max.x < target.max.x) && (source.max.x > target.min.x) || (source.min.x < target.min.x) && (source.max.x > target.max.x);
+            bool xAxis = (source.min.x > target.min.x) && (source.min.x < target.max.x) || (source.max.x < target.max.x) && (source.max.x > target.min.x) || (source.min.x <= target.min.x) && (source.max.x >= target.max.x);
             
-            bool yAxis = (source.min.y > target.min.y) && (source.min.y < target.max.y) || (source.max.y < target.max.y) && (source.max.y > target.min.y) || (source.min.y < target.min.y) && (source.max.y > target.max.y);
+            bool yAxis = (source.min.y > target.min.y) && (source.min.y < target.max.y) || (source.max.y < target.max.y) && (source.max.y > target.min.y) || (source.min.y <= target.min.y) && (source.max.y >= target.max.y);
             
             if( xAxis && yAxis)
                 result = true;
@@ -26,9 +26,9 @@ namespace MyObjectManager
         {
             bool result = false;
             
-            bool xAxis = (rect1.min.x > rect2.min.x) && (rect1.min.x < rect2.max.x) || (rect1.max.x < rect2.max.x) && (rect1.max.x > rect2.min.x) || (rect1.min.x < rect2.min.x) && (rect1.max.x > rect2.max.x);
+            bool xAxis = (rect1.min.x > rect2.min.x) && (rect1.min.x < rect2.max.x) || (rect1.max.x < rect2.max.x) && (rect1.max.x > rect2.min.x) || (rect1.min.x <= rect2.min.x) && (rect1.max.x >= rect2.max.x);
             
-            bool yAxis = (rect1.min.y > rect2.min.y) && (rect1.min.y < rect2.max.y) || (rect1.max.y < rect2.max.y) && (rect1.max.y > rect2.min.y) || (rect1.min.y < rect2.min.y) && (rect1.max.y > rect2.max.y) || (rect1.max.y < rect2.min.y) && (rect1.min.y > rect2.max.y);
+            bool yAxis = (rect1.min.y > rect2.min.y) && (rect1.min.y < rect2.max.y) || (rect1.max.y < rect2.max.y) && (rect1.max.y > rect2.min.y) || (rect1.min.y <= rect2.min.y) && (rect1.max.y >= rect2.max.y) || (rect1.max.y < rect2.min.y) && (rect1.min.y > rect2.max.y);
             
             if( xAxis && yAxis)
                 result = true;

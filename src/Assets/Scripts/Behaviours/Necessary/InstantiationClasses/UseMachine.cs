@@ -458,7 +458,7 @@ public class UseMachine : MonoBehaviour
     {
         for (int n = array.Length - 1; n > 0; --n)
         {
-            int j = UnityEngine.Random.Range(0, n);
+            int j = UnityEngine.Random.Range(0, n + 1);
             string temp = array[n];
             array[n] = array[j];
             array[j] = temp;
