@@ -74,13 +74,6 @@ public class UnityStorage : SaveGameStorage
       if (("-" + keys + "-").Contains("-" + _key + "-")) {
         return;
       }
-      string[] keysArr = keys.Split('-');
-      var i = 0;
-      for(i=0; i<keysArr.Length; i++) {
-        if (keysArr[i] == _key) {
-          return;
-        }
-      }
       keys += "-" + _key;
       UnityEngine.PlayerPrefs.SetString(_list, keys);
     } else {
