@@ -19,7 +19,7 @@ namespace UnityStandardAssets.ImageEffects
 	}
 }
 
-// Referred to without the ImageEffects namespace (Cinematics.cs), so global.
+// Referred to without the ImageEffects namespace (HeroCinematicReactions.cs), so global.
 public class Fisheye_C : MonoBehaviour
 {
 	public float strengthX = 0.05f;
