@@ -104,8 +104,8 @@ public class Menu : MonoBehaviour
 	private Vector2 smallLogoSize;
 	private Rect smallLogo;
 
-	private int cyviRixLogoSize;
-	private int cyviRixLogoHalfSize;
+	private int bravolixLogoSize;
+	private int bravolixLogoHalfSize;
 
 	private Rect menuRectangle;
 	private Rect settingsGroup;
@@ -1048,8 +1048,8 @@ public class Menu : MonoBehaviour
 		smallLogoSize = new Vector2 (smallLogoVertSize*2, smallLogoVertSize);
 		smallLogo = new Rect ((menuSize - smallLogoSize.x) / 2, menuSize / 5, (int)smallLogoSize.x, (int)smallLogoSize.y);
 		allOtherLogosSize = new Vector2 (smallLogoVertSize * 4, smallLogoVertSize);
-		cyviRixLogoSize = menuSize / 12;
-		cyviRixLogoHalfSize = cyviRixLogoSize / 2;
+		bravolixLogoSize = menuSize / 12;
+		bravolixLogoHalfSize = bravolixLogoSize / 2;
 		int[] sizes = new int[2];
 		sizes[0] = menuSize / 3;
 		sizes[1] = menuSize / 3;
@@ -1295,11 +1295,11 @@ public class Menu : MonoBehaviour
 
 	private int DrawBravolixLogo (int verticalPosition)
 	{
-		GUI.DrawTexture (new Rect ((int)(horizontalMenuCenter - cyviRixLogoHalfSize),
+		GUI.DrawTexture (new Rect ((int)(horizontalMenuCenter - bravolixLogoHalfSize),
 			                       verticalPosition,
-			                       cyviRixLogoSize,
-			                       cyviRixLogoSize), logos [1]);
-		return verticalPosition + cyviRixLogoSize;
+			                       bravolixLogoSize,
+			                       bravolixLogoSize), logos [1]);
+		return verticalPosition + bravolixLogoSize;
 	}
 
 	private void ResetCreditsPosition ()
