@@ -1037,7 +1037,7 @@ public class Menu : MonoBehaviour
 
 	private void DefineLogoSizes ()
 	{
-		int vertSize = (int)(menuSize / 4);
+		int vertSize = menuSize / 4;
 
 		normalLogoSize = new Vector2 (logos[0].width * mImageScaling * 0.5f, logos [0].height * mImageScaling * 0.5f);
 		normalLogo = new Rect ((menuSize - normalLogoSize.x)/2, menuSize / 5, (int)normalLogoSize.x, (int)normalLogoSize.y);
@@ -1295,7 +1295,7 @@ public class Menu : MonoBehaviour
 
 	private int DrawBravolixLogo (int verticalPosition)
 	{
-		GUI.DrawTexture (new Rect ((int)(horizontalMenuCenter - bravolixLogoHalfSize),
+		GUI.DrawTexture (new Rect (horizontalMenuCenter - bravolixLogoHalfSize,
 			                       verticalPosition,
 			                       bravolixLogoSize,
 			                       bravolixLogoSize), logos [1]);
@@ -1399,7 +1399,7 @@ public class Menu : MonoBehaviour
 
 		myStyle.font = _font;
 		myStyle.fontStyle = _style;
-		myStyle.fontSize = (int)25;
+		myStyle.fontSize = 25;
 		bool search = false;
 		int numberOfQuotations = QuotationManager.GetQuotationsCount();
 		mScrapBookFontSize = myStyle.fontSize;
@@ -1485,7 +1485,7 @@ public class Menu : MonoBehaviour
 		float spaceSize = GetWidthOfWord(" ",mScrapBookFontSize ,mStandardFont,FontStyle.Normal);
 
 		myStyle.font = mStandardFont;
-		myStyle.fontSize = (int)mScrapBookFontSize;
+		myStyle.fontSize = mScrapBookFontSize;
 		myStyle.fontStyle = FontStyle.Normal;
 		myStyle.alignment = TextAnchor.UpperLeft;
 
