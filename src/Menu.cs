@@ -3315,8 +3315,7 @@ public class Menu : MonoBehaviour
 
 	public int ActualSegmentIndex ()
 	{
-		int actualSegmentIndex = SegmentInChapterCount (chapterNumber) + segmentNumber;
-		return actualSegmentIndex;
+		return SegmentInChapterCount (chapterNumber) + segmentNumber;
 	}
 
 	public void PassSegmentSelectionIndexToSegmentCuts ()
