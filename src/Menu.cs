@@ -1375,9 +1375,7 @@ public class Menu : MonoBehaviour
 
 	int GetCharacterWidth(char _c, int _fontSize, Font _font, FontStyle _style)
 	{
-		int returnWidth = 0;
-
-		return returnWidth;
+		return 0;
 	}
 
 	float GetWidthOfWord(string _c, int _fontSize, Font _font, FontStyle _style)
