@@ -142,7 +142,7 @@ public class WordCraft : MonoBehaviour
   //
     GetWordsFromTxt("EasterEggs/EasterEggWords/heroReactions",ref heroEasterEggReactionsWords);
     GetWordsFromTxt("EasterEggs/EasterEggWords/heroTransforms",ref heroEasterEggTransformWords);
-    worldEasterEggsScript = gameObject.AddComponent<WorldEasterEggs>() as WorldEasterEggs;
+    worldEasterEggsScript = gameObject.AddComponent<WorldEasterEggs>();
     GetWordsFromTxt("EasterEggs/EasterEggWords/worldEasterEggs",ref worldEasterEggWords);
 
     InitializeHeroEasterEggActivationBools();
@@ -204,7 +204,7 @@ public class WordCraft : MonoBehaviour
     if(allowedWordsBackup.Length  <= _index)
       return;
 
-    if(!allowedWords.Contains((string)allowedWordsBackup[_index]))
+    if(!allowedWords.Contains(allowedWordsBackup[_index]))
     {
       allowedWords[_index] = allowedWordsBackup[_index];
       string[] words = allowedWordsBackup[_index].Split('-');
@@ -2386,7 +2386,7 @@ public class WordCraft : MonoBehaviour
           }
           if (letters[l].specialDescription != "absolute_fixed")
           { 
-            Rigidbody2D l_Body = letters[l].masterTransform.GetComponent<Rigidbody2D>() as Rigidbody2D;
+            Rigidbody2D l_Body = letters[l].masterTransform.GetComponent<Rigidbody2D>();
             if(l_Body.isKinematic != condition){
               l_Body.isKinematic = condition;
               ActivateWCCollider(condition, letters, l);

@@ -23,7 +23,7 @@ public class WordsFoundManager : MonoBehaviour
 
 		if (AspectUtility.IsAspect_16_10 ()) {
 			
-			float aspect = ((float)(Screen.width - ((float)Screen.width * (float)Screen.height / (float)AspectUtility.WorldHeight))/2.0f);
+			float aspect = ((Screen.width - ((float)Screen.width * (float)Screen.height / (float)AspectUtility.WorldHeight))/2.0f);
 			
 			startPoint.x += ((aspect) / 30.0f);
 		}
