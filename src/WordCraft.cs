@@ -1277,8 +1277,7 @@ public class WordCraft : MonoBehaviour
 
   bool SonarIntersectsObject()
   {
-    bool intersects = false;
-    return intersects;
+    return false;
   }
 
   bool SonarColliderIntersects(Collider2D[] assetVolumeTriggers)
@@ -2603,8 +2602,7 @@ public class WordCraft : MonoBehaviour
 
   public static bool OtherGoldenLightIntersects(Vector2 point)
   {
-    bool intersects = (otherGoldenCollider != null) && otherGoldenCollider.OverlapPoint(point);
-    return intersects;
+    return (otherGoldenCollider != null) && otherGoldenCollider.OverlapPoint(point);
   }
 
   public static bool GoldenLightIntersectsWithPoint(Vector2 point)
@@ -2620,8 +2618,7 @@ public class WordCraft : MonoBehaviour
 
   public static bool WhiteBubblesIntersectWithCollider(Collider2D collider)
   {
-    bool intersetct = whiteBubbleSonarColliders.Any(bubbleSonarCollider => bubbleSonarCollider.enabled && bubbleSonarCollider.OverlapPoint(collider.bounds.center));
-    return intersetct;
+    return whiteBubbleSonarColliders.Any(bubbleSonarCollider => bubbleSonarCollider.enabled && bubbleSonarCollider.OverlapPoint(collider.bounds.center));
   }
 
   public static void BrakePushedWord()
