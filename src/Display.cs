@@ -303,8 +303,8 @@ public class Display : MonoBehaviour
 	}
     private Transform NewPlate(string newLetter, ref GameObject plate, GameObject platePrefab)
     {
-		GameObject letter = Instantiate(WordScrambler.scrambleLetterPrefabs[newLetter], DisplayCamera.displayCameraTransform.position, Quaternion.identity) as GameObject;
-		plate = Instantiate(platePrefab, DisplayCamera.displayCameraTransform.position, Quaternion.identity) as GameObject;
+		GameObject letter = Instantiate(WordScrambler.scrambleLetterPrefabs[newLetter], DisplayCamera.displayCameraTransform.position, Quaternion.identity);
+		plate = Instantiate(platePrefab, DisplayCamera.displayCameraTransform.position, Quaternion.identity);
 		Transform letterTransform = letter.transform;
 		Transform plateTransform = plate.transform;
 		float scale = 0.5f;

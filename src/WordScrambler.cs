@@ -556,7 +556,7 @@ public class WordScrambler : MonoBehaviour
             {
                 wcLetters[i].letterBehaviour.MakeKinematic();
                 wcLetters[i].letterBehaviour.enableColliders = false;
-                GameObject scrambleLetter = Instantiate(scrambleLetterPrefabs[letter.thisLetter], letter.thisTransform.position, Quaternion.identity) as GameObject;
+                GameObject scrambleLetter = Instantiate(scrambleLetterPrefabs[letter.thisLetter], letter.thisTransform.position, Quaternion.identity);
                 Vector3 letterPosition = wordCenter;
                 letterPosition.z = 0.5f;
                 scrambleLetter.transform.position = letterPosition;

@@ -376,7 +376,7 @@ public class UseMachine : MonoBehaviour
 			Transform nextPos = teleportPositions[i];
 			GameObject nextLetter = World.letterPrefabs[letters[i]];
             GameObject newLetter =
-				Instantiate(nextLetter, nextPos.position, Quaternion.identity) as GameObject;
+				Instantiate(nextLetter, nextPos.position, Quaternion.identity);
             World.destroyOnDeathAdditionalGameObjects.Add(newLetter);
 
 
@@ -600,7 +600,7 @@ public class UseMachine : MonoBehaviour
         //instantiation
         GameObject newLetter =
 			Instantiate(World.letterPrefabs[instantiationStrings[0]],
-                    letterInstantiationPosition.position, Quaternion.identity) as GameObject;
+                    letterInstantiationPosition.position, Quaternion.identity);
         
 		//korg correction
         newLetter.GetComponent<InstantiationValuesManager>().instantiationIndex = -1;
