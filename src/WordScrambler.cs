@@ -1144,8 +1144,7 @@ public class WordScrambler : MonoBehaviour
 	{
 		Vector3 heroPosition = myHeroController.transform.position;
 		heroPosition.x = firstLetterPosition + 0.5f * direction;
-		Vector3 newPosition = heroPosition;
-		myHeroController.transform.position = newPosition;
+		myHeroController.transform.position = heroPosition;
 	}
 
     bool PositionerApplys()
