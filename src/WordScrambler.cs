@@ -266,15 +266,15 @@ public class WordScrambler : MonoBehaviour
         }
     }
 
-    static void CheckBottomletters(ref int farMostLeftLetterIndexint, ref int farMostRightLetterIndex, float bottomCheckDistance, bool justCheck)
+    static void CheckBottomletters(ref int farMostLeftLetterIndex, ref int farMostRightLetterIndex, float bottomCheckDistance, bool justCheck)
     {
         if (allWcLetters.Count != 0)
         {
             if (!justCheck || (justCheck && allowedAsWsLetters.Count < 2))
             {
-                distanceChecker.x = allowedAsWsLetters[farMostLeftLetterIndexint].wcTriggers[0].bounds.min.x;
-                distanceChecker.y = allowedAsWsLetters[farMostLeftLetterIndexint].wcTriggers[0].bounds.max.y;
-                distanceChecker.width = Mathf.Abs(allowedAsWsLetters[farMostLeftLetterIndexint].wcTriggers[0].bounds.min.x - allowedAsWsLetters[farMostRightLetterIndex].wcTriggers[0].bounds.max.x);
+                distanceChecker.x = allowedAsWsLetters[farMostLeftLetterIndex].wcTriggers[0].bounds.min.x;
+                distanceChecker.y = allowedAsWsLetters[farMostLeftLetterIndex].wcTriggers[0].bounds.max.y;
+                distanceChecker.width = Mathf.Abs(allowedAsWsLetters[farMostLeftLetterIndex].wcTriggers[0].bounds.min.x - allowedAsWsLetters[farMostRightLetterIndex].wcTriggers[0].bounds.max.x);
                 distanceChecker.height = -bottomCheckDistance;
                 bool lowerLettersFound = false;
                 for (int i = 0; i < allWcLetters.Count; i++)
@@ -316,7 +316,7 @@ public class WordScrambler : MonoBehaviour
                 if (lowerLettersFound)
                 {
                     bottomCheckDistance += bottomCheckDistance;
-                    CheckBottomletters(ref farMostLeftLetterIndexint, ref farMostRightLetterIndex, bottomCheckDistance, justCheck);
+                    CheckBottomletters(ref farMostLeftLetterIndex, ref farMostRightLetterIndex, bottomCheckDistance, justCheck);
                 }
             }
         }
