@@ -449,9 +449,9 @@ public class UseMachine : MonoBehaviour
 
     void MoveHeroOut(Rigidbody2D theRigidBody2D)
     {
-        Vector3 pushEnemy = Vector3.zero;
-		pushEnemy.x = heropushOutForce;
-        theRigidBody2D.AddForce(pushEnemy);
+        Vector3 pushHero = Vector3.zero;
+		pushHero.x = heropushOutForce;
+        theRigidBody2D.AddForce(pushHero);
     }
 
     static void RandomizeArray(string[] array)
