@@ -1220,7 +1220,7 @@ public class LetterBehaviour : MonoBehaviour
         CollidersEnabled(condition);
     }
 
-    IEnumerator ChangeSortingLayer(string layerlayerName, int sortingOrder, float waitTime)
+    IEnumerator ChangeSortingLayer(string layerName, int sortingOrder, float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
 
@@ -1231,7 +1231,7 @@ public class LetterBehaviour : MonoBehaviour
             {
                 SpriteRenderer childSpriteRenderer = child.GetComponent<SpriteRenderer>();
 
-                childSpriteRenderer.sortingLayerName = layerlayerName;
+                childSpriteRenderer.sortingLayerName = layerName;
                 childSpriteRenderer.sortingOrder = sortingOrder;
             }     
         }
