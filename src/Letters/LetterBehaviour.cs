@@ -511,8 +511,8 @@ public class LetterBehaviour : MonoBehaviour
                     }
 
                     float theta = Mathf.Lerp(startRotation, endValue, rotationLerpIndex);
-                    Vector3 heroEuler = new Vector3(0, 0, theta);
-                    thisTransform.eulerAngles = heroEuler;
+                    Vector3 letterEuler = new Vector3(0, 0, theta);
+                    thisTransform.eulerAngles = letterEuler;
                 }
 
                 if (scaleLetter)
