@@ -786,8 +786,7 @@ public class LetterBehaviour : MonoBehaviour
 
     int HitAudioIndex()
     {    
-        int hitAudioIndex = fallingVelocity < -10 ? Random.Range(2,4) : Random.Range(0, 2);
-        return hitAudioIndex;
+        return fallingVelocity < -10 ? Random.Range(2,4) : Random.Range(0, 2);
     }
 
     void PlayGroundHitAudio()
