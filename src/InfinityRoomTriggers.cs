@@ -246,7 +246,7 @@ public class InfinityRoomTriggers : MonoBehaviour {
 			collider.transform.position = new Vector3(this.portalTriggers.triggerList[rightTriggerIndex].transform.position.x , this.portalTriggers.triggerList[rightTriggerIndex].transform.position.y + 1.5f, 0);
 		}
 
-		Rigidbody2D thisRigidbody = collider.GetComponent<LetterBehaviour>().thisRigisbody2D;
+		Rigidbody2D letterRigidbody = collider.GetComponent<LetterBehaviour>().thisRigisbody2D;
 		
 		Vector2 velocity = new Vector2(10,0);
 		
@@ -255,7 +255,7 @@ public class InfinityRoomTriggers : MonoBehaviour {
 			velocity.x = -velocity.x;
 		}
 
-		thisRigidbody.velocity = velocity;	
+		letterRigidbody.velocity = velocity;	
 	}
 
 	private void ActivateTriggers(){
