@@ -75,7 +75,7 @@ public class InfinityRoomTriggers : MonoBehaviour {
 		} 
 		else if(justBeamed){
 		
-			bool justBeamed2 = false;
+			bool beamFinished = false;
 
 			if(triggerType == "run_left"){
 				
@@ -83,7 +83,7 @@ public class InfinityRoomTriggers : MonoBehaviour {
 				
 				if(heroController.thisTransform.position.x < rightTrigger.position.x - heroController.normalBodyColliderSize.w){
 					
-					justBeamed2 = true;
+					beamFinished = true;
 				}
 
 			}
@@ -94,11 +94,11 @@ public class InfinityRoomTriggers : MonoBehaviour {
 				
 				if(heroController.thisTransform.position.x > leftTrigger.position.x + heroController.normalBodyColliderSize.w){
 					
-					justBeamed2 = true;
+					beamFinished = true;
 				}	
 			}
 
-			if( justBeamed2 ){
+			if( beamFinished ){
 
 				heroController.forceRunning = false;
 				heroController.blockMovent = false;
