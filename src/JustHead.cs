@@ -391,9 +391,7 @@ public class JustHead : MonoBehaviour {
 
 	private void InstantiateHero(Transform bodyE){
 
-		Vector3 position = this.thisTransform.position;
-		
-		Vector3 heroPosition = position;
+		Vector3 heroPosition = this.thisTransform.position;
 
 		World.hero = Instantiate(this.heroPrefab, heroPosition , Quaternion.identity) as GameObject;
 
