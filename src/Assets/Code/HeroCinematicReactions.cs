@@ -384,7 +384,7 @@ public class HeroCinematicReactions : MonoBehaviour {
 
 	void InstantiateHero(){		
 		GameObject oldHero = World.hero;
-		GameObject hero = Instantiate(heroPrefab, heroInstantiationPosition.position, Quaternion.identity) as GameObject;
+		GameObject hero = Instantiate(heroPrefab, heroInstantiationPosition.position, Quaternion.identity);
 		heroController = hero.GetComponent<HeroController>();
 		World.myHeroController = heroController;
 		World.myHeroEasterEggs = hero.GetComponent<HeroEasterEggs>();
@@ -616,7 +616,7 @@ public class HeroCinematicReactions : MonoBehaviour {
 
 	void InstantiateObjects(){
 		for (int i = 0; i < instantiationObjects.Length; i++){
-			World.destroyOnDeathAdditionalGameObjects.Add(Instantiate(instantiationObjects[i], instantiationPositions[i].position,Quaternion.identity) as GameObject);
+			World.destroyOnDeathAdditionalGameObjects.Add(Instantiate(instantiationObjects[i], instantiationPositions[i].position,Quaternion.identity));
 		}
 	}
 

@@ -15,7 +15,7 @@ public class MonsterAttacks : RecurringEvent {
 		GameObject monsterPrefab = monsterPrefabs[Random.Range(0, monsterPrefabs.Length)];
 		TeleporterFenrir teleporter = teleporters[Random.Range(0, teleporters.Length)];
 
-		GameObject monster = Instantiate(monsterPrefab) as GameObject;
+		GameObject monster = Instantiate(monsterPrefab);
 		World.destroyOnDeathAdditionalGameObjects.Add(monster);
 		teleporter.Teleport(monster);
 	}

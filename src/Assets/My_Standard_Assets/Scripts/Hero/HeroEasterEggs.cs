@@ -63,7 +63,7 @@ public class HeroEasterEggs : MonoBehaviour
 
     private void InstantiatePrefab(int prefabIndex)
     {
-        instantiationObject = Instantiate(justWordsPrefabs[prefabIndex], myHeroController.thisTransform.position, Quaternion.identity) as GameObject;
+        instantiationObject = Instantiate(justWordsPrefabs[prefabIndex], myHeroController.thisTransform.position, Quaternion.identity);
         
         if (!myHeroController.facingRight)
         {

@@ -171,17 +171,17 @@ public class HeroEvents : MonoBehaviour
     // Particle Effect for Strap
     private void InstantiateStrapParticles()
     {
-        World.destroyOnDeathAdditionalGameObjects.Add(Instantiate(strapParticles, heroController.headSprite.transform.position, Quaternion.identity) as GameObject);
+        World.destroyOnDeathAdditionalGameObjects.Add(Instantiate(strapParticles, heroController.headSprite.transform.position, Quaternion.identity));
     }
     
     private void InstantiateDoomDeathParticles()
     {
-        World.destroyOnDeathAdditionalGameObjects.Add(Instantiate(doomDeathSplatter, heroController.headSprite.transform.position, Quaternion.identity) as GameObject);
+        World.destroyOnDeathAdditionalGameObjects.Add(Instantiate(doomDeathSplatter, heroController.headSprite.transform.position, Quaternion.identity));
     }
     
     private void InstantiateGillotineParticles()
     {
-        World.destroyOnDeathAdditionalGameObjects.Add(Instantiate(gillotineParticles, heroController.headSprite.transform.position, Quaternion.identity) as GameObject);
+        World.destroyOnDeathAdditionalGameObjects.Add(Instantiate(gillotineParticles, heroController.headSprite.transform.position, Quaternion.identity));
     }
     
     private void DefineParticleVelocity(ParticleEmitter particleEmitter)
@@ -190,7 +190,7 @@ public class HeroEvents : MonoBehaviour
     
     private void InstantiateDeathSpikesParticles()
     {
-        GameObject deathSpikeParticles = Instantiate(spikeDeathSplatter, heroController.heroBody.position, Quaternion.identity) as GameObject;
+        GameObject deathSpikeParticles = Instantiate(spikeDeathSplatter, heroController.heroBody.position, Quaternion.identity);
         World.destroyOnDeathAdditionalGameObjects.Add(deathSpikeParticles);
         
         DefineParticleVelocity(deathSpikeParticles.GetComponentInChildren<ParticleEmitter>());
