@@ -86,34 +86,34 @@ public class HeroEasterEggs : MonoBehaviour
         
         switch (reactionIndex)
         {
-            case 0:
+            case (int)HeroReactions.NOPE:
                 PlayReactionAnimation(reactionIndex, true);
                 break;
-            case 1: // aspire to be
+            case (int)HeroReactions.ASPIRE: // aspire to be
                 InstantiatePrefab(0); // light ray
                 PlayReactionAnimation(reactionIndex, false);
                 StartCoroutine(myClasses.Wait.CallMethod(3.4f, "EndLightRay", this.gameObject));
                 break;
-            case 2: // run
+            case (int)HeroReactions.RUN: // run
                 PlayReactionAnimation(reactionIndex, false);
                 break;
-            case 3: // dispair
+            case (int)HeroReactions.DISPAIR: // dispair
                 PlayReactionAnimation(reactionIndex, false);
                 break;
-            case 4: // peace
+            case (int)HeroReactions.PEACE: // peace
                 PlayReactionAnimation(reactionIndex, false);
                 break;
-            case 5: // space
+            case (int)HeroReactions.SPACE: // space
                 PlayReactionAnimation(reactionIndex, false);
                 break;
-            case 6: // slit
+            case (int)HeroReactions.SLIT: // slit
                 StartCoroutine(InstantiatePrefabIn(2.2f, 1));
                 PlayReactionAnimation(reactionIndex, true);
                 break;
-            case 7: // gap
+            case (int)HeroReactions.GAP: // gap
                 PlayReactionAnimation(reactionIndex, false);
                 break;
-            case 8: // cape
+            case (int)HeroReactions.CAPE: // cape
                 PlayReactionAnimation(reactionIndex, false);
                 break;
             default:
@@ -121,7 +121,7 @@ public class HeroEasterEggs : MonoBehaviour
         }
         
         // fat animation fix
-        if (heroTransformsIndex == 0) // fat
+        if (heroTransformsIndex == (int)HeroTransforms.FAT) // fat
         {
             blendTransformerReactionsDirection = -1.0f;
         }
