@@ -147,8 +147,8 @@ public class SteamAchievement : AchievementEngine {
 		t = SteamUserStats.ResetAllStats( true );
 		SteamUserStats.StoreStats();
 
-		foreach (KeyValuePair<string, SteamLeaderboard> achievement in mLeaderboards){
-			achievement.Value.Reset();
+		foreach (KeyValuePair<string, SteamLeaderboard> leaderboard in mLeaderboards){
+			leaderboard.Value.Reset();
 		}
 	}
 
