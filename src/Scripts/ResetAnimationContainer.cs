@@ -13,19 +13,19 @@ public class ResetAnimationContainer : MonoBehaviour
 	
 	private void ResetLetters()
 	{
-		foreach(LetterBehaviour letterScript in GetComponentsInChildren<LetterBehaviour>())
+		foreach(LetterBehaviour letterBehaviour in GetComponentsInChildren<LetterBehaviour>())
 		{
-			letterScript.originalParent.parent = assetsScript.world.GetComponent<World>().spawnParent;
+			letterBehaviour.originalParent.parent = assetsScript.world.GetComponent<World>().spawnParent;
 			
-			if(letterScript.letterScript.specialDescription != "absolute_fixed")
-				letterScript.absoluteFixed = false;
+			if(letterBehaviour.letterScript.specialDescription != "absolute_fixed")
+				letterBehaviour.absoluteFixed = false;
 			else
-				letterScript.absoluteFixed = true;
+				letterBehaviour.absoluteFixed = true;
 
-			letterScript.letterIsInAnimationContainer = false;		
-			letterScript.ignoreAllUpdates = false;
-			letterScript.forceKinematic = false;
-			assetsScript.wordCraftScript.ResetLetter(letterScript.letterScript, "activate");
+			letterBehaviour.letterIsInAnimationContainer = false;		
+			letterBehaviour.ignoreAllUpdates = false;
+			letterBehaviour.forceKinematic = false;
+			assetsScript.wordCraftScript.ResetLetter(letterBehaviour.letterScript, "activate");
 		}
 	}
 }
