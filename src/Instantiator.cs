@@ -6,7 +6,7 @@ public class Instantiator : MonoBehaviour {
 
 	public void Execute(){
 	
-		GameObject newGameObject = (GameObject)Instantiate(this.prefab);
+		GameObject newGameObject = Instantiate(this.prefab);
 		newGameObject.transform.parent = this.transform;
 		newGameObject.transform.localPosition = Vector2.zero;
 		newGameObject.name = newGameObject.name.Replace("(Clone)",string.Empty);

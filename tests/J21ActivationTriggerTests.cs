@@ -128,7 +128,7 @@ public class J21ActivationTriggerTests
 
 		// with a respawn container a letter made respawns at its points in turn
 		World.lettersRespawnContainer = respawn;
-		LetterBehaviour made = ((GameObject)UnityEngine.Object.Instantiate(z, new Vector3(20f, 1f, 0f), Quaternion.identity)).GetComponent<LetterChilds>().masterLetter.GetComponent<LetterBehaviour>();
+		LetterBehaviour made = UnityEngine.Object.Instantiate(z, new Vector3(20f, 1f, 0f), Quaternion.identity).GetComponent<LetterChilds>().masterLetter.GetComponent<LetterBehaviour>();
 		Engine.RunFrame();
 		made.DestroyLetter(0f, "", null);
 		Engine.RunSeconds(0.2f);

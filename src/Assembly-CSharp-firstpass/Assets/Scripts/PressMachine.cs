@@ -87,7 +87,7 @@ public class PressMachine : MonoBehaviour {
 			prefabLetterPosition.x -= 3 * i;
 
 			// create letter
-			theLetters[i] = Instantiate (theLetterPrefabs[i], prefabLetterPosition, Quaternion.identity) as GameObject;
+			theLetters[i] = Instantiate (theLetterPrefabs[i], prefabLetterPosition, Quaternion.identity);
 			World.additionalGameObjects.Add(theLetters[i]);
 
 			// actual edit of letter

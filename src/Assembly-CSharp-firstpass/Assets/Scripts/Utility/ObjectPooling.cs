@@ -103,7 +103,7 @@ public class CapusaltedParticelSystem : IPoolableObject
 
 	public IPoolableObject Clone()
 	{
-		GameObject duplicatedPs = UnityEngine.Object.Instantiate(mParticleSystem.gameObject) as GameObject;
+		GameObject duplicatedPs = UnityEngine.Object.Instantiate(mParticleSystem.gameObject);
 		ParticleSystem capsulationPs = duplicatedPs.GetComponent<ParticleSystem>();
 		CapusaltedParticelSystem clone = new CapusaltedParticelSystem(capsulationPs);
 		return clone;
