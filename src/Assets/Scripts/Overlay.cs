@@ -109,9 +109,7 @@ public class Overlay : MonoBehaviour {
 
     void ChangeOverlayColor()
     {
-        Color result = Color.Lerp( effectSpriteRenderer.color, overlayColor, Time.deltaTime * colorLerpSpeed);
-        
-        effectSpriteRenderer.color = result;
+        effectSpriteRenderer.color = Color.Lerp( effectSpriteRenderer.color, overlayColor, Time.deltaTime * colorLerpSpeed);
     }
     
     void GetCameratransform()

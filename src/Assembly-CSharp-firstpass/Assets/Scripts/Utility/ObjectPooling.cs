@@ -105,8 +105,7 @@ public class CapusaltedParticelSystem : IPoolableObject
 	{
 		GameObject duplicatedPs = UnityEngine.Object.Instantiate(mParticleSystem.gameObject);
 		ParticleSystem capsulationPs = duplicatedPs.GetComponent<ParticleSystem>();
-		CapusaltedParticelSystem clone = new CapusaltedParticelSystem(capsulationPs);
-		return clone;
+		return new CapusaltedParticelSystem(capsulationPs);
 	}
 
 	public ParticleSystem GetParticleSystem()
