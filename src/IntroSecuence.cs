@@ -68,7 +68,7 @@ public class IntroSecuence : MonoBehaviour {
 	private void InstantiateHero(){
 
 
-		GameObject instantiatedObject = Instantiate(this.herohead, this.positions[0].position, Quaternion.identity) as GameObject;
+		GameObject instantiatedObject = Instantiate(this.herohead, this.positions[0].position, Quaternion.identity);
 
 		World.hero = instantiatedObject.transform.FindChild("01_JustHead").gameObject;
 
@@ -85,7 +85,7 @@ public class IntroSecuence : MonoBehaviour {
 
 
 		
-		GameObject letter =  Instantiate(letterPrefab, this.positions[1].position, Quaternion.identity) as GameObject;
+		GameObject letter =  Instantiate(letterPrefab, this.positions[1].position, Quaternion.identity);
 
 
 		letter.transform.parent = this.letterParent;

@@ -393,7 +393,7 @@ public class JustHead : MonoBehaviour {
 
 		Vector3 heroPosition = this.thisTransform.position;
 
-		World.hero = Instantiate(this.heroPrefab, heroPosition , Quaternion.identity) as GameObject;
+		World.hero = Instantiate(this.heroPrefab, heroPosition , Quaternion.identity);
 
 		World.myHeroEasterEggs = World.hero.GetComponent<HeroEasterEggs>();
 

@@ -947,7 +947,7 @@ public class Menu : MonoBehaviour
 		WordCraft.allowedWords.Add("bb");
 		for (int i = 0; i < 2; i++)
 		{
-			cacheLetters [i] = Instantiate (letterBCachePrefab, letterCachePositions [i].position, Quaternion.identity) as GameObject;
+			cacheLetters [i] = Instantiate (letterBCachePrefab, letterCachePositions [i].position, Quaternion.identity);
 			cacheLetters [i].transform.parent = myTransform;
 		}
 		StartCoroutine (DestroyCacheLetters (cacheLetters));
@@ -1330,7 +1330,7 @@ public class Menu : MonoBehaviour
 
 	private string[] GetCreditsTranslations()
 	{
-		GameObject tempGameObject = Instantiate(creditsTranslationsPrefab) as GameObject;
+		GameObject tempGameObject = Instantiate(creditsTranslationsPrefab);
 		string[] strings = new string[tempGameObject.transform.childCount];
 		strings[0] = GetCreditTranslation(tempGameObject, "0 a game by");
 		strings[1] = GetCreditTranslation(tempGameObject, "1 executive producer");
@@ -2827,7 +2827,7 @@ public class Menu : MonoBehaviour
 
 	private void InstantiateContrastSprites ()
 	{
-		contrastSprites = Instantiate (contrastSpritesPrefab, new Vector3 (-500, 500, 0), Quaternion.identity) as GameObject;
+		contrastSprites = Instantiate (contrastSpritesPrefab, new Vector3 (-500, 500, 0), Quaternion.identity);
 		contrastSprites.transform.parent = myTransform;
 		contrastSpritesActive = false;
 		if (worldScript)

@@ -300,7 +300,7 @@ public class WordCraft : MonoBehaviour
     goldenSonarColliders = new CircleCollider2D[numGoldenSonars];
     for (int i = 0; i < numGoldenSonars; i++)
     {
-      goldenSonars[i] = Instantiate(goldenSonarPrefab, World.inactiveSonarPositions, Quaternion.identity) as GameObject;
+      goldenSonars[i] = Instantiate(goldenSonarPrefab, World.inactiveSonarPositions, Quaternion.identity);
       goldenSonarScripts[i] = goldenSonars[i].GetComponent<Sonar>();
       goldenSonarTransforms[i] = goldenSonars[i].transform;
       goldenSonarColliders[i] = goldenSonarTransforms[i].GetChild(0).GetComponent<CircleCollider2D>();
@@ -327,7 +327,7 @@ public class WordCraft : MonoBehaviour
     whiteBubbleSonarColliders = new CircleCollider2D[numWhiteBubbleSonars];
     for (int i = 0; i < numWhiteBubbleSonars; i++)
     {
-      whiteBubbleSonars[i] = Instantiate(whiteBubbleSonarPrefab, World.inactiveSonarPositions, Quaternion.identity) as GameObject;
+      whiteBubbleSonars[i] = Instantiate(whiteBubbleSonarPrefab, World.inactiveSonarPositions, Quaternion.identity);
       whiteBubbleSonarScripts[i] = whiteBubbleSonars[i].GetComponent<Sonar>();
       whiteBubbleSonarTransforms[i] = whiteBubbleSonars[i].transform;
       whiteBubbleSonarColliders[i] = whiteBubbleSonarTransforms[i].GetChild(0).GetComponent<CircleCollider2D>();
@@ -784,7 +784,7 @@ public class WordCraft : MonoBehaviour
 
   void InstantiateWcSonar(Vector3 wordCenter, int aI)
   {
-    GameObject instantiatedSonar = Instantiate(wordcraftSonarPrefab, wordCenter, Quaternion.identity) as GameObject;
+    GameObject instantiatedSonar = Instantiate(wordcraftSonarPrefab, wordCenter, Quaternion.identity);
     wcSonarAnimators[aI] = instantiatedSonar.GetComponent<Animator>();
     wcSonarScripts[aI] = instantiatedSonar.GetComponent<Sonar>();
   }
@@ -855,7 +855,7 @@ public class WordCraft : MonoBehaviour
 
   void FloatingLoopHole(int hWcI)
   { 
-    GameObject floatingContainer = Instantiate(SpecialPrefabs.staticSpecialPrefabs["Escape_Float_Container"], WordCenter(hWcI), Quaternion.identity) as GameObject ;
+    GameObject floatingContainer = Instantiate(SpecialPrefabs.staticSpecialPrefabs["Escape_Float_Container"], WordCenter(hWcI), Quaternion.identity);
     World.additionalGameObjects.Add(floatingContainer);
     ParentLettersToAnimationContainers(hWcI, floatingContainer.transform, false, true);
     Animator floatingContainerAnimator = floatingContainer.GetComponentInChildren<Animator>();
@@ -1182,7 +1182,7 @@ public class WordCraft : MonoBehaviour
 
   GameObject AnimationContainer(int hWcI, string specialAssetsDictionaryString)
   {
-    GameObject animationContainer = Instantiate(SpecialPrefabs.staticSpecialPrefabs[specialAssetsDictionaryString], WordCenter(hWcI), Quaternion.identity) as GameObject;
+    GameObject animationContainer = Instantiate(SpecialPrefabs.staticSpecialPrefabs[specialAssetsDictionaryString], WordCenter(hWcI), Quaternion.identity);
     animationContainer.transform.parent = worldScript.spawnParent;
     World.additionalGameObjects.Add(animationContainer);
     return animationContainer;

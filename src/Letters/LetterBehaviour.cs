@@ -1140,7 +1140,7 @@ public class LetterBehaviour : MonoBehaviour
           
             mySpawnPosition.y += verticalPositionCorrection;
 
-            GameObject newLetter = Instantiate(LetterPrefab(), mySpawnPosition, Quaternion.identity) as GameObject;
+            GameObject newLetter = Instantiate(LetterPrefab(), mySpawnPosition, Quaternion.identity);
             Transform masterLetter = newLetter.GetComponent<LetterChilds>().masterLetter;
 
             if(letterScript.specialDescription == "falling_s")
@@ -1315,14 +1315,14 @@ public class LetterBehaviour : MonoBehaviour
     {
         Vector3 particlesPosition = thisTransform.position;
         particlesPosition.y += halfscale.y;
-        GameObject strapParticles_ = Instantiate(strapParticles, particlesPosition, Quaternion.identity) as GameObject;
+        GameObject strapParticles_ = Instantiate(strapParticles, particlesPosition, Quaternion.identity);
         strapParticles_.transform.parent = thisTransform;
     }
 
     void InstantiateInkplosionParticles()
     {
         Vector3 particlesPosition = thisTransform.position;
-        GameObject inkplosionParticles_ = Instantiate(inkplosionParticles, particlesPosition, Quaternion.identity) as GameObject;
+        GameObject inkplosionParticles_ = Instantiate(inkplosionParticles, particlesPosition, Quaternion.identity);
         inkplosionParticles_.transform.parent = thisTransform;
     }
 

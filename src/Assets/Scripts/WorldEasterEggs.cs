@@ -66,8 +66,8 @@ public class WorldEasterEggs : MonoBehaviour
 		bool emisionByMovement
 	)
 	{
-		GameObject particlesOne = Instantiate (easterEggPrefabs [prefabIndex], firstLetter.masterTransform.position, Quaternion.identity) as GameObject;
-		GameObject particlesTwo = Instantiate (easterEggPrefabs [prefabIndex], lastLetter.masterTransform.position, Quaternion.identity) as GameObject;
+		GameObject particlesOne = Instantiate (easterEggPrefabs [prefabIndex], firstLetter.masterTransform.position, Quaternion.identity);
+		GameObject particlesTwo = Instantiate (easterEggPrefabs [prefabIndex], lastLetter.masterTransform.position, Quaternion.identity);
 		Vector2 autoPositionCorrection = new Vector2 (0, -firstLetter.letterBehaviour.halfscale.y);
 
 		firstLetter.myEasterEgg.ParentToLetter (particlesOne.transform, autoPositionCorrection);
@@ -83,7 +83,7 @@ public class WorldEasterEggs : MonoBehaviour
 
 	GameObject InstantiateAsset (int prefabIndex, Vector3 position)
 	{
-		return Instantiate (easterEggPrefabs [prefabIndex], position, Quaternion.identity) as GameObject;
+		return Instantiate (easterEggPrefabs [prefabIndex], position, Quaternion.identity);
 	}
 
 	void InstantiateAndAddAssetToEasterEggsList (
@@ -237,7 +237,7 @@ public class WorldEasterEggs : MonoBehaviour
 				CameraManager.CameraTopBound () + 8,
 				0
 			),
-			Quaternion.identity) as GameObject;
+			Quaternion.identity);
 		SimpleMovement simpleMovementComponent = meteor.GetComponentInChildren<SimpleMovement> ();
 		simpleMovementComponent.SetRandomVerticalSpeed (-25, -30);
 		simpleMovementComponent.Set2DRandomScale (0.5f, 0.7f);
@@ -314,7 +314,7 @@ public class WorldEasterEggs : MonoBehaviour
 					)
 				],
 				newPosition, 
-				Quaternion.identity) as GameObject;
+				Quaternion.identity);
 
 			Vector3 flippedScale = Vector3.one;
 			flippedScale.x = mirroredFlipXScaleValues [Random.Range (0, 2)];

@@ -190,7 +190,7 @@ public class World : MonoBehaviour
 
 		if(!GameObject.FindGameObjectWithTag("menu")) //if there is no menu spawn a new one
 		{
-			GameObject thisMenu = Instantiate(menuPrefab, new Vector3(-100, 100, 0), Quaternion.identity) as GameObject;
+			GameObject thisMenu = Instantiate(menuPrefab, new Vector3(-100, 100, 0), Quaternion.identity);
 			menu = thisMenu.GetComponent<Menu>();
 			menu.isDemoMenu = worldIsDemo;
 
@@ -561,7 +561,7 @@ public class World : MonoBehaviour
 	#region Spawning Control
 	void InstantiateHero()
 	{
-		hero = Instantiate(staticHeroPrefab, staticStartPoint.position, Quaternion.identity) as GameObject;
+		hero = Instantiate(staticHeroPrefab, staticStartPoint.position, Quaternion.identity);
 		myHeroController = hero.GetComponent<HeroController>();
 		myHeroEasterEggs = hero.GetComponent<HeroEasterEggs>();
 
@@ -739,7 +739,7 @@ public class World : MonoBehaviour
 				}
 				
 				CheckChildrenLettersAndDestroy(spawnObjects[i]); //destroy the old
-				spawnObjects[i] = Instantiate(spawnPrefabs[i], spawnPositions[i].position, spawnPositions[i].rotation) as GameObject; //instantiate the new
+				spawnObjects[i] = Instantiate(spawnPrefabs[i], spawnPositions[i].position, spawnPositions[i].rotation); //instantiate the new
 				spawnObjects[i].transform.parent = spawnParent; //parent the new in hierarchy
 				
 				//refresh values
@@ -755,7 +755,7 @@ public class World : MonoBehaviour
 			if(spawnWcPrefabs[i] && wcObjectsReset[i])
 			{
 				CheckChildrenLettersAndDestroy(spawnWcObjects[i]); //destroy the old
-				spawnWcObjects[i] = Instantiate(spawnWcPrefabs[i], spawnWcPositions[i].position, spawnWcPositions[i].rotation) as GameObject; //instantiate the new
+				spawnWcObjects[i] = Instantiate(spawnWcPrefabs[i], spawnWcPositions[i].position, spawnWcPositions[i].rotation); //instantiate the new
 				spawnWcObjects[i].transform.parent = spawnParent; //parent the new in hierarchy
 				
 				//all the reset has to happen here and not in playerMoved since it is being manipulated by other scripts
@@ -776,7 +776,7 @@ public class World : MonoBehaviour
 		
 		if(ambientAudioPrefab)
 		{
-			GameObject new1 = Instantiate(ambientAudioPrefab, Vector3.zero, Quaternion.identity) as GameObject;;
+			GameObject new1 = Instantiate(ambientAudioPrefab, Vector3.zero, Quaternion.identity);;
 			new1.transform.parent = transform;
 			ambientAudio = new1;
 		}

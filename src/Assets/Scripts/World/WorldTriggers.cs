@@ -54,13 +54,13 @@ public class WorldTriggers : MonoBehaviour
 		{
 			for (int i = 0; i < spawnPrefabs.Length; i++)
 			{
-				world.spawnObjects[i] = Instantiate(spawnPrefabs[i], spawnPositions[i].position, spawnPositions[i].rotation) as GameObject;
+				world.spawnObjects[i] = Instantiate(spawnPrefabs[i], spawnPositions[i].position, spawnPositions[i].rotation);
 				world.spawnObjects[i].transform.parent = world.spawnParent;
 				world.SafeInstantiationValues(i, objectsReset[i]);
 			}
 			for (int i = 0; i < spawnWcPrefabs.Length; i++)
 			{
-				world.spawnWcObjects[i] = Instantiate(spawnWcPrefabs[i], spawnWcPositions[i].position, spawnWcPositions[i].rotation) as GameObject;
+				world.spawnWcObjects[i] = Instantiate(spawnWcPrefabs[i], spawnWcPositions[i].position, spawnWcPositions[i].rotation);
 				world.spawnWcObjects[i].transform.parent = world.spawnParent;
 			}
 		}
