@@ -1,4 +1,4 @@
-// Stands in for Unity's Screen, Cursor, QualitySettings, SystemInfo, RenderSettings and RuntimePlatform.
+// Stands in for Unity's Screen, SleepTimeout, Cursor, QualitySettings, SystemInfo, RenderSettings and RuntimePlatform.
 // Values the player would get from the machine are fixed defaults a host may set, so runs repeat.
 
 namespace UnityEngine
@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1920;
 		public static int height { get; set; } = 1080;
-		public static int sleepTimeout { get; set; } = -2;
+		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
 		// For Engine.Reset: the display and machine settings of this file back to their defaults.
 		internal static void Reset()
@@ -22,6 +22,11 @@ namespace UnityEngine
 			SystemInfo.operatingSystem = "Linux";
 			RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
 		}
+	}
+
+	public static class SleepTimeout
+	{
+		public const int SystemSetting = -2;
 	}
 
 	public static class Cursor

@@ -56,7 +56,7 @@ using UnityEngine;
 				HintSystem.Instance.EndPause();
 			}
 
-			Screen.sleepTimeout = -2;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 
 			returnedToMenu = true;
 		}
