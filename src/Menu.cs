@@ -2065,8 +2065,8 @@ public class Menu : MonoBehaviour
 		textStyle.fontSize = (int)Mathf.Clamp(26*screenSize.x/1600, 12, 26);
 		textStyle.fontStyle = FontStyle.Normal;
 		textStyle.normal.textColor = UnityEngine.Color.white;
-		Vector2 mGIDTextSize = textStyle.CalcSize(new GUIContent("|\n|\n|"));
-		Vector2 mPRIDTextSize = textStyle.CalcSize(new GUIContent("   "));
+		Vector2 separatorTextSize = textStyle.CalcSize(new GUIContent("|\n|\n|"));
+		Vector2 spacingTextSize = textStyle.CalcSize(new GUIContent("   "));
 		textStyle.normal.textColor = myDarkGrey;
 		GUI.Label(new Rect(screenSize.x/2 - 100,
 			mHeadlineStatsRect.y + mHeadlineStatsRect.height*1.5f, 200, 100),
@@ -2096,7 +2096,7 @@ public class Menu : MonoBehaviour
 
 		textStyle.alignment = TextAnchor.UpperRight;
 		textStyle.normal.textColor = UnityEngine.Color.white;
-		Rect mMineRect = new Rect(screenSize.x/2 - 200 - mGIDTextSize.x - mPRIDTextSize.x,
+		Rect mMineRect = new Rect(screenSize.x/2 - 200 - separatorTextSize.x - spacingTextSize.x,
 			mHeadlineStatsRect.y + mHeadlineStatsRect.height*1.5f, 200, 100);
 		float right = mMineRect.x + mMineRect.width-textStyle.CalcSize(new GUIContent(myScoreString)).x;
 		float leftContent = mMineRect.x + mMineRect.width-textStyle.CalcSize(new GUIContent(myRankString)).x;
@@ -2105,14 +2105,14 @@ public class Menu : MonoBehaviour
 
 		textStyle.alignment = TextAnchor.UpperLeft;
 		textStyle.normal.textColor = myDarkGrey;
-		GUI.Label(new Rect(screenSize.x/2 + mGIDTextSize.x + mPRIDTextSize.x,
+		GUI.Label(new Rect(screenSize.x/2 + separatorTextSize.x + spacingTextSize.x,
 			mHeadlineStatsRect.y + mHeadlineStatsRect.height*1.5f, 200, 100),
 			"GLOBAL\n" + myRankMaxString + "\n" + myGlobalMaxString, textStyle);
 
 		float bottomspace = screenSize.y - backSizes[0].y*2;
 		Rect statsRect = new Rect(0, 0, mScrabBookRect.width, (screenSize.y)*1f/3f);
 		statsRect.x = screenSize.x/2 - statsRect.width/2;
-		statsRect.y = mHeadlineStatsRect.y + mHeadlineStatsRect.height*1.5f + mGIDTextSize.y * 1.5f;
+		statsRect.y = mHeadlineStatsRect.y + mHeadlineStatsRect.height*1.5f + separatorTextSize.y * 1.5f;
 		statsRect.height = (bottomspace - statsRect.y) * 0.9f;
 		textStyle.alignment = TextAnchor.UpperLeft;
 		textStyle.normal.textColor = UnityEngine.Color.white;
